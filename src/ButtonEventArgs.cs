@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Carries no data; lets button events follow the EventArgs pattern.
+/// </summary>
+public class ButtonEventArgs : EventArgs
+{
+    public ButtonEventArgs()
+    {
+    }
+}
