@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LJM.Util;
+using OBTETIA.Util;
 using AW.Protobuf;
 /// <summary>
 /// Result of the forward slope and wall probes; Normal is the surface normal of the last hit that

@@ -95,7 +95,7 @@ public class EnemyProductor : MonoBehaviour
         }
         else
         {
-            LJM.Util.LJM_Debug.Log("Get error product type");
+            OBTETIA.Util.OBTETIA_Debug.Log("Get error product type");
         }
 
         EnemyManager.Instance.ProductEnemy(data, enemyData);

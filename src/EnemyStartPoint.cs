@@ -1,5 +1,5 @@
 using UnityEngine;
-using LJM.Util;
+using OBTETIA.Util;
 
 
 /// <summary>

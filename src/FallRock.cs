@@ -1,5 +1,5 @@
 using UnityEngine;
-using LJM.Util;
+using OBTETIA.Util;
 
 /// <summary>
 /// Tap-activated boulder held in place with zero gravity until Active drops it. On the way down it
@@ -63,7 +63,7 @@ public class FallRock : PropBase
 
     public void TriggerEnter(Collider2D collision)
     {
-        LJM_Debug.Log(collision.name);
+        OBTETIA_Debug.Log(collision.name);
         if (collision.gameObject.layer != 10)
         {
             return;
@@ -71,7 +71,7 @@ public class FallRock : PropBase
 
         if (!CanTrigger)
             return;
-        LJM_Debug.Log(Ball.GetComponent<Rigidbody2D>().velocity.magnitude);
+        OBTETIA_Debug.Log(Ball.GetComponent<Rigidbody2D>().velocity.magnitude);
         // A boulder that has nearly stopped disarms itself for good, so enemies walking into a
         // resting rock take no damage.
         if (Ball.GetComponent<Rigidbody2D>().velocity.magnitude < 0.1f)

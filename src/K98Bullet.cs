@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using OBTETIA.Util;
-using LevelData;
 
 /// <summary>
 /// Rifle bullet that can pass through several enemies. Each hit adds a cost to currPenetrate, and

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using LevelData;
 
 /// <summary>
 /// A level selection tile showing one of three states: complete with stars, playable, or locked.

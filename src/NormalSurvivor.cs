@@ -167,7 +167,7 @@ public class NormalSurvivor: SurvivorBase
         float acceleration;
         bool isDown;
 
-        dirt currDirt = dirt.forward;
+        eightDirt currDirt = eightDirt.forward;
 
         public MoveState(NormalSurvivor target, float speed)
         {

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using OBTETIA.Util;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
-using DG.Tweening;
 using OBTETIA.Util;
-using Superpow;
 using System.Collections.Generic;
 using UnityEngine;
 

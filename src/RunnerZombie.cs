@@ -43,7 +43,7 @@ public class RunnerZombie : EnemyBase
     /// <summary>
     /// 初始化
     /// </summary>
-    public override void Init(AW.Protobuf.ItemData data, AW.Protobuf.EnemyData enemyData,bool needMove, int typeSet = 0, int baseOrderCount = 0)
+    public override void Init(ItemData data, EnemyData enemyData,bool needMove, int typeSet = 0, int baseOrderCount = 0)
     {
         // The caller's typeSet is always overwritten, so each runner picks one of the two outfits
         // at random; Random.Range with ints excludes the upper bound, giving only 0 or 1.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityTransferObject.Scripts.UnityEventHelper;
 using OBTETIA.Util;
 
 /// <summary>

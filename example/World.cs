@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The host's part: registers the scenes (by SceneIndex build index) and the prefabs that the
+/// Unity editor would have saved, and starts the game from the boot object.
+/// </summary>
+public static class World
+{
+    public static void Setup()
+    {
+        EngineHost.Reset();
+        EngineHost.RegisterScene((int)SceneIndex.MenuScene, MenuSceneBuilder.Build);
+        EngineHost.RegisterScene((int)SceneIndex.LoadingScene, LoadingSceneBuilder.Build);
+        EngineHost.RegisterScene((int)SceneIndex.GameScene, GameSceneBuilder.Build);
+        LevelPrefabBuilder.Register();
+        ZombieBuilder.Register();
+        HudBuilder.Register();
+        PropBuilder.Register();
+    }
+
+    /// <summary>Fresh world, the boot object, then the menu scene.</summary>
+    public static GameObject Start()
+    {
+        Setup();
+        GameObject boot = BootBuilder.Build();
+        EngineHost.LoadScene((int)SceneIndex.MenuScene);
+        return boot;
+    }
+}

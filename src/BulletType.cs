@@ -1,0 +1,7 @@
+public enum BulletType
+{
+    K98,
+    Mauser,
+    MG42,
+    Spas,
+}

@@ -1,0 +1,9 @@
+public enum DamageType
+{
+    buttle,
+    physicsBullet,
+    boom,
+    Burn,
+    shock,
+    Scratch,
+}

@@ -1,0 +1,7 @@
+public enum HitType
+{
+    UNDEFINE,
+    ENEMY,
+    WORlD,
+    PROP,
+}

@@ -1,0 +1,6 @@
+/// <summary>Where InputHelper reads the pointer from.</summary>
+public enum InputType
+{
+    Mouse,
+    Touch,
+}

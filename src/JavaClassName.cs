@@ -1,0 +1,5 @@
+/// <summary>The Android bridge calls JavaInterface knows.</summary>
+public enum JavaClassName
+{
+    GetUUID,
+}

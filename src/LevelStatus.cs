@@ -1,0 +1,5 @@
+public enum LevelStatus
+{
+    LevelState_unfinish,
+    LevelState_finish,
+}

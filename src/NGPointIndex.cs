@@ -1,0 +1,6 @@
+/// <summary>Novice-guide points; the value is the point's RoutePointID.</summary>
+public enum NGPointIndex
+{
+    NGPoint0,
+    NGPoint1,
+}

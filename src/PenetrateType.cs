@@ -1,0 +1,5 @@
+public enum PenetrateType
+{
+    NORMAL,
+    HEADONLY,
+}

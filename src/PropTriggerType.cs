@@ -1,0 +1,5 @@
+public enum PropTriggerType
+{
+    TAP,
+    Collision,
+}

@@ -1,0 +1,8 @@
+public enum RemovableBodyPart
+{
+    Head,
+    FrontArm,
+    BackArm,
+    FrontLeg,
+    BackLeg,
+}

@@ -1,0 +1,7 @@
+public enum RoutePointType
+{
+    NGPoint,
+    EnemyStartPoint,
+    CameraStartPoint,
+    EnemyAttackPoint,
+}

@@ -1,0 +1,4 @@
+public enum SurvivorType
+{
+    NORMAL_SURVIVOR,
+}

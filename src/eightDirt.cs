@@ -1,0 +1,12 @@
+/// <summary>Eight walking directions.</summary>
+public enum eightDirt
+{
+    forward,
+    upperForward,
+    up,
+    upperBack,
+    back,
+    bottomBack,
+    down,
+    bottomForward,
+}
