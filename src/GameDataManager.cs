@@ -628,7 +628,7 @@ public class GameDataManager : UnityAllScenesSingleton<GameDataManager>
                 returnID = weapon.WeaponID;
             }
         }
-        return 0;
+        return returnID;
     }
 
     public UserLevel GetUserLevel()
@@ -933,7 +933,7 @@ public class GameDataManager : UnityAllScenesSingleton<GameDataManager>
             }
         }
 
-        OBTETIA_Debug.Log("UserGroup+1:" + selfData.UserGroup + 1);
+        OBTETIA_Debug.Log("UserGroup+1:" + (selfData.UserGroup + 1));
     }
 
     public int GetUserGroup()

@@ -199,7 +199,7 @@ public class K98Bullet : BulletBase
         {
             currPartcount = (int)EnemyPart.LEFT_FOOT;
         }
-        else if (currName.Contains("Crotch") || currName.Contains("Chest") || currName.Contains("croth") || currName.Contains("chest") || currName.Contains("Belly") || currName.Contains("belly") || currName.Contains("Chin") || currName.Contains("chin") || currName.Contains("Torso") || currName.Contains("torso"))
+        else if (currName.Contains("Crotch") || currName.Contains("Chest") || currName.Contains("crotch") || currName.Contains("chest") || currName.Contains("Belly") || currName.Contains("belly") || currName.Contains("Chin") || currName.Contains("chin") || currName.Contains("Torso") || currName.Contains("torso"))
         {
             currPartcount = (int)EnemyPart.BODY;
         }

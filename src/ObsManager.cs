@@ -57,7 +57,7 @@ public class ObsManager : MonoBehaviour {
         // Linear search that returns null when nothing matches.
         foreach (SimpleObs obs in _obss)
         {
-            if (obs.ID == ID)
+            if (obs.ObsID == ID)
             {
                 return obs;
             }

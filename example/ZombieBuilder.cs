@@ -1,0 +1,158 @@
+using System;
+using UnityEngine;
+using Spine.Unity;
+
+/// <summary>
+/// The enemy prefabs the Unity project keeps under Resources/Enemy, and the game scene's enemy and
+/// particle managers. Every enemy type is a runner zombie with blank placeholder art.
+/// </summary>
+public static class ZombieBuilder
+{
+    public static void Register()
+    {
+        using (EngineHost.PrefabScope())
+        {
+            GameObject bloodSpray = new GameObject("BloodSpray");
+            bloodSpray.AddComponent<ParticleSystem>();
+
+            SkeletonDataAsset skeletonData = new SkeletonDataAsset();
+            skeletonData.AddAnimation("Run", 1f);
+            skeletonData.AddAnimation("Down", 1f);
+            skeletonData.AddAnimation("Attack1", 1f);
+            // The swing lands halfway through the attack.
+            skeletonData.AddAnimation("Attack2", 1f, ("Event_Att", 0.5f));
+            skeletonData.AddAnimation("Death_Head", 1f);
+            skeletonData.AddAnimation("Death_Normal", 1f);
+            skeletonData.AddAnimation("Death_BoomBack", 1f);
+            skeletonData.AddAnimation("Death_BoomFront", 1f);
+            skeletonData.AddAnimation("Burning", 1f);
+
+            foreach (EnemyType type in Enum.GetValues(typeof(EnemyType)))
+            {
+                EngineHost.RegisterPrefab("Enemy/" + type, BuildZombie(type.ToString(), skeletonData, bloodSpray));
+            }
+
+            EngineHost.RegisterPrefab(GameUIManager.WaveSliderItemPath, BuildWaveSliderItem());
+            EngineHost.RegisterPrefab(GameUIManager.SettlementPath, BuildSettlement());
+        }
+    }
+
+    public static void AddSceneObjects()
+    {
+        new GameObject("EnemyManager").AddComponent<EnemyManager>();
+        new GameObject("ParticlesManager").AddComponent<ParticlesManager>();
+    }
+
+    /// <summary>
+    /// A zombie standing with its feet at its origin, about 2 units tall, facing left.
+    /// </summary>
+    private static GameObject BuildZombie(string name, SkeletonDataAsset skeletonData, GameObject bloodSpray)
+    {
+        GameObject root = new GameObject(name);
+        SkeletonAnimation skeleton = root.AddComponent<SkeletonAnimation>();
+        skeleton.skeletonDataAsset = skeletonData;
+        RunnerZombie zombie = root.AddComponent<RunnerZombie>();
+
+        zombie.WeightCenter = Child(root, "WeightCenter", 0f, 1f).transform;
+        zombie.FootPoint = Child(root, "FootPoint", 0f, 0f).transform;
+        zombie.HeadPoint = Child(root, "HeadPoint", 0f, 2f).transform;
+
+        Part(root, zombie, "Head", 0f, 1.75f, 0.5f, 0.5f);
+        Part(root, zombie, "Body", 0f, 1.1f, 0.6f, 0.8f);
+        Part(root, zombie, "LeftArm", -0.4f, 1.1f, 0.2f, 0.7f);
+        Part(root, zombie, "RightArm", 0.4f, 1.1f, 0.2f, 0.7f);
+        Part(root, zombie, "LeftLeg", -0.15f, 0.35f, 0.25f, 0.7f);
+        Part(root, zombie, "RightLeg", 0.15f, 0.35f, 0.25f, 0.7f);
+
+        // The sprite pieces the ragdoll works on; the arms are the ones a shot can knock off.
+        GameObject visual = Child(root, "Visual", 0f, 0f);
+        zombie.WeightPart = Sprite(visual, "Torso", 0f, 1.1f);
+        Sprite(visual, "Head", 0f, 1.75f);
+        Sprite(Sprite(visual, "ArmFront", 0.4f, 1.3f), "ElFront", 0.4f, 0.9f);
+        Sprite(Sprite(visual, "ArmBack", -0.4f, 1.3f), "ElBack", -0.4f, 0.9f);
+        Sprite(Sprite(visual, "LegFront", 0.15f, 0.55f), "ShinFront", 0.15f, 0.2f);
+        Sprite(Sprite(visual, "LegBack", -0.15f, 0.55f), "ShinBack", -0.15f, 0.2f);
+
+        // The ragdoll stays inactive: its pieces only leave it when an arm is knocked off.
+        GameObject ragdollGo = Child(root, "Ragdoll", 0f, 0f);
+        ragdollGo.SetActive(false);
+        Ragdoll ragdoll = ragdollGo.AddComponent<Ragdoll>();
+        ragdoll.target = visual;
+        ragdoll.BloodSpray = bloodSpray;
+        Sprite(ragdollGo, "ArmFront", 0.4f, 1.3f);
+        Sprite(ragdollGo, "ArmBack", -0.4f, 1.3f);
+        Piece(ragdollGo, "ElFront", 0.4f, 0.9f);
+        Piece(ragdollGo, "ElBack", -0.4f, 0.9f);
+        zombie.ragdoll = ragdoll;
+
+        return root;
+    }
+
+    /// <summary>
+    /// One wave's piece of the wave bar: the fill, its background and the flag line that rises to
+    /// its target when the wave is done.
+    /// </summary>
+    private static GameObject BuildWaveSliderItem()
+    {
+        GameObject root = new GameObject("GameWaveSliderItem");
+        GameWaveSliderItem item = root.AddComponent<GameWaveSliderItem>();
+        item.Slider = Child(root, "Slider", 0f, 0f);
+        item.Slider.AddComponent<UnityEngine.UI.Image>();
+        item.BG = Child(root, "BG", 0f, 0f);
+        item.BG.AddComponent<UnityEngine.UI.Image>();
+        item.AreaLine = Child(root, "AreaLine", 0f, 0f);
+        item.TargetPos = Child(root, "TargetPos", 0f, 0.5f).transform;
+        return root;
+    }
+
+    /// <summary>
+    /// The settlement screen: an animator over three items, one per star, whose stars start hidden.
+    /// </summary>
+    private static GameObject BuildSettlement()
+    {
+        GameObject root = new GameObject("Settlement");
+        root.AddComponent<Animator>();
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject go = Child(root, "SettlementItem" + (i + 1), i - 1f, 0f);
+            SettlementItem item = go.AddComponent<SettlementItem>();
+            item.Circle = Child(go, "Circle", 0f, 0f).transform;
+            item.Stars = Child(go, "Stars", 0f, 0f);
+            item.LeftStar = Child(item.Stars, "LeftStar", -0.3f, 0f);
+            item.MidStar = Child(item.Stars, "MidStar", 0f, 0.2f);
+            item.RightStar = Child(item.Stars, "RightStar", 0.3f, 0f);
+            item.Stars.SetActive(false);
+        }
+        return root;
+    }
+
+    private static GameObject Child(GameObject parent, string name, float x, float y)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.transform.localPosition = new Vector3(x, y, 0f);
+        return go;
+    }
+
+    private static void Part(GameObject root, EnemyBase owner, string name, float x, float y, float width, float height)
+    {
+        GameObject go = Child(root, name, x, y);
+        go.layer = (int)Layers.ENEMY;
+        go.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+        go.AddComponent<ZombieController>().owner = owner;
+    }
+
+    private static GameObject Sprite(GameObject parent, string name, float x, float y)
+    {
+        GameObject go = Child(parent, name, x, y);
+        go.AddComponent<SpriteRenderer>();
+        return go;
+    }
+
+    private static void Piece(GameObject ragdoll, string name, float x, float y)
+    {
+        GameObject go = Sprite(ragdoll, name, x, y);
+        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<HingeJoint2D>();
+    }
+}

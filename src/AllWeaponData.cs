@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The contents of StreamingAssets/weaponData.json.
+/// </summary>
+[System.Serializable]
+public class AllWeaponData
+{
+    public List<WeaponData> Weapons = new List<WeaponData>();
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on each one-shot sound object. Init registers the object's AudioSource with
+/// MyAudioManager, so a later volume change reaches it.
+/// </summary>
+public class AudioPart : MonoBehaviour
+{
+    public void Init()
+    {
+        MyAudioManager.Instance.AddGlobalAudioSource(GetComponent<AudioSource>());
+    }
+}

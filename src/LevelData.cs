@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace AW.Protobuf
+{
+    /// <summary>
+    /// One level: its prefab ("Level/" + SceneID + ABID), ambience, enemy HP factor, waves,
+    /// survivors, prop flags (by prop pointer ID) and event strings (see
+    /// GameDataManager.LevelEventAnalysis).
+    /// </summary>
+    public class LevelData
+    {
+        public string SceneID = string.Empty;
+        public string ABID = string.Empty;
+        public string Ambient = string.Empty;
+        public float LevelHPRate = 1;
+        public List<WaveData> Waves = new List<WaveData>();
+        public List<SurvivorData> Survivors = new List<SurvivorData>();
+        public List<bool> PropActive = new List<bool>();
+        public List<string> LevelEvents = new List<string>();
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Resources/Framework/weaponData.asset: the weapons' pictures by weapon ID.
+/// </summary>
+public class WeaponDataAssetList : ScriptableObject
+{
+    public List<WeaponDataAsset> weaponDataList = new List<WeaponDataAsset>();
+}

@@ -1,0 +1,49 @@
+// Part of the Unity engine stand-in: UnityEngine.Application (paths beside the built program).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class Application
+    {
+        // GAME_PERSISTENT_DATA_PATH when set (read at each access), else <program folder>/PersistentData.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(path))
+                {
+                    path = Path.Combine(BaseDirectory, "PersistentData");
+                }
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static string dataPath
+        {
+            get { return Path.Combine(BaseDirectory, "Assets"); }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return dataPath + "/StreamingAssets"; }
+        }
+
+        public static string identifier
+        {
+            get { return "com.example.zombiegame"; }
+        }
+
+        public static void Quit()
+        {
+            Debug.Log("Application.Quit");
+        }
+
+        private static string BaseDirectory
+        {
+            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
+        }
+    }
+}

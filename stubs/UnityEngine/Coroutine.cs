@@ -1,0 +1,23 @@
+// Part of the Unity engine stand-in: UnityEngine.Coroutine, a running coroutine (also a yield instruction).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour m_Owner;
+        internal IEnumerator m_Root;
+        // Nested IEnumerators yielded by the routine run on top of it.
+        internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+        internal object m_Wait;
+        internal long m_WaitFrame;
+        internal bool m_WaitBeforeEndOfFrame;
+        internal double m_WaitUntil;
+        internal bool m_Done;
+
+        internal Coroutine()
+        {
+        }
+    }
+}

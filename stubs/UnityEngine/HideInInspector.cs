@@ -1,0 +1,10 @@
+// Part of the Unity engine stand-in: UnityEngine.HideInInspector (an editor hint; no effect here).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+}

@@ -1,0 +1,16 @@
+// Part of the Unity engine stand-in: UnityEngine.TooltipAttribute (an editor hint; no effect here).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : Attribute
+    {
+        public readonly string tooltip;
+
+        public TooltipAttribute(string tooltip)
+        {
+            this.tooltip = tooltip;
+        }
+    }
+}

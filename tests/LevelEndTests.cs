@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class LevelEndTests
+{
+    private static void KillAll()
+    {
+        foreach (EnemyBase e in EnemyManager.Instance.FindEnemys(Vector3.zero, 100))
+        {
+            e.GetHit(EnemyPart.HEAD, 1000, e.transform.position, Vector3.zero, 0, DamageType.buttle);
+        }
+    }
+
+    private static bool InShop()
+    {
+        return EngineHost.ActiveSceneIndex == (int)SceneIndex.MenuScene && UIManager.Instance.ShopMenu.gameObject.active;
+    }
+
+    [Fact]
+    public void WonLevelRaisesMaxLevelCountStoresStarsAndReturnsToTheShop()
+    {
+        WaveTests.Enter(true);
+        GameDataManager data = GameDataManager.Instance;
+        Assert.Equal(0, data.GetMaxLevelCount());
+        Assert.True(EngineHost.StepUntil(() => { KillAll(); return GameUIManager.Instance.GetComponentInChildren<SettlementItem>() != null; }, 20));
+        Assert.Equal(5, EnemyManager.Instance.ProductCount);
+        Assert.Equal(1, data.GetMaxLevelCount());
+        // The survivor kept all its HP: three stars, each shown.
+        Assert.Equal(3, data.SelfData.LevelGradeList[0]);
+        Assert.All(GameUIManager.Instance.GetComponentsInChildren<SettlementItem>(), s => Assert.True(s.Stars.active));
+
+        Assert.True(EngineHost.StepUntil(InShop, 5));
+        Assert.True(GameManager.Instance.HasReturnFormGameScene);
+        Assert.False(GameManager.Instance.userFaultBefore);
+    }
+
+    [Fact]
+    public void LostLevelCountsAFaultAndReturnsToTheShop()
+    {
+        WaveTests.Enter(true);
+        Assert.Equal(0, UserLevelManager.Instance.GetFaultCount());
+        Assert.Equal(1, EnemyManager.Instance.CurrWave);
+        SurvivorMananger.Instance.Survivors[0].GetHit(100);
+        Assert.True(EngineHost.StepUntil(InShop, 5));
+        Assert.True(UserLevelManager.Instance.GetFaultCount() > 0);
+        Assert.True(GameManager.Instance.userFaultBefore);
+        Assert.Equal(0, GameDataManager.Instance.GetMaxLevelCount());
+        Assert.True(GameManager.Instance.HasReturnFormGameScene);
+    }
+
+    [Fact]
+    public void LevelEventsRunAtTheirEnemyCount()
+    {
+        // Level 1: a scene trigger (type 1, value "1", 0.5 s) after the first enemy, and the
+        // survivor sent to point 3 (x -2) after the second.
+        WaveTests.Enter(false);
+        List<SceneTriggerEvent> triggers = new List<SceneTriggerEvent>();
+        GameManager.Instance.SceneTriggerEventHandler += (e, ste) => triggers.Add(ste);
+        SurvivorBase survivor = SurvivorMananger.Instance.Survivors[0];
+        EnemyManager.Instance.enabled = true;
+
+        Assert.Empty(triggers);
+        Assert.True(EngineHost.StepUntil(() => EnemyManager.Instance.ProductCount == 1, 1));
+        Assert.Single(triggers);
+        Assert.Equal(1, triggers[0].type);
+        Assert.Equal("1", triggers[0].value);
+        Assert.Equal(0.5f, triggers[0].delayedTime);
+
+        Assert.True(EngineHost.StepUntil(() => EnemyManager.Instance.ProductCount == 2, 3));
+        Assert.True(survivor.transform.position.x > 0);
+        EngineHost.StepSeconds(3);
+        Assert.True(survivor.transform.position.x < 0);
+        Assert.Single(triggers);
+    }
+}

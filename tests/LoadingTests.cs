@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class LoadingTests
+{
+    static T AudioField<T>(string name)
+    {
+        return (T)typeof(MyAudioManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyAudioManager.Instance);
+    }
+
+    /// <summary>Starts a level from the menu's loading screen and steps until the loading scene runs.</summary>
+    static void StartLevel(int level)
+    {
+        TestWorld.Boot();
+        UIManager.Instance.ResourceLoadingMenu.Level = level;
+        UIManager.Instance.ChangeUI(UIIndex.ResourceLoadingMenu);
+        Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveSceneIndex == (int)SceneIndex.LoadingScene, 2));
+        EngineHost.Step();
+    }
+
+    [Fact]
+    public void TheBarRisesAndTheGameSceneFollowsOnceItReaches0969()
+    {
+        StartLevel(1);
+        LoadingBLoodPar bar = GameObject.Find("LevelLoading").GetComponent<LevelLoadingView>().SliderItem;
+        float last = 0;
+        while (EngineHost.ActiveSceneIndex == (int)SceneIndex.LoadingScene && Time.realtimeSinceStartup < 20)
+        {
+            Assert.True(bar.process >= last);
+            last = bar.process;
+            EngineHost.Step();
+        }
+        Assert.Equal((int)SceneIndex.GameScene, EngineHost.ActiveSceneIndex);
+        Assert.InRange(last, 0.969f, 1f);
+
+        // Each enemy type of the level was loaded once: asking again needs no load.
+        List<int> enemies = GameDataManager.Instance.GetLevelEnemyList();
+        Assert.Empty(GameResourcesManager.Instance.RequestEnemyLoad(enemies));
+    }
+
+    [Fact]
+    public void LoadingPlaysItsMusicAndPreloadsTheLevelsMusicAndAmbience()
+    {
+        StartLevel(2);
+        AudioSource bgm = AudioField<AudioSource>("bgmPlayer");
+        Assert.Same(MyAudioManager.Instance.GetClip(AudioName.Loading), bgm.clip);
+        Assert.True(bgm.isPlaying);
+        Dictionary<string, AudioClip> clips = AudioField<Dictionary<string, AudioClip>>("audioClipDict");
+        Assert.True(EngineHost.StepUntil(() => clips.ContainsKey("A_Rain_2"), 5));
+        Assert.True(clips.ContainsKey("GameScene1_BGM") && clips.ContainsKey("A_Rain"));
+
+        // Level 1 has no ambience: nothing more is loaded for it.
+        int count = clips.Count;
+        GameDataManager.Instance.SetCurrChooseLevel(1);
+        MyAudioManager.Instance.LoadBGM();
+        Assert.Equal(count, clips.Count);
+    }
+
+    [Fact]
+    public void StopAndResumeTheBackgroundPlayersAndVolumeReachesEachSound()
+    {
+        TestWorld.Boot();
+        MyAudioManager audio = MyAudioManager.Instance;
+        audio.ChangeBGM("GameScene1_BGM");
+        audio.ChangeBGA("A_Rain");
+        audio.ChangeBGA2("A_Rain_2");
+        AudioSource[] players = { AudioField<AudioSource>("bgmPlayer"), AudioField<AudioSource>("bgaPlayer"), AudioField<AudioSource>("bgaPlayer2") };
+        audio.StopAllBGMBGA();
+        Assert.All(players, p => Assert.False(p.isPlaying));
+        audio.ResumeBGM();
+        audio.ResumeBGA();
+        Assert.All(players, p => Assert.True(p.isPlaying));
+
+        AudioSource sound = audio.Play(AudioName.BigBoom, GameManager.Instance.transform, 1f, false, true);
+        audio.SetVolume(0.5f);
+        Assert.Equal(0.5f, sound.volume);
+    }
+}

@@ -1,0 +1,558 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class PropTests : System.IDisposable
+{
+    // SceneTrigger.OnDestroy asks GameManager.Instance; when EngineHost.Reset destroys the boot
+    // object first, that makes a GameManager which outlives the reset. So the triggers go while
+    // GameManager still lives.
+    public void Dispose()
+    {
+        foreach (SceneTrigger trigger in Object.FindObjectsOfType<SceneTrigger>())
+        {
+            Object.DestroyImmediate(trigger.gameObject);
+        }
+    }
+
+    // The level in the game scene with its props placed (PropBuilder's pointers: 0 mine (8.5, 0),
+    // 1 barrel (7, 0), 2 plank (5.5, 0), 3 rock hanging at (4, 4), 4 mine (3, 0), 5 barrel (1, 0),
+    // 6 and 7 signs); the waves run only when asked.
+    private static void Enter(int level = 1, bool waves = false, System.Action beforeScene = null)
+    {
+        TestWorld.Boot();
+        if (beforeScene != null)
+        {
+            beforeScene();
+        }
+        GameDataManager.Instance.SetCurrChooseLevel(level);
+        GameResourcesManager resources = UnityAllScenesSingleton<GameResourcesManager>.Instance;
+        resources.SetLevelGo(Resources.Load("Level/1A"));
+        resources.SetSurvivorGo(Resources.Load("SurvivorSelf/VinnieMcClane"));
+        EngineHost.LoadScene((int)SceneIndex.GameScene);
+        EnemyManager.Instance.enabled = waves;
+        EngineHost.Step(2);
+    }
+
+    private static T Prop<T>(int pointerId) where T : PropBase
+    {
+        return (T)PropManager.Instance.GetPropPoint(pointerId).GetProp;
+    }
+
+    // A level-1 zombie of the given HP standing at x.
+    private static EnemyBase Zombie(float x, int maxHp = 30)
+    {
+        EnemyManager.Instance.ProductEnemy(new ItemData { routeIndex = 1, startIndex = 0, type = 1 }, new EnemyData(1) { MaxHp = maxHp });
+        EnemyBase zombie = EnemyManager.Instance.FindEnemys(new Vector3(10, 1, 0), 0.01f)[0];
+        zombie.transform.position = new Vector3(x, 0, 0);
+        return zombie;
+    }
+
+    // One frame pressed and one released at a world point.
+    private static void Tap(Vector3 world)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(world);
+        EngineHost.SetTouch(true, screen);
+        EngineHost.Step();
+        EngineHost.SetTouch(false, screen);
+        EngineHost.Step();
+    }
+
+    private static GameObject Box(string name, Vector3 pos, Vector2 size, int layer, bool trigger = false)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = pos;
+        go.layer = layer;
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.size = size;
+        box.isTrigger = trigger;
+        return go;
+    }
+
+    private static GameObject Child(GameObject parent, string name, float x, float y, bool sprite = false)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.transform.localPosition = new Vector3(x, y, 0);
+        if (sprite)
+        {
+            go.AddComponent<SpriteRenderer>();
+        }
+        return go;
+    }
+
+    private static bool Exploded(OilBarrel barrel)
+    {
+        return !barrel.OilbarrelSelf.activeSelf;
+    }
+
+    [Fact]
+    public void OneTapSetsOffOneBarrelAndTheNextTouchTheNext()
+    {
+        Enter();
+        OilBarrel first = Prop<OilBarrel>(1);
+        OilBarrel second = Object.Instantiate(Resources.Load<GameObject>("Prop/OILBARREL")).GetComponent<OilBarrel>();
+        second.transform.position = first.transform.position;
+        EngineHost.Step();
+
+        Tap(first.transform.position + new Vector3(0, 0.7f, 0));
+        Assert.Equal(1, new[] { first, second }.Count(Exploded));
+        Assert.Equal(1, GameUIManager.Instance.TapPropCount);
+
+        Tap(first.transform.position + new Vector3(0, 0.7f, 0));
+        Assert.True(Exploded(first) && Exploded(second));
+        Assert.Equal(2, GameUIManager.Instance.TapPropCount);
+    }
+
+    [Fact]
+    public void FourBulletHitsBlowTheBarrelUpOverEnemiesPropsAndBodiesInRange()
+    {
+        Enter();
+        OilBarrel barrel = Prop<OilBarrel>(1);
+        EnemyBase near = Zombie(8f);
+        EnemyBase far = Zombie(-1f);
+        LandMine mine = Prop<LandMine>(0);
+        Rigidbody2D body = Box("Crate", new Vector3(6f, 2.5f, 0), Vector2.one, (int)Layers.PROP).AddComponent<Rigidbody2D>();
+        body.gravityScale = 0;
+
+        for (int i = 0; i < 3; i++)
+        {
+            barrel.GetHit(0);
+        }
+        Assert.False(Exploded(barrel));
+        barrel.GetHit(0);
+
+        Assert.True(Exploded(barrel));
+        Assert.True(near.IsDeath);
+        Assert.False(far.IsDeath);
+        // The mine 1.5 away takes a hit (HP 1) and goes off too.
+        Assert.True(mine.Explosion.activeSelf);
+        Assert.True(body.velocity.x < 0 && body.velocity.y > 0);
+        Rigidbody2D[] pieces = barrel.Pieces.GetComponentsInChildren<Rigidbody2D>();
+        Assert.Equal(3, pieces.Length);
+        Assert.All(pieces, p => Assert.True(Vector2.Dot(p.velocity, p.transform.position - barrel.transform.position) > 0));
+
+        EngineHost.StepSeconds(30.1f);
+        Assert.All(pieces, p => Assert.True(p == null));
+    }
+
+    [Fact]
+    public void BarrelDamageIsItsBaseTimesTheLevelHPRate()
+    {
+        Enter(3); // LevelHPRate 1.5: 680 * 1.5 = 1020 damage, and an enemy of MaxHp n has n * 1.5
+        EnemyBase exact = Zombie(6f, 680);
+        EnemyBase tougher = Zombie(5.5f, 681);
+        Prop<OilBarrel>(1).GetHit(0, DamageType.boom);
+        Assert.True(exact.IsDeath);
+        Assert.False(tougher.IsDeath);
+    }
+
+    [Fact]
+    public void LandMineGoesOffOnceForLayer11()
+    {
+        Enter();
+        LandMine mine = Prop<LandMine>(0);
+        EnemyBase first = Zombie(9f);
+        Box("Walker", new Vector3(8.5f, 0.5f, 0), Vector2.one, 10, true);
+        EngineHost.Step();
+        Assert.False(mine.Explosion.activeSelf);
+
+        Box("Foot", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
+        EngineHost.Step();
+        Assert.True(mine.Explosion.activeSelf);
+        Assert.True(first.IsDeath);
+
+        EnemyBase second = Zombie(9f);
+        Box("Foot2", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
+        EngineHost.Step();
+        Assert.False(second.IsDeath);
+        EngineHost.StepSeconds(5f);
+        Assert.True(mine == null);
+    }
+
+    [Fact]
+    public void IceMineDamageIs50TimesTheLevelHPRate()
+    {
+        Enter(3, false, () => Resources.Load<GameObject>("Prop/LANDMINE").GetComponentInChildren<LandMine>(true).isIce = true);
+        EnemyBase exact = Zombie(8.3f, 50);
+        EnemyBase tougher = Zombie(8.7f, 51);
+        Prop<LandMine>(0).Active();
+        Assert.True(exact.IsDeath);
+        Assert.False(tougher.IsDeath);
+    }
+
+    // A parachute mine as the Unity prefab holds it: a holder over the mine, which is its own
+    // LandMineSelf (body, collider, sprite), with its parachute, lights, explosion and feet.
+    private static ParachuteLandMine ParachuteMine(Vector3 pos)
+    {
+        GameObject holder;
+        using (EngineHost.PrefabScope())
+        {
+            holder = new GameObject("ParachuteLandMine");
+            holder.transform.position = pos;
+            GameObject self = Child(holder, "Mine", 0, 0, true);
+            self.layer = (int)Layers.PROP;
+            self.AddComponent<Rigidbody2D>();
+            self.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.3f);
+            ParachuteLandMine mine = self.AddComponent<ParachuteLandMine>();
+            mine.LandMineSelf = self;
+            mine.Parachute = Child(self, "Parachute", 0, 1);
+            mine.Parachute.AddComponent<Animator>();
+            mine.Light = Child(self, "Light", 0, 0.2f, true);
+            mine.BigLight = Child(self, "BigLight", 0, 0.2f, true);
+            mine.Explosion = Child(self, "Explosion", 0, 0);
+            mine.Explosion.SetActive(false);
+            mine.LeftPoint = Child(self, "LeftPoint", -0.4f, -0.15f).transform;
+            mine.RightPoint = Child(self, "RightPoint", 0.4f, -0.15f).transform;
+            mine.BoomPoint = self.transform;
+        }
+        return Object.Instantiate(holder).GetComponentInChildren<ParachuteLandMine>();
+    }
+
+    private static ParachuteOilbarrel ParachuteBarrel(Vector3 pos)
+    {
+        GameObject root;
+        using (EngineHost.PrefabScope())
+        {
+            root = Box("ParachuteOilbarrel", pos, new Vector2(1, 1.4f), (int)Layers.PROP, true);
+            root.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.7f);
+            ParachuteOilbarrel barrel = root.AddComponent<ParachuteOilbarrel>();
+            barrel.OilbarrelSelf = Child(root, "OilbarrelSelf", 0, 0.7f, true);
+            barrel.ConventionalExplosion = Child(root, "ConventionalExplosion", 0, 0.7f);
+            barrel.ConventionalExplosion.SetActive(false);
+            barrel.Pieces = Child(root, "Pieces", 0, 0);
+            barrel.Parachute = Child(root, "Parachute", 0, 2);
+            barrel.Parachute.AddComponent<Animator>();
+            barrel.LeftPoint = Child(root, "LeftPoint", -0.5f, 0).transform;
+            barrel.RightPoint = Child(root, "RightPoint", 0.5f, 0).transform;
+            barrel.BoomPoint = barrel.OilbarrelSelf.transform;
+        }
+        return Object.Instantiate(root).GetComponent<ParachuteOilbarrel>();
+    }
+
+    [Theory]
+    [InlineData(8)]
+    [InlineData(12)]
+    public void ParachuteMineFallsAtItsSpeedAndArmsOnceLanded(int groundLayer)
+    {
+        Enter();
+        Box("Ground", new Vector3(30, -0.5f, 0), new Vector2(4, 1), groundLayer);
+        ParachuteLandMine mine = ParachuteMine(new Vector3(30, 5, 0));
+        EngineHost.Step();
+        float y = mine.transform.position.y;
+        EngineHost.StepSeconds(0.5f);
+        Assert.Equal(y - 1.8f * 0.5f, mine.transform.position.y, 3);
+
+        GameObject early = Box("Foot", mine.transform.position, Vector2.one, 11, true);
+        EngineHost.Step();
+        Object.Destroy(early);
+        Assert.False(mine.Explosion.activeSelf);
+
+        Assert.True(EngineHost.StepUntil(() => mine.GetComponent<Collider2D>().enabled, 3));
+        Assert.InRange(mine.transform.position.y, 1f, 1.7f);
+        Box("Foot", mine.transform.position, Vector2.one, 11, true);
+        EngineHost.Step();
+        Assert.True(mine.Explosion.activeSelf);
+    }
+
+    [Fact]
+    public void ParachuteBarrelLandsAndStaysTappable()
+    {
+        Enter();
+        Box("Ledge", new Vector3(-7.5f, 1.5f, 0), new Vector2(2, 1), 9);
+        ParachuteOilbarrel barrel = ParachuteBarrel(new Vector3(-7.5f, 4.5f, 0));
+        EngineHost.Step();
+        float y = barrel.transform.position.y;
+        EngineHost.StepSeconds(0.5f);
+        Assert.Equal(y - 0.9f, barrel.transform.position.y, 3);
+
+        EngineHost.StepSeconds(2f);
+        Assert.InRange(barrel.transform.position.y, 2f, 2.2f);
+        Assert.True(barrel.Parachute == null);
+        Tap(barrel.transform.position + new Vector3(0, 0.7f, 0));
+        Assert.False(barrel.OilbarrelSelf.activeSelf);
+        Assert.True(barrel.ConventionalExplosion.activeSelf);
+    }
+
+    private static FallRock Rock(float x, float y)
+    {
+        FallRock rock = Object.Instantiate(Resources.Load<GameObject>("Prop/TapFallBall")).GetComponent<FallRock>();
+        rock.transform.position = new Vector3(x, y, 0);
+        return rock;
+    }
+
+    [Fact]
+    public void TappedRockCrushesEachEnemyOnceWhileItMovesAndDisarmsAtRest()
+    {
+        Enter();
+        FallRock rock = Rock(-8, 4);
+        EngineHost.Step();
+        Rigidbody2D ball = rock.Ball.GetComponent<Rigidbody2D>();
+        EnemyBase weak = Zombie(-7.7f, 999);
+        EnemyBase tough = Zombie(-7.7f, 1001);
+
+        Tap(rock.transform.position);
+        Assert.Equal(2f, ball.gravityScale);
+        Assert.True(EngineHost.StepUntil(() => ball.velocity.y == 0, 2));
+        Assert.True(weak.IsDeath);
+        Assert.False(tough.IsDeath);
+
+        ball.velocity = Vector2.zero;
+        EngineHost.Step();
+        EnemyBase atRest = Zombie(rock.Ball.transform.position.x);
+        EngineHost.Step();
+        ball.velocity = new Vector2(3, 0);
+        EnemyBase afterwards = Zombie(rock.Ball.transform.position.x + 1);
+        EngineHost.Step(3);
+        Assert.False(atRest.IsDeath);
+        Assert.False(afterwards.IsDeath);
+    }
+
+    [Fact]
+    public void LandingRockShocksACollisionRockDownWhichTapsCannotDrop()
+    {
+        Enter();
+        FallRock tapRock = Rock(-8, 4);
+        FallRock collisionRock = Rock(-6, 2.5f);
+        collisionRock.triggerType = PropTriggerType.Collision;
+        EngineHost.Step();
+        Rigidbody2D ball = collisionRock.Ball.GetComponent<Rigidbody2D>();
+
+        Tap(collisionRock.transform.position);
+        collisionRock.GetHit(0, DamageType.boom);
+        Assert.Equal(0f, ball.gravityScale);
+
+        Tap(tapRock.transform.position);
+        Assert.True(EngineHost.StepUntil(() => ball.gravityScale == 2f, 2));
+        Assert.False(collisionRock.CatchPoint.activeSelf);
+    }
+
+    [Fact]
+    public void Layer21BreaksThePlankIntoPiecesPushedAwayFromTheHitter()
+    {
+        Enter();
+        Plank plank = Prop<Plank>(2);
+        Box("Hitter", new Vector3(5f, 0.75f, 0), new Vector2(0.5f, 0.5f), 21, true).AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        EngineHost.Step();
+        Assert.False(plank.HideGO[0].activeSelf);
+        Rigidbody2D[] pieces = plank.Clip.GetComponentsInChildren<Rigidbody2D>();
+        Assert.Equal(3, pieces.Length);
+        Assert.All(pieces, p => Assert.True(p.velocity.x > 0));
+    }
+
+    [Fact]
+    public void HitsBreakThePlankIntoWoodFragments()
+    {
+        Enter();
+        Plank plank = Prop<Plank>(2);
+        plank.GetHit(0);
+        Assert.Empty(PropManager.Instance.GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Wood")));
+        plank.GetHit(0);
+        Assert.Equal(16, PropManager.Instance.GetComponentsInChildren<Transform>().Count(t => t.name.StartsWith("Wood")));
+        Assert.False(plank.Lights[0].activeSelf);
+    }
+
+    private static EnemyBase Rider(Vector3 pos)
+    {
+        GameObject go = new GameObject("Rider");
+        go.transform.position = pos;
+        EnemyBase enemy = go.AddComponent<EnemyBase>();
+        Child(go, "Body", 0, 0).AddComponent<BoxCollider2D>().gameObject.AddComponent<ZombieController>().owner = enemy;
+        return enemy;
+    }
+
+    [Fact]
+    public void CranePlatformCatchesAtItsStartCarriesToAStationAndIsCalledBackEmpty()
+    {
+        Enter();
+        GameObject root = new GameObject("Crane");
+        MovingCranePlatform crane = root.AddComponent<MovingCranePlatform>();
+        crane.Anima = root.AddComponent<Animator>();
+        crane.NeedLoopAudio = false;
+        crane.Speed = 4;
+        crane.MaxCatchedCount = 2;
+        crane.StartPoint = Child(root, "Start", 30, 10).transform;
+        crane.AllPoints = new[] { Child(root, "A", 34, 10).transform, Child(root, "B", 38, 10).transform };
+        crane.StationPoints = new[] { crane.AllPoints[1] };
+        GameObject platform = Child(root, "Platform", 30, 10);
+        platform.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        crane.Platform = platform.transform;
+        crane.CatchArea = Child(platform, "CatchArea", 0, 0.5f).AddComponent<BoxCollider2D>();
+        crane.CatchArea.isTrigger = true;
+        crane.CatchArea.size = new Vector2(2, 1);
+        crane.CollisionArea = Child(platform, "CollisionArea", 0, 0).AddComponent<BoxCollider2D>();
+        crane.CollisionArea.size = new Vector2(2, 0.2f);
+        EngineHost.Step();
+
+        crane.CallTexi();
+        Assert.True(EngineHost.StepUntil(() => crane.CanCatched, 2));
+        EnemyBase[] riders = { Rider(new Vector3(30, 10.5f)), Rider(new Vector3(30.2f, 10.5f)), Rider(new Vector3(29.8f, 10.5f)) };
+        EngineHost.Step();
+        Assert.Equal(2, riders.Count(r => r.transform.parent == crane.Platform));
+        EnemyBase left = riders.Single(r => r.transform.parent == null);
+
+        crane.CallTexi(); // not empty: goes on
+        Assert.True(EngineHost.StepUntil(() => crane.Platform.position.x >= 33.99f, 5));
+        EngineHost.StepSeconds(1f);
+        Assert.Equal(34f, crane.Platform.position.x, 2);
+        Assert.True(EngineHost.StepUntil(() => crane.Arrived, 5));
+        Assert.Equal(38f, crane.Platform.position.x, 2);
+        Assert.All(riders, r => Assert.Null(r.transform.parent));
+        Assert.All(riders.Where(r => r != left), r => Assert.InRange(r.transform.position.x, 37.4f, 38.6f));
+
+        crane.CallTexi(); // empty: back to its start
+        Assert.True(EngineHost.StepUntil(() => crane.CanCatched, 10));
+        Assert.Equal(30f, crane.Platform.position.x, 2);
+    }
+
+    [Fact]
+    public void PoliceWagonSetsUpItsEnemyStartPointAndOpensItsDoorOnce()
+    {
+        Enter();
+        GameObject prefab;
+        using (EngineHost.PrefabScope())
+        {
+            prefab = new GameObject("PoliceWagon");
+            PoliceWagonArriving wagon = prefab.AddComponent<PoliceWagonArriving>();
+            wagon.Anima = Child(prefab, "Door", 0, 0).AddComponent<Animator>();
+            wagon.StartPoint = Child(prefab, "StartPoint", 1, 0).AddComponent<EnemyStartPoint>();
+            SpriteRenderer body = Child(prefab, "Body", 0, 0, true).GetComponent<SpriteRenderer>();
+            body.sortingOrder = 5;
+            wagon.Renderers = new[] { body };
+        }
+        PoliceWagonArriving arriving = Object.Instantiate(prefab).GetComponent<PoliceWagonArriving>();
+        Assert.False(arriving.Anima.gameObject.activeSelf);
+
+        arriving.Init(5, 1);
+        Assert.True(arriving.Anima.gameObject.activeSelf);
+        Assert.Same(arriving.StartPoint.transform, RoutePointManager.Instance.GetPoint(RoutePointType.EnemyStartPoint, 5));
+        Assert.Equal(1, arriving.StartPoint.StartLayer);
+        // The offset uses the inspector's StartLayer 2 (GAPS M6): 5 - 30000 + 20000 - 100.
+        Assert.Equal(-10095, arriving.Renderers[0].sortingOrder);
+
+        // The door's animation event, twice, called by name as Unity calls it.
+        for (int i = 0; i < 2; i++)
+        {
+            foreach (MonoBehaviour mb in arriving.Anima.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo method = mb.GetType().GetMethod("DoActionChoice", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (method != null)
+                {
+                    method.Invoke(mb, null);
+                }
+            }
+        }
+        Assert.Single(arriving.GetComponentsInChildren<AudioSource>().Where(a => a.clip.name.Contains(AudioName.carDoorOpenCloseName)));
+    }
+
+    private static SceneTrigger Trigger(string value)
+    {
+        SceneTrigger trigger = new GameObject("SceneTrigger").AddComponent<SceneTrigger>();
+        trigger.triggerValue = value;
+        GameObject show = Child(trigger.gameObject, "Show", 0, 0);
+        show.SetActive(false);
+        trigger.Showes = new[] { show };
+        trigger.Hides = new[] { Child(trigger.gameObject, "Hide", 0, 0) };
+        return trigger;
+    }
+
+    private static SceneTriggerEvent Event(int type, string value, float delay = 0, string value2 = "-1")
+    {
+        return new SceneTriggerEvent { type = type, value = value, value2 = value2, delayedTime = delay };
+    }
+
+    [Fact]
+    public void LevelEventShowsAndHidesAfterItsDelayOnce()
+    {
+        // Level 1's event "3_1_1_-1_1_0.5": type 1, value "1", after the first enemy, 0.5 s later.
+        Enter(1, false);
+        SceneTrigger trigger = Trigger("1");
+        SceneTrigger other = Trigger("2");
+        GameObject hidden = trigger.Hides[0];
+        EnemyManager.Instance.enabled = true;
+        Assert.True(EngineHost.StepUntil(() => EnemyManager.Instance.ProductCount == 1, 1));
+        EngineHost.StepSeconds(0.4f);
+        Assert.False(trigger.Showes[0].activeSelf);
+        EngineHost.StepSeconds(0.2f);
+        Assert.True(trigger.Showes[0].activeSelf);
+        Assert.False(hidden.activeSelf);
+        Assert.False(other.Showes[0].activeSelf);
+        EngineHost.StepSeconds(4f);
+        Assert.True(hidden == null);
+
+        trigger.Showes[0].SetActive(false);
+        trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(1, "1"));
+        EngineHost.Step(2);
+        Assert.False(trigger.Showes[0].activeSelf);
+    }
+
+    [Fact]
+    public void DisableAndEnableAPropByItsPointer()
+    {
+        Enter();
+        SceneTrigger trigger = Trigger("1");
+        OilBarrel barrel = Prop<OilBarrel>(1);
+        SpriteRenderer sprite = barrel.OilbarrelSelf.GetComponent<SpriteRenderer>();
+        Vector3 tapAt = barrel.transform.position + new Vector3(0, 0.7f, 0);
+
+        SceneTriggerEventArgs noProp = new SceneTriggerEventArgs();
+        trigger.ParticleTrigger(noProp, Event(4, "6"));
+        Assert.False(noProp.IsOK);
+
+        SceneTriggerEventArgs e = new SceneTriggerEventArgs();
+        trigger.ParticleTrigger(e, Event(4, "1", 0.5f));
+        Assert.True(e.IsOK);
+        EngineHost.StepSeconds(0.6f);
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), sprite.color);
+        Tap(tapAt);
+        Assert.False(Exploded(barrel));
+
+        trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(5, "1"));
+        EngineHost.Step(2);
+        Assert.Equal(Color.white, sprite.color);
+        Tap(tapAt);
+        Assert.True(Exploded(barrel));
+    }
+
+    [Fact]
+    public void HideGuideAndInvincibleTriggers()
+    {
+        Enter();
+        SceneTrigger trigger = Trigger("1");
+        LandMine guarded = Prop<LandMine>(4);
+        LandMine plain = Prop<LandMine>(0);
+
+        trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(6, "4"));
+        EngineHost.Step(2);
+        guarded.GetHit(0);
+        plain.GetHit(0);
+        Assert.False(guarded.Explosion.activeSelf);
+        Assert.True(plain.Explosion.activeSelf);
+
+        trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(2, "9"));
+        EngineHost.StepSeconds(0.9f);
+        Assert.True(trigger.Hides[0].activeSelf);
+        EngineHost.StepSeconds(0.2f);
+        Assert.False(trigger.Hides[0].activeSelf);
+
+        trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(3, ((int)NoviceGuidanceState.TAP_PROP).ToString(), 0.5f, "0"));
+        EngineHost.StepSeconds(0.6f);
+        Assert.Equal(NoviceGuidanceState.TAP_PROP, NoviceGuidanceManager.Instance.GetCurrState());
+        Assert.True(GameUIManager.Instance.TapPropGuidance.activeSelf);
+    }
+
+    [Fact]
+    public void ObsManagerFindsAnObstacleByTheIdItGave()
+    {
+        TestWorld.Fresh();
+        ObsManager manager = new GameObject("ObsManager").AddComponent<ObsManager>();
+        SimpleObs first = new GameObject("Obs1").AddComponent<SimpleObs>();
+        SimpleObs second = new GameObject("Obs2").AddComponent<SimpleObs>();
+        EngineHost.Step();
+        Assert.Same(second, manager.FindobsByID(second.ObsID));
+        Assert.Same(first, manager.FindobsByID(first.ObsID));
+        Assert.NotEqual(first.ObsID, second.ObsID);
+        Assert.Null(manager.FindobsByID(7));
+    }
+}

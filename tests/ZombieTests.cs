@@ -1,0 +1,121 @@
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ZombieTests
+{
+    // The first zombie of level 1's first wave, just spawned at route point 0 (x 10).
+    private static EnemyBase FirstZombie()
+    {
+        WaveTests.Enter(true);
+        Assert.True(EngineHost.StepUntil(() => EnemyManager.Instance.ProductCount == 1, 1));
+        EngineHost.Step();
+        return EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
+    }
+
+    private static string Anim(EnemyBase e)
+    {
+        return e.GetComponent<SkeletonAnimation>().AnimationState.GetCurrent(0).animation.name;
+    }
+
+    private static SurvivorBase Survivor()
+    {
+        return SurvivorMananger.Instance.Survivors[0];
+    }
+
+    [Fact]
+    public void WalksTheRouteToTheSurvivorAndScratchesItOnEachAttackEvent()
+    {
+        // One zombie (type 1: attack 1) at route point 0, no waves.
+        WaveTests.Enter(false);
+        EnemyManager.Instance.ProductEnemy(new ItemData { routeIndex = 1, startIndex = 0, type = 1 }, GameDataManager.Instance.GetEnemyData()[0]);
+        EngineHost.Step();
+        EnemyBase zombie = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
+        Assert.Equal("Run", Anim(zombie));
+        Assert.True(EngineHost.StepUntil(() => zombie.transform.position.x < 6, 6));
+        Assert.Equal(0f, zombie.transform.position.y);
+
+        Assert.True(EngineHost.StepUntil(() => Anim(zombie) == "Attack2", 6));
+        float x = zombie.transform.position.x;
+        Assert.InRange(x - Survivor().transform.position.x, 0f, 3f);
+        Assert.Equal(20f, Survivor().HP);
+        // Attack2 (1 s at time scale 0.7) carries Event_Att halfway: 1 damage (attack 1).
+        EngineHost.StepSeconds(0.75f);
+        Assert.Equal(19f, Survivor().HP);
+        EngineHost.StepSeconds(1.43f);
+        Assert.Equal(18f, Survivor().HP);
+        Assert.Equal(x, zombie.transform.position.x);
+    }
+
+    [Fact]
+    public void GoesIdleWhenNoSurvivorIsLeftToReach()
+    {
+        EnemyBase zombie = FirstZombie();
+        EnemyManager.Instance.enabled = false;
+        Survivor().GetHit(100);
+        EngineHost.StepSeconds(5);
+        float x = zombie.transform.position.x;
+        Assert.Equal(6f, x, 1);
+        EngineHost.StepSeconds(1);
+        Assert.Equal(x, zombie.transform.position.x);
+        Assert.False(zombie.IsDeath);
+    }
+
+    [Theory]
+    [InlineData(EnemyPart.HEAD, DamageType.buttle, -1f, "Death_Head")]
+    [InlineData(EnemyPart.BODY, DamageType.buttle, -1f, "Death_Normal")]
+    [InlineData(EnemyPart.BODY, DamageType.boom, -1f, "Death_BoomBack")]
+    [InlineData(EnemyPart.BODY, DamageType.boom, 1f, "Death_BoomFront")]
+    public void DiesByTheKindOfItsLastHitAndTellsTheManagerOnce(EnemyPart part, DamageType type, float side, string death)
+    {
+        EnemyBase zombie = FirstZombie();
+        Vector3 point = zombie.transform.position + new Vector3(side, 1, 0);
+        Assert.Equal(1, zombie.GetHit(part, 1, point, Vector3.zero, 0, type));
+        Assert.Equal(2, zombie.GetHit(part, 1000, point, Vector3.zero, 0, type));
+        Assert.Equal(-1, zombie.GetHit(part, 1000, point, Vector3.zero, 0, type));
+        EngineHost.Step();
+        Assert.Equal(death, Anim(zombie));
+        Assert.Empty(EnemyManager.Instance.FindEnemys(Vector3.zero, 100));
+
+        // One death of the wave's three fills a third of its bar piece, however long it lies.
+        Image fill = GameUIManager.Instance.GetComponentsInChildren<GameWaveSliderItem>()[0].Slider.GetComponent<Image>();
+        EngineHost.StepSeconds(1);
+        Assert.Equal(1f / 3, fill.fillAmount, 3);
+        Assert.True(EngineHost.StepUntil(() => zombie == null, 5));
+    }
+
+    [Fact]
+    public void AnArmOutOfHPIsKnockedOff()
+    {
+        WaveTests.Enter(false);
+        EnemyData data = new EnemyData(1) { MaxHp = 30, RightArmHP = 5 };
+        EnemyManager.Instance.ProductEnemy(new ItemData { routeIndex = 1, startIndex = 0, type = 1 }, data);
+        EnemyBase zombie = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
+        Transform arm = zombie.transform.Find("Visual/ArmFront/ElFront");
+
+        zombie.GetHit(EnemyPart.RIGHT_ARM, 5, arm.position, Vector3.zero, 1, DamageType.buttle);
+        Assert.True(arm.gameObject.active);
+        zombie.GetHit(EnemyPart.RIGHT_ARM, 5, arm.position, Vector3.zero, 1, DamageType.buttle);
+        Assert.False(arm.gameObject.active);
+        Assert.False(zombie.IsDeath);
+        // The falling piece leaves the zombie for the prop manager.
+        Assert.NotNull(PropManager.Instance.transform.Find("ElFront"));
+    }
+
+    [Fact]
+    public void BurningWandersThenFalls()
+    {
+        EnemyBase zombie = FirstZombie();
+        EngineHost.StepSeconds(1);
+        zombie.GetHit(EnemyPart.BODY, 1000, zombie.transform.position, Vector3.zero, 0, DamageType.Burn);
+        EngineHost.Step();
+        Assert.Equal("Burning", Anim(zombie));
+        Assert.NotNull(zombie.transform.Find(ParticlesManager.Burning));
+        Vector3 at = zombie.transform.position;
+        EngineHost.StepSeconds(1);
+        Assert.NotEqual(at, zombie.transform.position);
+        // The burn lasts 3 to 3.6 s.
+        Assert.True(EngineHost.StepUntil(() => Anim(zombie) == "Death_Normal", 3));
+    }
+}
