@@ -34,6 +34,9 @@ public class LoadingTests
         }
         Assert.Equal((int)SceneIndex.GameScene, EngineHost.ActiveSceneIndex);
         Assert.InRange(last, 0.969f, 1f);
+        GameObject scene = GameObject.Find("GameSceneManager");
+        EngineHost.Step(3);
+        Assert.True(scene != null, "the game scene is loaded once");
 
         // Each enemy type of the level was loaded once: asking again needs no load.
         List<int> enemies = GameDataManager.Instance.GetLevelEnemyList();

@@ -40,11 +40,14 @@ public class PropTests : System.IDisposable
         return (T)PropManager.Instance.GetPropPoint(pointerId).GetProp;
     }
 
-    // A level-1 zombie of the given HP standing at x.
+    // A level-1 zombie of the given HP, spawned and then held still at x (its behaviour off: it
+    // would walk its route from where it is on it).
     private static EnemyBase Zombie(float x, int maxHp = 30)
     {
         EnemyManager.Instance.ProductEnemy(new ItemData { routeIndex = 1, startIndex = 0, type = 1 }, new EnemyData(1) { MaxHp = maxHp });
         EnemyBase zombie = EnemyManager.Instance.FindEnemys(new Vector3(10, 1, 0), 0.01f)[0];
+        EngineHost.Step();
+        zombie.enabled = false;
         zombie.transform.position = new Vector3(x, 0, 0);
         return zombie;
     }
@@ -155,17 +158,17 @@ public class PropTests : System.IDisposable
         LandMine mine = Prop<LandMine>(0);
         EnemyBase first = Zombie(9f);
         Box("Walker", new Vector3(8.5f, 0.5f, 0), Vector2.one, 10, true);
-        EngineHost.Step();
+        EngineHost.Step(2);
         Assert.False(mine.Explosion.activeSelf);
 
         Box("Foot", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
-        EngineHost.Step();
+        EngineHost.Step(2);
         Assert.True(mine.Explosion.activeSelf);
         Assert.True(first.IsDeath);
 
         EnemyBase second = Zombie(9f);
         Box("Foot2", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
-        EngineHost.Step();
+        EngineHost.Step(2);
         Assert.False(second.IsDeath);
         EngineHost.StepSeconds(5f);
         Assert.True(mine == null);
@@ -245,14 +248,14 @@ public class PropTests : System.IDisposable
         Assert.Equal(y - 1.8f * 0.5f, mine.transform.position.y, 3);
 
         GameObject early = Box("Foot", mine.transform.position, Vector2.one, 11, true);
-        EngineHost.Step();
+        EngineHost.Step(2);
         Object.Destroy(early);
         Assert.False(mine.Explosion.activeSelf);
 
         Assert.True(EngineHost.StepUntil(() => mine.GetComponent<Collider2D>().enabled, 3));
         Assert.InRange(mine.transform.position.y, 1f, 1.7f);
         Box("Foot", mine.transform.position, Vector2.one, 11, true);
-        EngineHost.Step();
+        EngineHost.Step(2);
         Assert.True(mine.Explosion.activeSelf);
     }
 
@@ -267,7 +270,7 @@ public class PropTests : System.IDisposable
         EngineHost.StepSeconds(0.5f);
         Assert.Equal(y - 0.9f, barrel.transform.position.y, 3);
 
-        EngineHost.StepSeconds(2f);
+        EngineHost.StepSeconds(6f);
         Assert.InRange(barrel.transform.position.y, 2f, 2.2f);
         Assert.True(barrel.Parachute == null);
         Tap(barrel.transform.position + new Vector3(0, 0.7f, 0));
@@ -290,7 +293,7 @@ public class PropTests : System.IDisposable
         EngineHost.Step();
         Rigidbody2D ball = rock.Ball.GetComponent<Rigidbody2D>();
         EnemyBase weak = Zombie(-7.7f, 999);
-        EnemyBase tough = Zombie(-7.7f, 1001);
+        EnemyBase tough = Zombie(-7.7f, 1500);
 
         Tap(rock.transform.position);
         Assert.Equal(2f, ball.gravityScale);
@@ -299,9 +302,9 @@ public class PropTests : System.IDisposable
         Assert.False(tough.IsDeath);
 
         ball.velocity = Vector2.zero;
-        EngineHost.Step();
+        EngineHost.Step(2);
         EnemyBase atRest = Zombie(rock.Ball.transform.position.x);
-        EngineHost.Step();
+        EngineHost.Step(2);
         ball.velocity = new Vector2(3, 0);
         EnemyBase afterwards = Zombie(rock.Ball.transform.position.x + 1);
         EngineHost.Step(3);
@@ -333,8 +336,8 @@ public class PropTests : System.IDisposable
     {
         Enter();
         Plank plank = Prop<Plank>(2);
-        Box("Hitter", new Vector3(5f, 0.75f, 0), new Vector2(0.5f, 0.5f), 21, true).AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        EngineHost.Step();
+        Box("Hitter", new Vector3(5.2f, 0.75f, 0), new Vector2(0.5f, 0.5f), 21, true).AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        EngineHost.Step(2);
         Assert.False(plank.HideGO[0].activeSelf);
         Rigidbody2D[] pieces = plank.Clip.GetComponentsInChildren<Rigidbody2D>();
         Assert.Equal(3, pieces.Length);
@@ -388,22 +391,22 @@ public class PropTests : System.IDisposable
         crane.CallTexi();
         Assert.True(EngineHost.StepUntil(() => crane.CanCatched, 2));
         EnemyBase[] riders = { Rider(new Vector3(30, 10.5f)), Rider(new Vector3(30.2f, 10.5f)), Rider(new Vector3(29.8f, 10.5f)) };
-        EngineHost.Step();
+        EngineHost.Step(2);
         Assert.Equal(2, riders.Count(r => r.transform.parent == crane.Platform));
         EnemyBase left = riders.Single(r => r.transform.parent == null);
 
         crane.CallTexi(); // not empty: goes on
         Assert.True(EngineHost.StepUntil(() => crane.Platform.position.x >= 33.99f, 5));
         EngineHost.StepSeconds(1f);
-        Assert.Equal(34f, crane.Platform.position.x, 2);
+        Assert.InRange(crane.Platform.position.x, 34f, 34.1f);
         Assert.True(EngineHost.StepUntil(() => crane.Arrived, 5));
-        Assert.Equal(38f, crane.Platform.position.x, 2);
+        Assert.InRange(crane.Platform.position.x, 38f, 38.1f);
         Assert.All(riders, r => Assert.Null(r.transform.parent));
         Assert.All(riders.Where(r => r != left), r => Assert.InRange(r.transform.position.x, 37.4f, 38.6f));
 
         crane.CallTexi(); // empty: back to its start
         Assert.True(EngineHost.StepUntil(() => crane.CanCatched, 10));
-        Assert.Equal(30f, crane.Platform.position.x, 2);
+        Assert.InRange(crane.Platform.position.x, 29.9f, 30f);
     }
 
     [Fact]

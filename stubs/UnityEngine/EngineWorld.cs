@@ -44,22 +44,52 @@ namespace UnityEngine
 
         internal static IEnumerable<T> LiveComponents<T>() where T : Component
         {
-            for (int i = 0; i < Objects.Count; i++)
+            List<T> list = LiveCache<T>.Get();
+            for (int i = 0; i < list.Count; i++)
             {
-                GameObject go = Objects[i];
-                if (go.m_Destroyed || !go.activeInHierarchy)
+                T t = list[i];
+                if (!t.m_Destroyed && t.m_GameObject.activeInHierarchy)
                 {
-                    continue;
-                }
-                List<Component> components = go.m_Components;
-                for (int j = 0; j < components.Count; j++)
-                {
-                    if (components[j] is T t && !t.m_Destroyed)
-                    {
-                        yield return t;
-                    }
+                    yield return t;
                 }
             }
+        }
+
+        // Bumped whenever a component joins or leaves the scene; the per-type lists below are rebuilt then.
+        internal static int ComponentVersion;
+
+        private static class LiveCache<T> where T : Component
+        {
+            private static int s_Version = -1;
+            private static List<T> s_List;
+
+            internal static List<T> Get()
+            {
+                if (s_Version != ComponentVersion)
+                {
+                    List<T> list = new List<T>();
+                    for (int i = 0; i < Objects.Count; i++)
+                    {
+                        List<Component> components = Objects[i].m_Components;
+                        for (int j = 0; j < components.Count; j++)
+                        {
+                            if (components[j] is T t)
+                            {
+                                list.Add(t);
+                            }
+                        }
+                    }
+                    s_List = list;
+                    s_Version = ComponentVersion;
+                }
+                return s_List;
+            }
+        }
+
+        internal static void AddObject(GameObject go)
+        {
+            Objects.Add(go);
+            ComponentVersion++;
         }
 
         internal static void SendMessage(Component target, string method, object arg)
@@ -130,6 +160,37 @@ namespace UnityEngine
             return found;
         }
 
+        // The per-frame messages of one script type, looked up once.
+        internal sealed class MessageSet
+        {
+            internal MethodInfo Start;
+            internal MethodInfo Update;
+            internal MethodInfo FixedUpdate;
+        }
+
+        private static readonly Dictionary<Type, MessageSet> s_MessageSets = new Dictionary<Type, MessageSet>();
+
+        private static MessageSet Messages(MonoBehaviour mb)
+        {
+            MessageSet set = mb.m_Messages;
+            if (set == null)
+            {
+                Type type = mb.GetType();
+                if (!s_MessageSets.TryGetValue(type, out set))
+                {
+                    set = new MessageSet
+                    {
+                        Start = FindMessage(type, "Start", false),
+                        Update = FindMessage(type, "Update", false),
+                        FixedUpdate = FindMessage(type, "FixedUpdate", false),
+                    };
+                    s_MessageSets[type] = set;
+                }
+                mb.m_Messages = set;
+            }
+            return set;
+        }
+
         internal static void Call(MonoBehaviour mb, string name)
         {
             MethodInfo m = FindMessage(mb.GetType(), name, false);
@@ -169,13 +230,14 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
+            ComponentVersion++;
             GameObject go = c.m_GameObject;
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb == null || !IsLive(go))
             {
                 return;
             }
-            Behaviours.Add(mb);
+            Register(mb);
             if (go.activeInHierarchy)
             {
                 AwakeAndEnable(mb);
@@ -286,25 +348,61 @@ namespace UnityEngine
             return !mb.m_Destroyed && mb.m_Enabled && mb.m_Awoken && mb.m_GameObject.activeInHierarchy;
         }
 
+        // Behaviours whose Start has not run yet, in creation order.
+        private static readonly List<MonoBehaviour> s_PendingStart = new List<MonoBehaviour>();
+        private static MonoBehaviour[] s_Buffer = new MonoBehaviour[64];
+
+        internal static void Register(MonoBehaviour mb)
+        {
+            Behaviours.Add(mb);
+            s_PendingStart.Add(mb);
+        }
+
+        private static int Snapshot(List<MonoBehaviour> list)
+        {
+            if (s_Buffer.Length < list.Count)
+            {
+                s_Buffer = new MonoBehaviour[list.Count * 2];
+            }
+            list.CopyTo(s_Buffer);
+            return list.Count;
+        }
+
         private static void RunStarts()
         {
-            foreach (MonoBehaviour mb in Behaviours.ToArray())
+            if (s_PendingStart.Count == 0)
+            {
+                return;
+            }
+            MonoBehaviour[] pending = s_PendingStart.ToArray();
+            foreach (MonoBehaviour mb in pending)
             {
                 if (!mb.m_Started && Runs(mb))
                 {
                     mb.m_Started = true;
-                    Call(mb, "Start");
+                    MethodInfo m = Messages(mb).Start;
+                    if (m != null)
+                    {
+                        Invoke(mb, m, null);
+                    }
                 }
             }
+            s_PendingStart.RemoveAll(mb => mb.m_Started || mb.m_Destroyed);
         }
 
-        private static void RunMessage(string name)
+        private static void RunMessage(bool fixedUpdate)
         {
-            foreach (MonoBehaviour mb in Behaviours.ToArray())
+            int count = Snapshot(Behaviours);
+            MonoBehaviour[] buffer = s_Buffer;
+            for (int i = 0; i < count; i++)
             {
-                if (mb.m_Started && Runs(mb))
+                MonoBehaviour mb = buffer[i];
+                buffer[i] = null;
+                MessageSet set = Messages(mb);
+                MethodInfo m = fixedUpdate ? set.FixedUpdate : set.Update;
+                if (m != null && mb.m_Started && Runs(mb))
                 {
-                    Call(mb, name);
+                    Invoke(mb, m, null);
                 }
             }
         }
@@ -435,6 +533,7 @@ namespace UnityEngine
             }
             go.m_Destroyed = true;
             Objects.Remove(go);
+            ComponentVersion++;
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
             {
                 Finish(child.m_GameObject);
@@ -449,6 +548,7 @@ namespace UnityEngine
                 SendDestroyMessages(mb);
             }
             c.m_Destroyed = true;
+            ComponentVersion++;
             if (mb != null)
             {
                 Behaviours.Remove(mb);
@@ -661,7 +761,7 @@ namespace UnityEngine
                     try
                     {
                         RunStarts();
-                        RunMessage("FixedUpdate");
+                        RunMessage(true);
                         Physics2D.Simulate(FixedDeltaTime);
                     }
                     finally
@@ -670,7 +770,7 @@ namespace UnityEngine
                     }
                 }
                 RunStarts();
-                RunMessage("Update");
+                RunMessage(false);
                 RunCoroutines(false);
                 InEndOfFrame = true;
                 RunCoroutines(true);
@@ -702,7 +802,9 @@ namespace UnityEngine
                 Finish(go);
             }
             Objects.Clear();
+            ComponentVersion++;
             Behaviours.Clear();
+            s_PendingStart.Clear();
             Coroutines.Clear();
             Operations.Clear();
             s_PendingDestroys.Clear();

@@ -25,7 +25,7 @@ namespace UnityEngine
             AttachTransform();
             if (!m_IsPrefab)
             {
-                EngineWorld.Objects.Add(this);
+                EngineWorld.AddObject(this);
             }
         }
 

@@ -11,6 +11,8 @@ namespace UnityEngine
         // OnEnable was sent and OnDisable not yet.
         internal bool m_EnableSent;
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
+        [System.NonSerialized]
+        internal EngineWorld.MessageSet m_Messages;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -116,13 +116,13 @@ namespace UnityEngine
 
         private static void Register(GameObject go)
         {
-            EngineWorld.Objects.Add(go);
+            EngineWorld.AddObject(go);
             foreach (Component c in go.m_Components)
             {
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null)
                 {
-                    EngineWorld.Behaviours.Add(mb);
+                    EngineWorld.Register(mb);
                 }
             }
             foreach (Transform child in go.m_Transform.m_Children)
