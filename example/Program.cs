@@ -2,14 +2,81 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Starts the game from the boot object and plays it with scripted input.
+/// Starts the game from the boot object and plays it with scripted input: the menu, the shop,
+/// level 1 with its waves (taps that shoot the nearest zombie and set off a prop), the level's
+/// end and the return to the shop. What happens is printed by the scripts' own logs.
 /// </summary>
 public static class Program
 {
     public static void Main(string[] args)
     {
         World.Start();
-        EngineHost.StepSeconds(2f);
-        Debug.Log("Game started in scene " + EngineHost.ActiveSceneIndex);
+        EngineHost.StepSeconds(1f);
+        Say("menu scene, player " + GameDataManager.Instance.SelfData);
+
+        UnityEngine.Object.FindObjectOfType<MainMenu>().OnStartButtonClick();
+        EngineHost.Step(2);
+        Say("shop open: buy the weapon on show, then start the level");
+        UIManager.Instance.NoviceGuidanceBuyClick(null);
+        EngineHost.Step(2);
+        UIManager.Instance.ShopMenu.OnMapButtonClick(null);
+
+        EngineHost.StepUntil(() => EngineHost.ActiveSceneIndex == (int)SceneIndex.LoadingScene, 10f);
+        Say("loading scene");
+        EngineHost.StepUntil(() => EngineHost.ActiveSceneIndex == (int)SceneIndex.GameScene, 30f);
+        Say("game scene");
+
+        bool propTapped = false;
+        float shotTimer = 0f;
+        bool ended = EngineHost.StepUntil(() =>
+        {
+            if (EngineHost.ActiveSceneIndex != (int)SceneIndex.GameScene)
+            {
+                return true;
+            }
+            shotTimer += EngineHost.FrameStep;
+            if (shotTimer < 0.4f || GameUIManager.Instance == null)
+            {
+                return false;
+            }
+            shotTimer = 0f;
+            Vector3 playerPos = GameUIManager.Instance.player.transform.position;
+            EnemyBase enemy = EnemyManager.Instance.FindNearlyEnemy(playerPos, 100f);
+            if (!propTapped && enemy != null)
+            {
+                OilBarrel barrel = UnityEngine.Object.FindObjectOfType<OilBarrel>();
+                if (barrel != null)
+                {
+                    Say("tap the oil barrel");
+                    Tap(barrel.transform.position);
+                    propTapped = true;
+                    return false;
+                }
+            }
+            if (enemy != null)
+            {
+                Tap(enemy.HeadPoint.position);
+            }
+            return false;
+        }, 300f);
+
+        EngineHost.StepSeconds(1f);
+        Say(ended ? "back in the menu scene" : "the level did not end in time");
+        Say("player " + GameDataManager.Instance.SelfData);
+    }
+
+    /// <summary>Presses and releases the pointer at a world point, as a finger would.</summary>
+    static void Tap(Vector3 worldPos)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(worldPos);
+        EngineHost.SetTouch(true, screen);
+        EngineHost.Step();
+        EngineHost.SetTouch(false, screen);
+        EngineHost.Step();
+    }
+
+    static void Say(string text)
+    {
+        Console.WriteLine("[example] " + text);
     }
 }

@@ -446,7 +446,7 @@ public class PropTests : System.IDisposable
                 }
             }
         }
-        Assert.Single(arriving.GetComponentsInChildren<AudioSource>().Where(a => a.clip.name.Contains(AudioName.carDoorOpenCloseName)));
+        Assert.Single(arriving.GetComponentsInChildren<AudioSource>(), a => a.clip.name.Contains(AudioName.carDoorOpenCloseName));
     }
 
     private static SceneTrigger Trigger(string value)

@@ -7,7 +7,7 @@ public class WaveTests
 {
     // Level 1 in the game scene (wave 1: three type-1 zombies, 2 ± 0.5 s apart; wave 2: two of
     // code 104). With waves off nothing spawns by itself.
-    public static void Enter(bool waves)
+    internal static void Enter(bool waves)
     {
         TestWorld.Boot();
         GameResourcesManager resources = UnityAllScenesSingleton<GameResourcesManager>.Instance;
