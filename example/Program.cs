@@ -1,15 +1,31 @@
 using System;
+using System.IO;
+using System.Threading.Tasks;
+using HotPointServer;
 using UnityEngine;
 
 /// <summary>
 /// Starts the game from the boot object and plays it with scripted input: the menu, the shop,
 /// level 1 with its waves (taps that shoot the nearest zombie and set off a prop), the level's
-/// end and the return to the shop. What happens is printed by the scripts' own logs.
+/// end and the return to the shop. What happens is printed by the scripts' own logs. The save goes
+/// to a fresh folder unless GAME_PERSISTENT_DATA_PATH names one; the level's hot-point upload goes
+/// to HTTP_PROXY, or to a receiver started here on 127.0.0.1 when that is not set.
 /// </summary>
 public static class Program
 {
     public static void Main(string[] args)
     {
+        if (Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH") == null)
+        {
+            string save = Path.Combine(Path.GetTempPath(), "zombie-game-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", save);
+        }
+        if (Environment.GetEnvironmentVariable("HTTP_PROXY") == null)
+        {
+            HotPointReceiver receiver = new HotPointReceiver(0, Console.WriteLine);
+            Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + receiver.Port);
+            Task.Run(() => receiver.Serve(int.MaxValue, TimeSpan.FromHours(1)));
+        }
         World.Start();
         EngineHost.StepSeconds(1f);
         Say("menu scene, player " + GameDataManager.Instance.SelfData);
@@ -27,12 +43,24 @@ public static class Program
         Say("game scene");
 
         bool propTapped = false;
+        bool flareSeen = false;
+        int wave = 0;
         float shotTimer = 0f;
         bool ended = EngineHost.StepUntil(() =>
         {
             if (EngineHost.ActiveSceneIndex != (int)SceneIndex.GameScene)
             {
                 return true;
+            }
+            if (EnemyManager.Instance.CurrWave != wave)
+            {
+                wave = EnemyManager.Instance.CurrWave;
+                Say("wave " + wave + " of " + EnemyManager.Instance.TotalWave);
+            }
+            if (!flareSeen && GameObject.Find("Flare") != null)
+            {
+                flareSeen = true;
+                Say("the level's scene trigger lit the flare");
             }
             shotTimer += EngineHost.FrameStep;
             if (shotTimer < 0.4f || GameUIManager.Instance == null)

@@ -55,6 +55,10 @@ public static class PropBuilder
         PropPointer attackSign = Pointer(pointers, 7, PropType.ACTIVESIGNONLY, -5f, 0, 0);
         Sprite(attackSign.gameObject, "Sign", 0, 1);
         attackSign.gameObject.AddComponent<EnemyAttackPoint>().RoutePointID = 7;
+        // Level 1's scene-trigger event (type 1, value "1") lights the flare and clears the smoke.
+        SceneTrigger trigger = Child(levelRoot.gameObject, "SceneTrigger", 0, 0).AddComponent<SceneTrigger>();
+        trigger.Showes = new GameObject[] { Inactive(Sprite(trigger.gameObject, "Flare", 2, 3)) };
+        trigger.Hides = new GameObject[] { Sprite(trigger.gameObject, "Smoke", 2, 3) };
     }
 
     private static PropPointer Pointer(GameObject parent, int id, PropType type, float x, float y, int hp)

@@ -3,19 +3,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class PropTests : System.IDisposable
+public class PropTests
 {
-    // SceneTrigger.OnDestroy asks GameManager.Instance; when EngineHost.Reset destroys the boot
-    // object first, that makes a GameManager which outlives the reset. So the triggers go while
-    // GameManager still lives.
-    public void Dispose()
-    {
-        foreach (SceneTrigger trigger in Object.FindObjectsOfType<SceneTrigger>())
-        {
-            Object.DestroyImmediate(trigger.gameObject);
-        }
-    }
-
     // The level in the game scene with its props placed (PropBuilder's pointers: 0 mine (8.5, 0),
     // 1 barrel (7, 0), 2 plank (5.5, 0), 3 rock hanging at (4, 4), 4 mine (3, 0), 5 barrel (1, 0),
     // 6 and 7 signs); the waves run only when asked.

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
+using HotPointServer;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +12,19 @@ using Xunit;
 /// </summary>
 public static class TestWorld
 {
+    /// <summary>
+    /// The hot-point receiver for the whole run: HTTP_PROXY points the game's uploads at it before
+    /// any request is made (the HTTP client reads the setting once).
+    /// </summary>
+    public static readonly HotPointReceiver HotPoint;
+
+    static TestWorld()
+    {
+        HotPoint = new HotPointReceiver(0, line => { });
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + HotPoint.Port);
+        Task.Run(() => HotPoint.Serve(int.MaxValue, TimeSpan.FromHours(1)));
+    }
+
     public static string Fresh()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));

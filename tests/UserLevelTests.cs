@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
-using HotPointServer;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -206,22 +205,8 @@ public class UserLevelTests
     public void HotPointDataReachesTheReceiverThroughTheProxy()
     {
         Boot();
-        using (HotPointReceiver receiver = new HotPointReceiver(0, line => { }))
-        {
-            Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + receiver.Port);
-            try
-            {
-                Task<int> serve = Task.Run(() => receiver.Serve(1, TimeSpan.FromSeconds(10)));
-                UserLevelManager.Instance.SendHotPointData(2, 42, 3);
-                Assert.Equal(1, serve.Result);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("HTTP_PROXY", null);
-            }
-            Assert.Equal(new List<string> { "{\"version\":4,\"packname\":\"" + Application.identifier +
-                                            "\",\"floorid\":2,\"positions\":[[30042,1,1]]}" },
-                         receiver.Messages);
-        }
+        string expected = "{\"version\":4,\"packname\":\"" + Application.identifier + "\",\"floorid\":2,\"positions\":[[30042,1,1]]}";
+        UserLevelManager.Instance.SendHotPointData(2, 42, 3);
+        Assert.True(SpinWait.SpinUntil(() => TestWorld.HotPoint.Messages.Contains(expected), 10000));
     }
 }
