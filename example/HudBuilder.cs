@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using static Parts;
 
 /// <summary>
 /// The shooting part of the host: the bullet and casing prefabs, and the game scene's HUD with
@@ -56,40 +57,23 @@ public static class HudBuilder
     {
         GameObject ui = new GameObject("GameUIManager");
         GameUIManager gameUI = ui.AddComponent<GameUIManager>();
-        gameUI.FastShootGuidance = Hint("FastShootGuidance", ui.transform);
-        gameUI.TapPropGuidance = Hint("TapPropGuidance", ui.transform);
-        gameUI.TapProp2Guidance = Hint("TapProp2Guidance", ui.transform);
+        gameUI.FastShootGuidance = Inactive(Child(ui, "FastShootGuidance"));
+        gameUI.TapPropGuidance = Inactive(Child(ui, "TapPropGuidance"));
+        gameUI.TapProp2Guidance = Inactive(Child(ui, "TapProp2Guidance"));
 
         GameObject player = new GameObject("Player");
         player.transform.position = new Vector3(-6, 1, 0);
         player.AddComponent<SpriteRenderer>();
-        BoxCollider2D box = player.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(1, 2);
-        box.isTrigger = true;
+        Box(player, 1, 2, true);
         player.AddComponent<PlayerPosSet>();
         PlayerWeapon weapon = player.AddComponent<PlayerWeapon>();
-        weapon.Muzzle = Child("Muzzle", player.transform, new Vector3(-5.2f, 1.4f, 0));
-        weapon.ShellPoint = Child("ShellPoint", player.transform, new Vector3(-5.4f, 1.4f, 0));
-        weapon.FlashFireImage = Child("FlashFireImage", weapon.Muzzle, weapon.Muzzle.position).gameObject;
-        weapon.FlashFireImage.AddComponent<SpriteRenderer>();
-        weapon.FlashFireImage.SetActive(false);
+        weapon.Muzzle = Child(player, "Muzzle").transform;
+        weapon.Muzzle.position = new Vector3(-5.2f, 1.4f, 0);
+        weapon.ShellPoint = Child(player, "ShellPoint").transform;
+        weapon.ShellPoint.position = new Vector3(-5.4f, 1.4f, 0);
+        weapon.FlashFireImage = Inactive(Sprite(weapon.Muzzle.gameObject, "FlashFireImage"));
         gameUI.player = player;
 
         new GameObject("ScoreManager").AddComponent<ScoreManager>();
-    }
-
-    private static GameObject Hint(string name, Transform parent)
-    {
-        GameObject go = Child(name, parent, parent.position).gameObject;
-        go.SetActive(false);
-        return go;
-    }
-
-    private static Transform Child(string name, Transform parent, Vector3 position)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = position;
-        go.transform.parent = parent;
-        return go.transform;
     }
 }

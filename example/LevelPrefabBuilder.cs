@@ -1,5 +1,6 @@
 using UnityEngine;
 using Spine.Unity;
+using static Parts;
 
 /// <summary>
 /// The prefabs the Unity project keeps under Resources/Level and Resources/SurvivorSelf: level
@@ -31,9 +32,9 @@ public static class LevelPrefabBuilder
 
         GameObject ground = Child(root, "Ground", 0, -0.5f);
         ground.layer = (int)Layers.WORDLD;
-        ground.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
+        Box(ground, 40, 1);
 
-        GameObject route = Child(root, "Route1", 0, 0);
+        GameObject route = Child(root, "Route1");
         RouteGroup group = route.AddComponent<RouteGroup>();
         group.waypoints = new System.Collections.Generic.List<Transform>();
         float[] xs = { 10, 6, 2, -2 };
@@ -53,13 +54,11 @@ public static class LevelPrefabBuilder
             prev = point;
         }
 
-        Child(root, "CameraStartPoint", 0, 0).AddComponent<CameraStartPoint>().RoutePointID = 1;
+        Child(root, "CameraStartPoint").AddComponent<CameraStartPoint>().RoutePointID = 1;
 
-        GameObject background = Child(root, "Background", 0, 0);
-        background.AddComponent<SpriteRenderer>();
-        view.FollowPart.Add(background.AddComponent<Follow>());
+        view.FollowPart.Add(Sprite(root, "Background").AddComponent<Follow>());
 
-        view.SpawnArea = Child(root, "SpawnArea", 0, 0).AddComponent<SpwanPoint>();
+        view.SpawnArea = Child(root, "SpawnArea").AddComponent<SpwanPoint>();
 
         PropBuilder.AddPropPointers(root.transform);
         return root;
@@ -83,13 +82,5 @@ public static class LevelPrefabBuilder
         NormalSurvivor survivor = root.AddComponent<NormalSurvivor>();
         survivor._shootPoint = Child(root, "ShootPoint", 0, 1.2f).transform;
         return root;
-    }
-
-    private static GameObject Child(GameObject parent, string name, float x, float y)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = new Vector3(x, y, 0);
-        return go;
     }
 }

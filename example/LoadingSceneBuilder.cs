@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Parts;
 
 /// <summary>
 /// The loading scene: a canvas with "LevelLoading" (LevelLoading and its LevelLoadingView) and the
@@ -10,13 +11,13 @@ public static class LoadingSceneBuilder
     public static void Build()
     {
         GameObject canvas = new GameObject("Canvas");
-        GameObject go = Child(canvas, "LevelLoading", 0);
+        GameObject go = Child(canvas, "LevelLoading");
         LevelLoadingView view = go.AddComponent<LevelLoadingView>();
 
-        GameObject barGo = Child(go, "LoadingBar", 0);
+        GameObject barGo = Child(go, "LoadingBar");
         LoadingBLoodPar bar = barGo.AddComponent<LoadingBLoodPar>();
         bar.canvasTranform = canvas.transform;
-        bar.LeftImage = Child(barGo, "LeftImage", 0);
+        bar.LeftImage = Child(barGo, "LeftImage");
         bar.RightImage = Child(barGo, "RightImage", bar.deltaX);
         bar.LeavePoint = Child(barGo, "LeavePoint", -bar.deltaX).transform;
         bar.StartPoint = Child(barGo, "StartPoint", -200).transform;
@@ -25,13 +26,5 @@ public static class LoadingSceneBuilder
         view.SliderItem = bar;
 
         go.AddComponent<LevelLoading>();
-    }
-
-    private static GameObject Child(GameObject parent, string name, float x)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = new Vector3(x, 0, 0);
-        go.transform.parent = parent.transform;
-        return go;
     }
 }

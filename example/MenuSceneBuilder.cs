@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static Parts;
 
 /// <summary>
 /// The menu scene: "UIManager" with its menus as children. The first child carries the first
@@ -25,8 +26,7 @@ public static class MenuSceneBuilder
         shop.MapText = Child(shop.MapButton, "Text").AddComponent<Text>();
         shop.BackButton = Child(shop.gameObject, "BackButton");
         GameObject buyButton = Child(shop.gameObject, "BuyButton");
-        shop.BuyButtonClickLook = Child(buyButton, "Clicked");
-        shop.BuyButtonClickLook.SetActive(false);
+        shop.BuyButtonClickLook = Inactive(Child(buyButton, "Clicked"));
         for (int i = 0; i < 4; i++)
         {
             Child(shop.gameObject, "LevelUpButton" + i);
@@ -77,12 +77,5 @@ public static class MenuSceneBuilder
         GameObject go = Child(parent, name);
         go.SetActive(active);
         return go.AddComponent<T>();
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
     }
 }

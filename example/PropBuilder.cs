@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Parts;
 
 /// <summary>
 /// The prop prefabs the Unity project keeps under Resources/Prop (the props the shipped level
@@ -24,7 +25,7 @@ public static class PropBuilder
                 GameObject wood = new GameObject("Wood" + i);
                 wood.AddComponent<SpriteRenderer>();
                 wood.AddComponent<Rigidbody2D>();
-                wood.AddComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.04f);
+                Box(wood, 0.1f, 0.04f);
                 EngineHost.RegisterPrefab(PropManager.woodPathNameStart + i, wood);
             }
         }
@@ -44,7 +45,7 @@ public static class PropBuilder
     /// </summary>
     public static void AddPropPointers(Transform levelRoot)
     {
-        GameObject pointers = Child(levelRoot.gameObject, "PropPointers", 0, 0);
+        GameObject pointers = Child(levelRoot.gameObject, "PropPointers");
         Pointer(pointers, 0, PropType.LANDMINE, 8.5f, 0, 1);
         Pointer(pointers, 1, PropType.OILBARREL, 7f, 0, 4);
         Pointer(pointers, 2, PropType.PLANK, 5.5f, 0, 2);
@@ -56,7 +57,7 @@ public static class PropBuilder
         Sprite(attackSign.gameObject, "Sign", 0, 1);
         attackSign.gameObject.AddComponent<EnemyAttackPoint>().RoutePointID = 7;
         // Level 1's scene-trigger event (type 1, value "1") lights the flare and clears the smoke.
-        SceneTrigger trigger = Child(levelRoot.gameObject, "SceneTrigger", 0, 0).AddComponent<SceneTrigger>();
+        SceneTrigger trigger = Child(levelRoot.gameObject, "SceneTrigger").AddComponent<SceneTrigger>();
         trigger.Showes = new GameObject[] { Inactive(Sprite(trigger.gameObject, "Flare", 2, 3)) };
         trigger.Hides = new GameObject[] { Sprite(trigger.gameObject, "Smoke", 2, 3) };
     }
@@ -79,7 +80,7 @@ public static class PropBuilder
     {
         GameObject root = new GameObject("OILBARREL");
         root.layer = PropLayer;
-        Box(root, 0, 0.7f, 1f, 1.4f, true);
+        Box(root, 1f, 1.4f, true, 0, 0.7f);
         OilBarrel barrel = root.AddComponent<OilBarrel>();
         barrel.triggerType = PropTriggerType.TAP;
         barrel.type = OilBarrelType.Conventional;
@@ -90,7 +91,7 @@ public static class PropBuilder
         barrel.ConventionalExplosion = Inactive(Sprite(root, "ConventionalExplosion", 0, 0.7f));
         barrel.IncendiaryExplosion = Inactive(Sprite(root, "IncendiaryExplosion", 0, 0.7f));
         barrel.BoomPoint = Child(root, "BoomPoint", 0, 0.7f).transform;
-        barrel.Pieces = Child(root, "Pieces", 0, 0);
+        barrel.Pieces = Child(root, "Pieces");
         Piece(barrel.Pieces, "Piece1", -0.3f, 0.4f);
         Piece(barrel.Pieces, "Piece2", 0.3f, 0.4f);
         Piece(barrel.Pieces, "Piece3", 0f, 1.2f);
@@ -105,9 +106,9 @@ public static class PropBuilder
     private static GameObject BuildLandMine()
     {
         GameObject root = new GameObject("LANDMINE");
-        GameObject go = Child(root, "LandMine", 0, 0);
+        GameObject go = Child(root, "LandMine");
         go.layer = PropLayer;
-        Box(go, 0, 0.15f, 0.8f, 0.3f, true);
+        Box(go, 0.8f, 0.3f, true, 0, 0.15f);
         go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         LandMine mine = go.AddComponent<LandMine>();
         mine.MaxPower = 10f;
@@ -129,24 +130,24 @@ public static class PropBuilder
     {
         GameObject root = new GameObject("TapFallBall");
         root.layer = PropLayer;
-        Box(root, 0, 0, 1.2f, 1.2f, true);
+        Box(root, 1.2f, 1.2f, true);
         FallRock rock = root.AddComponent<FallRock>();
         rock.triggerType = PropTriggerType.TAP;
         rock.MaxPower = 10f;
         rock._attRange = 3f;
         rock.NeedShock = true;
-        rock.Smoke = Inactive(Sprite(root, "Smoke", 0, 0));
+        rock.Smoke = Inactive(Sprite(root, "Smoke"));
         rock.CatchPoint = Sprite(root, "CatchPoint", 0, 1.5f);
-        rock.Ball = Sprite(root, "Ball", 0, 0);
+        rock.Ball = Sprite(root, "Ball");
         rock.Ball.layer = PlankBreakerLayer;
         rock.Ball.AddComponent<Rigidbody2D>();
-        BoxCollider2D ballCollider = Box(rock.Ball, 0, 0, 1f, 1f, false);
+        BoxCollider2D ballCollider = Box(rock.Ball, 1f, 1f);
         ballCollider.enabled = false;
         rock.ShockCollider = ballCollider;
-        rock.BallTrigger1 = Child(rock.Ball, "BallTrigger1", 0, 0);
+        rock.BallTrigger1 = Child(rock.Ball, "BallTrigger1");
         rock.BallTrigger1.layer = PlankBreakerLayer;
-        Box(rock.BallTrigger1, 0, 0, 1.2f, 1.2f, true);
-        rock.BoomPoint = Child(rock.Ball, "BoomPoint", 0, 0).transform;
+        Box(rock.BallTrigger1, 1.2f, 1.2f, true);
+        rock.BoomPoint = Child(rock.Ball, "BoomPoint").transform;
         return root;
     }
 
@@ -158,13 +159,13 @@ public static class PropBuilder
     {
         GameObject root = new GameObject("PLANK");
         root.layer = PropLayer;
-        Box(root, 0, 0.75f, 0.3f, 1.5f, true);
+        Box(root, 0.3f, 1.5f, true, 0, 0.75f);
         Plank plank = root.AddComponent<Plank>();
         plank._attRange = 1f;
         plank.BoomPoint = Child(root, "BoomPoint", 0, 0.75f).transform;
         plank.HideGO = new GameObject[] { Sprite(root, "Board", 0, 0.75f) };
         plank.Lights = new GameObject[] { Sprite(root, "Light", 0, 1.6f) };
-        plank.Clip = Child(root, "Clip", 0, 0);
+        plank.Clip = Child(root, "Clip");
         Piece(plank.Clip, "Part1", 0, 0.25f);
         Piece(plank.Clip, "Part2", 0, 0.75f);
         Piece(plank.Clip, "Part3", 0, 1.25f);
@@ -172,41 +173,11 @@ public static class PropBuilder
         return root;
     }
 
-    private static GameObject Child(GameObject parent, string name, float x, float y)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = new Vector3(x, y, 0);
-        return go;
-    }
-
-    private static GameObject Sprite(GameObject parent, string name, float x, float y)
-    {
-        GameObject go = Child(parent, name, x, y);
-        go.AddComponent<SpriteRenderer>();
-        return go;
-    }
-
-    private static GameObject Inactive(GameObject go)
-    {
-        go.SetActive(false);
-        return go;
-    }
-
     /// <summary>A debris piece: a small falling body.</summary>
     private static void Piece(GameObject parent, string name, float x, float y)
     {
         GameObject go = Sprite(parent, name, x, y);
         go.AddComponent<Rigidbody2D>();
-        Box(go, 0, 0, 0.3f, 0.3f, false);
-    }
-
-    private static BoxCollider2D Box(GameObject go, float x, float y, float width, float height, bool trigger)
-    {
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.offset = new Vector2(x, y);
-        box.size = new Vector2(width, height);
-        box.isTrigger = trigger;
-        return box;
+        Box(go, 0.3f, 0.3f);
     }
 }

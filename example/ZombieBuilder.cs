@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Spine.Unity;
+using static Parts;
 
 /// <summary>
 /// The enemy prefabs the Unity project keeps under Resources/Enemy, and the game scene's enemy and
@@ -54,7 +55,7 @@ public static class ZombieBuilder
         RunnerZombie zombie = root.AddComponent<RunnerZombie>();
 
         zombie.WeightCenter = Child(root, "WeightCenter", 0f, 1f).transform;
-        zombie.FootPoint = Child(root, "FootPoint", 0f, 0f).transform;
+        zombie.FootPoint = Child(root, "FootPoint").transform;
         zombie.HeadPoint = Child(root, "HeadPoint", 0f, 2f).transform;
 
         Part(root, zombie, "Head", 0f, 1.75f, 0.5f, 0.5f);
@@ -65,7 +66,7 @@ public static class ZombieBuilder
         Part(root, zombie, "RightLeg", 0.15f, 0.35f, 0.25f, 0.7f);
 
         // The sprite pieces the ragdoll works on; the arms are the ones a shot can knock off.
-        GameObject visual = Child(root, "Visual", 0f, 0f);
+        GameObject visual = Child(root, "Visual");
         zombie.WeightPart = Sprite(visual, "Torso", 0f, 1.1f);
         Sprite(visual, "Head", 0f, 1.75f);
         Sprite(Sprite(visual, "ArmFront", 0.4f, 1.3f), "ElFront", 0.4f, 0.9f);
@@ -74,8 +75,7 @@ public static class ZombieBuilder
         Sprite(Sprite(visual, "LegBack", -0.15f, 0.55f), "ShinBack", -0.15f, 0.2f);
 
         // The ragdoll stays inactive: its pieces only leave it when an arm is knocked off.
-        GameObject ragdollGo = Child(root, "Ragdoll", 0f, 0f);
-        ragdollGo.SetActive(false);
+        GameObject ragdollGo = Inactive(Child(root, "Ragdoll"));
         Ragdoll ragdoll = ragdollGo.AddComponent<Ragdoll>();
         ragdoll.target = visual;
         ragdoll.BloodSpray = bloodSpray;
@@ -96,11 +96,11 @@ public static class ZombieBuilder
     {
         GameObject root = new GameObject("GameWaveSliderItem");
         GameWaveSliderItem item = root.AddComponent<GameWaveSliderItem>();
-        item.Slider = Child(root, "Slider", 0f, 0f);
+        item.Slider = Child(root, "Slider");
         item.Slider.AddComponent<UnityEngine.UI.Image>();
-        item.BG = Child(root, "BG", 0f, 0f);
+        item.BG = Child(root, "BG");
         item.BG.AddComponent<UnityEngine.UI.Image>();
-        item.AreaLine = Child(root, "AreaLine", 0f, 0f);
+        item.AreaLine = Child(root, "AreaLine");
         item.TargetPos = Child(root, "TargetPos", 0f, 0.5f).transform;
         return root;
     }
@@ -116,37 +116,21 @@ public static class ZombieBuilder
         {
             GameObject go = Child(root, "SettlementItem" + (i + 1), i - 1f, 0f);
             SettlementItem item = go.AddComponent<SettlementItem>();
-            item.Circle = Child(go, "Circle", 0f, 0f).transform;
-            item.Stars = Child(go, "Stars", 0f, 0f);
+            item.Circle = Child(go, "Circle").transform;
+            item.Stars = Inactive(Child(go, "Stars"));
             item.LeftStar = Child(item.Stars, "LeftStar", -0.3f, 0f);
             item.MidStar = Child(item.Stars, "MidStar", 0f, 0.2f);
             item.RightStar = Child(item.Stars, "RightStar", 0.3f, 0f);
-            item.Stars.SetActive(false);
         }
         return root;
-    }
-
-    private static GameObject Child(GameObject parent, string name, float x, float y)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = new Vector3(x, y, 0f);
-        return go;
     }
 
     private static void Part(GameObject root, EnemyBase owner, string name, float x, float y, float width, float height)
     {
         GameObject go = Child(root, name, x, y);
         go.layer = (int)Layers.ENEMY;
-        go.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+        Box(go, width, height);
         go.AddComponent<ZombieController>().owner = owner;
-    }
-
-    private static GameObject Sprite(GameObject parent, string name, float x, float y)
-    {
-        GameObject go = Child(parent, name, x, y);
-        go.AddComponent<SpriteRenderer>();
-        return go;
     }
 
     private static void Piece(GameObject ragdoll, string name, float x, float y)

@@ -6,5 +6,5 @@ using System.Collections.Generic;
 [System.Serializable]
 public class AllWeaponData
 {
-    public List<WeaponData> Weapons = new List<WeaponData>();
+    public List<WeaponData> Weapons;
 }

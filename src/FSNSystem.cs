@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using OBTETIA.Util;
 
 /// <summary>
 /// A finite state machine: it holds the states, the current one and the one before the last
@@ -30,16 +29,11 @@ public class FSNSystem
 
     /// <summary>
     /// Follows the current state's output for t: leaves the current state, remembers its ID as
-    /// PreState and enters the new one. A transition the current state does not have is logged.
+    /// PreState and enters the new one.
     /// </summary>
     public void PerformTransition(Transition t)
     {
         StateID id = CurrentState.GetOutputState(t);
-        if (id == StateID.NullStateID)
-        {
-            OBTETIA_Debug.LogError("State " + CurrentState.ID + " has no transition " + t);
-            return;
-        }
         FSMState next = states.Find(s => s.ID == id);
         PreState = CurrentState.ID;
         CurrentState.DoBeforeLeaving();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A level part that moves with its target (the main camera), keeping the offset it had from the
-/// target on the first frame it had one.
+/// target on its first frame.
 /// </summary>
 public class Follow : MonoBehaviour
 {
@@ -13,10 +13,6 @@ public class Follow : MonoBehaviour
 
     void Update()
     {
-        if (target == null)
-        {
-            return;
-        }
         if (!hasOffset)
         {
             offset = transform.position - target.position;

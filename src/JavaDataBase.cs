@@ -3,10 +3,7 @@
 /// </summary>
 public class JavaDataBase
 {
-    public JavaClassName className;
-
     public JavaDataBase(JavaClassName name)
     {
-        className = name;
     }
 }

@@ -9,10 +9,10 @@ namespace AW.Protobuf
     /// </summary>
     public class LevelData
     {
-        public string SceneID = string.Empty;
-        public string ABID = string.Empty;
-        public string Ambient = string.Empty;
-        public float LevelHPRate = 1;
+        public string SceneID;
+        public string ABID;
+        public string Ambient;
+        public float LevelHPRate;
         public List<WaveData> Waves = new List<WaveData>();
         public List<SurvivorData> Survivors = new List<SurvivorData>();
         public List<bool> PropActive = new List<bool>();

@@ -10,7 +10,6 @@ public class MovingCranePlatformListener : MonoBehaviour
 {
     private MovingCranePlatform owner;
     private List<EnemyBase> catched = new List<EnemyBase>();
-    private List<Transform> catchedParents = new List<Transform>();
 
     public void SetOwner(MovingCranePlatform owner)
     {
@@ -32,7 +31,6 @@ public class MovingCranePlatformListener : MonoBehaviour
         if (owner.Catch(part.owner))
         {
             catched.Add(part.owner);
-            catchedParents.Add(part.owner.transform.parent);
             part.owner.transform.position = owner.GetRandomCatchPos();
             part.owner.transform.parent = owner.Platform;
         }
@@ -42,15 +40,14 @@ public class MovingCranePlatformListener : MonoBehaviour
     {
         if (owner.Arrived && catched.Count > 0)
         {
-            for (int i = 0; i < catched.Count; i++)
+            foreach (EnemyBase enemy in catched)
             {
-                if (catched[i] != null)
+                if (enemy != null)
                 {
-                    catched[i].transform.parent = catchedParents[i];
+                    enemy.transform.parent = null;
                 }
             }
             catched.Clear();
-            catchedParents.Clear();
         }
     }
 }

@@ -2,5 +2,4 @@
 public enum NGPointIndex
 {
     NGPoint0,
-    NGPoint1,
 }

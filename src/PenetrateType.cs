@@ -1,5 +1,4 @@
 public enum PenetrateType
 {
-    NORMAL,
     HEADONLY,
 }

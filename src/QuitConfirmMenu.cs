@@ -1,12 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The quit dialog over the main menu. Its cancel button closes it, as the back key does.
+/// The quit dialog over the main menu; UIManager only shows and hides it.
 /// </summary>
 public class QuitConfirmMenu : MenuBase
 {
-    public void OnCancelButtonClick()
-    {
-        UIManager.Instance.BackFromQuitConfirmMenu();
-    }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Counts the level's shots for the accuracy and headshot figures of the level's end. Every
-/// GetShoot is one shot; every one but a miss (EnemyPart.NONE) is a hit; a HEAD part is a headshot.
+/// GetShoot is one shot; every one but a miss (result -1) is a hit; a HEAD part hit is a headshot.
 /// </summary>
 public class ScoreManager : MonoBehaviour
 {
@@ -33,15 +33,17 @@ public class ScoreManager : MonoBehaviour
 
     /// <summary>
     /// part and result as the bullets report them: (NONE, -1) a miss or a world hit,
-    /// (UNDEFINED, 0) a prop, otherwise the enemy part hit and EnemyBase.GetHit's result.
+    /// (UNDEFINED, 0) a prop, otherwise the enemy part hit and EnemyBase.GetHit's result (-1 for
+    /// an enemy already dead or a part not recognised).
     /// </summary>
     public void GetShoot(EnemyPart part, int result)
     {
         shotCount++;
-        if (part != EnemyPart.NONE)
+        if (result == -1)
         {
-            hitCount++;
+            return;
         }
+        hitCount++;
         if (part == EnemyPart.HEAD)
         {
             headShotCount++;

@@ -1,7 +1,6 @@
 /// <summary>States of the survivor and zombie state machines.</summary>
 public enum StateID
 {
-    NullStateID = 0,
     S_Move,
     S_Idle,
     S_BeHit,

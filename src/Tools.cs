@@ -20,7 +20,7 @@ namespace OBTETIA.Util
         /// </summary>
         public static float Angle_360(Vector3 from, Vector3 to)
         {
-            return (float)(System.Math.Atan2(from.y - to.y, to.x - from.x) * 180.0 / System.Math.PI);
+            return Mathf.Atan2(from.y - to.y, to.x - from.x) * Mathf.Rad2Deg;
         }
     }
 }

@@ -1,7 +1,6 @@
 /// <summary>Transitions between the states of FSNSystem.</summary>
 public enum Transition
 {
-    NullTransition = 0,
     S_NeedIdle,
     S_NeedMove,
     S_NeedDeath,

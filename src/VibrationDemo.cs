@@ -44,7 +44,7 @@ public class VibrationDemo : MonoBehaviour
             // A fixed swing rather than random draws, so a shake leaves the game's random
             // sequence alone.
             float amplitude = shakeStrength * ShakeScale * shakeTimer / ShakeTime;
-            float swing = (float)System.Math.Sin(shakeTimer * 90f);
+            float swing = Mathf.Sin(shakeTimer * 90f);
             shaken.localPosition = startLocalPos + new Vector3(amplitude * swing, amplitude * swing * 0.5f, 0);
         }
         else

@@ -6,7 +6,6 @@
 public class WeaponData
 {
     public int ID;
-    public string Name;
     public int Price;
     public int LevelUpBasePrice;
     public int LevelUpBasePriceAddCount;
@@ -14,6 +13,6 @@ public class WeaponData
     public float Speed;
     public float Damage;
     public float HeadshotRate;
-    public float Range = -1;
+    public float Range;
     public bool IsGoldGun;
 }

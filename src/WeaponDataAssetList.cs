@@ -6,5 +6,5 @@ using UnityEngine;
 /// </summary>
 public class WeaponDataAssetList : ScriptableObject
 {
-    public List<WeaponDataAsset> weaponDataList = new List<WeaponDataAsset>();
+    public List<WeaponDataAsset> weaponDataList;
 }

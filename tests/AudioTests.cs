@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,22 +6,6 @@ using Xunit;
 /// </summary>
 public class AudioTests
 {
-    private static string CaptureLog(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void ChangeBGMSetsAndPlaysTheClipOnTheBootObject()
     {
@@ -90,7 +72,7 @@ public class AudioTests
     {
         TestWorld.Boot();
         AudioClip clip = null;
-        string log = CaptureLog(() => clip = MyAudioManager.Instance.GetClip("NoSuchSound"));
+        string log = TestWorld.CaptureLog(() => clip = MyAudioManager.Instance.GetClip("NoSuchSound"));
 
         Assert.Null(clip);
         Assert.Contains("init aduioclip fault!", log);

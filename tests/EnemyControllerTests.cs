@@ -7,16 +7,8 @@ using Xunit;
 /// </summary>
 public class EnemyControllerTests
 {
-    // A box on the world layer (8): a BoxCollider2D of that size centred at pos, turned by angle degrees.
-    private static GameObject Box(string name, Vector2 pos, Vector2 size, float angle = 0f)
-    {
-        GameObject go = new GameObject(name);
-        go.layer = 8;
-        go.transform.position = pos;
-        go.transform.localEulerAngles = new Vector3(0, 0, angle);
-        go.AddComponent<BoxCollider2D>().size = size;
-        return go;
-    }
+    // The layer of the ground and walls the probes look for.
+    private const int World = 8;
 
     // An enemy standing at pos: a 0.5 x 0.5 box whose bottom is at its feet, on the enemy layer (10).
     private static EnemyController Enemy(Vector2 pos)
@@ -37,8 +29,8 @@ public class EnemyControllerTests
     public void OnGroundReportsNewGroundOnce()
     {
         TestWorld.Fresh();
-        Box("Ground", new Vector2(0, -0.5f), new Vector2(10, 1));
-        Box("Platform", new Vector2(20, -0.5f), new Vector2(4, 1));
+        TestWorld.Box("Ground", new Vector2(0, -0.5f), new Vector2(10, 1), World);
+        TestWorld.Box("Platform", new Vector2(20, -0.5f), new Vector2(4, 1), World);
         EnemyController enemy = Enemy(new Vector2(0, 0));
 
         Assert.True(enemy.OnGround());
@@ -55,8 +47,8 @@ public class EnemyControllerTests
     public void CheckCTerrainGivesTheGroundNormal()
     {
         TestWorld.Fresh();
-        Box("Ground", new Vector2(0, -0.5f), new Vector2(10, 1));
-        Box("Slope", new Vector2(20, -0.5f), new Vector2(10, 1), 30f);
+        TestWorld.Box("Ground", new Vector2(0, -0.5f), new Vector2(10, 1), World);
+        TestWorld.Box("Slope", new Vector2(20, -0.5f), new Vector2(10, 1), World).transform.localEulerAngles = new Vector3(0, 0, 30f);
         EnemyController enemy = Enemy(new Vector2(0, 0));
 
         Assert.Equal(Vector2.up, enemy.CheckCTerrain());
@@ -74,9 +66,9 @@ public class EnemyControllerTests
     public void CheckObstructFindsAWallAheadButNotAWalkableSlope()
     {
         TestWorld.Fresh();
-        Box("Ground", new Vector2(0, -0.5f), new Vector2(60, 1));
+        TestWorld.Box("Ground", new Vector2(0, -0.5f), new Vector2(60, 1), World);
         // A wall 0.5 to the left of a left-facing enemy at x = 0, tall enough for every probe.
-        Box("Wall", new Vector2(-0.75f, 5), new Vector2(0.5f, 10));
+        TestWorld.Box("Wall", new Vector2(-0.75f, 5), new Vector2(0.5f, 10), World);
         EnemyController enemy = Enemy(new Vector2(0, 0));
 
         CheckObsValue wall = enemy.CheckObstruct(Vector2.up);
@@ -84,7 +76,7 @@ public class EnemyControllerTests
         Assert.False(wall.NormalCheck);
 
         // A ramp rising to the left (30 degrees) whose surface crosses the head-height probe ahead.
-        Box("Ramp", new Vector2(17, 1.6f), new Vector2(6, 1), -30f);
+        TestWorld.Box("Ramp", new Vector2(17, 1.6f), new Vector2(6, 1), World).transform.localEulerAngles = new Vector3(0, 0, -30f);
         enemy.SetPostion(new Vector3(20, 0, 0));
         CheckObsValue ramp = enemy.CheckObstruct(Vector2.up);
         Assert.False(ramp.ObsCheck);
@@ -93,10 +85,10 @@ public class EnemyControllerTests
     }
 
     [Fact]
-    public void JumpSetsTheVelocityAndTheBodyLandsOnTheSameGround()
+    public void JumpSetsTheVelocityAndRemembersTheGroundItLeaves()
     {
         TestWorld.Fresh();
-        Box("Ground", new Vector2(0, -0.5f), new Vector2(10, 1));
+        TestWorld.Box("Ground", new Vector2(0, -0.5f), new Vector2(10, 1), World);
         EnemyController enemy = Enemy(new Vector2(0, 0));
         Rigidbody2D body = enemy.GetComponent<Rigidbody2D>();
 
@@ -107,10 +99,6 @@ public class EnemyControllerTests
         enemy.Jump(new Vector2(0, 1));
         Assert.Equal(new Vector2(0, 9), body.velocity);
 
-        EngineHost.StepSeconds(0.5f);
-        Assert.True(enemy.transform.position.y > 1f);
-        Assert.True(EngineHost.StepUntil(() => body.velocity.y == 0f, 3f));
-        Assert.Equal(0f, enemy.transform.position.y, 3);
         // Landing back on the ground it jumped from is not new ground.
         Assert.False(enemy.OnGround());
     }

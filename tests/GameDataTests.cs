@@ -7,18 +7,6 @@ public class GameDataTests
 {
     static GameDataManager Data { get { return GameDataManager.Instance; } }
 
-    /// <summary>A start on the current save folder, in a fresh world unless one was just made.</summary>
-    static void Start(bool setup = true)
-    {
-        if (setup)
-        {
-            World.Setup();
-        }
-        BootBuilder.Build();
-        EngineHost.LoadScene((int)SceneIndex.MenuScene);
-        EngineHost.Step(2);
-    }
-
     [Fact]
     public void FirstStartSavesDefaultsAndASecondStartReadsThemBack()
     {
@@ -34,7 +22,8 @@ public class GameDataTests
         Data.SetCoins(120);
         Data.SetPlayerWeaponList(3);
         Data.SetPlayerdata(1, 2);
-        Start();
+        World.Setup();
+        TestWorld.Run();
         Assert.Equal(120, Data.GetCoins());
         Assert.True(Data.CheckWeaponListByID(3));
         Assert.Equal(new List<int> { 0, 2, 0 }, Data.SelfData.LevelGradeList);
@@ -46,20 +35,10 @@ public class GameDataTests
     [InlineData("b", 2, "levelDataB_XM3")]   // 98 % 3 = 2
     public void DeviceIdPicksTheGroupAndTheLevelFile(string deviceId, int group, string file)
     {
-        string old = EngineHost.DeviceId;
-        try
-        {
-            TestWorld.Fresh();
-            EngineHost.DeviceId = deviceId;
-            Start(false);
-            Assert.Equal(group, Data.GetUserGroup());
-            Assert.Equal(group + 1, Data.ABTest);
-            Assert.Equal(file, Data.LevelDataBytePath);
-        }
-        finally
-        {
-            EngineHost.DeviceId = old;
-        }
+        TestWorld.Boot(deviceId);
+        Assert.Equal(group, Data.GetUserGroup());
+        Assert.Equal(group + 1, Data.ABTest);
+        Assert.Equal(file, Data.LevelDataBytePath);
     }
 
     [Fact]

@@ -20,7 +20,7 @@ public class LevelEndTests
     [Fact]
     public void WonLevelRaisesMaxLevelCountStoresStarsAndReturnsToTheShop()
     {
-        WaveTests.Enter(true);
+        TestWorld.EnterGame(true);
         GameDataManager data = GameDataManager.Instance;
         Assert.Equal(0, data.GetMaxLevelCount());
         Assert.True(EngineHost.StepUntil(() => { KillAll(); return GameUIManager.Instance.GetComponentInChildren<SettlementItem>() != null; }, 20));
@@ -38,7 +38,7 @@ public class LevelEndTests
     [Fact]
     public void LostLevelCountsAFaultAndReturnsToTheShop()
     {
-        WaveTests.Enter(true);
+        TestWorld.EnterGame(true);
         Assert.Equal(0, UserLevelManager.Instance.GetFaultCount());
         Assert.Equal(1, EnemyManager.Instance.CurrWave);
         SurvivorMananger.Instance.Survivors[0].GetHit(100);
@@ -54,7 +54,7 @@ public class LevelEndTests
     {
         // Level 1: a scene trigger (type 1, value "1", 0.5 s) after the first enemy, and the
         // survivor sent to point 3 (x -2) after the second.
-        WaveTests.Enter(false);
+        TestWorld.EnterGame();
         List<SceneTriggerEvent> triggers = new List<SceneTriggerEvent>();
         GameManager.Instance.SceneTriggerEventHandler += (e, ste) => triggers.Add(ste);
         SurvivorBase survivor = SurvivorMananger.Instance.Survivors[0];

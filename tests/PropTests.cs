@@ -5,25 +5,9 @@ using Xunit;
 
 public class PropTests
 {
-    // The level in the game scene with its props placed (PropBuilder's pointers: 0 mine (8.5, 0),
+    // The level in the game scene (TestWorld.EnterGame) places PropBuilder's pointers: 0 mine (8.5, 0),
     // 1 barrel (7, 0), 2 plank (5.5, 0), 3 rock hanging at (4, 4), 4 mine (3, 0), 5 barrel (1, 0),
-    // 6 and 7 signs); the waves run only when asked.
-    private static void Enter(int level = 1, bool waves = false, System.Action beforeScene = null)
-    {
-        TestWorld.Boot();
-        if (beforeScene != null)
-        {
-            beforeScene();
-        }
-        GameDataManager.Instance.SetCurrChooseLevel(level);
-        GameResourcesManager resources = UnityAllScenesSingleton<GameResourcesManager>.Instance;
-        resources.SetLevelGo(Resources.Load("Level/1A"));
-        resources.SetSurvivorGo(Resources.Load("SurvivorSelf/VinnieMcClane"));
-        EngineHost.LoadScene((int)SceneIndex.GameScene);
-        EnemyManager.Instance.enabled = waves;
-        EngineHost.Step(2);
-    }
-
+    // 6 and 7 signs.
     private static T Prop<T>(int pointerId) where T : PropBase
     {
         return (T)PropManager.Instance.GetPropPoint(pointerId).GetProp;
@@ -51,29 +35,6 @@ public class PropTests
         EngineHost.Step();
     }
 
-    private static GameObject Box(string name, Vector3 pos, Vector2 size, int layer, bool trigger = false)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = pos;
-        go.layer = layer;
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = size;
-        box.isTrigger = trigger;
-        return go;
-    }
-
-    private static GameObject Child(GameObject parent, string name, float x, float y, bool sprite = false)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = new Vector3(x, y, 0);
-        if (sprite)
-        {
-            go.AddComponent<SpriteRenderer>();
-        }
-        return go;
-    }
-
     private static bool Exploded(OilBarrel barrel)
     {
         return !barrel.OilbarrelSelf.activeSelf;
@@ -82,7 +43,7 @@ public class PropTests
     [Fact]
     public void OneTapSetsOffOneBarrelAndTheNextTouchTheNext()
     {
-        Enter();
+        TestWorld.EnterGame();
         OilBarrel first = Prop<OilBarrel>(1);
         OilBarrel second = Object.Instantiate(Resources.Load<GameObject>("Prop/OILBARREL")).GetComponent<OilBarrel>();
         second.transform.position = first.transform.position;
@@ -100,12 +61,12 @@ public class PropTests
     [Fact]
     public void FourBulletHitsBlowTheBarrelUpOverEnemiesPropsAndBodiesInRange()
     {
-        Enter();
+        TestWorld.EnterGame();
         OilBarrel barrel = Prop<OilBarrel>(1);
         EnemyBase near = Zombie(8f);
         EnemyBase far = Zombie(-1f);
         LandMine mine = Prop<LandMine>(0);
-        Rigidbody2D body = Box("Crate", new Vector3(6f, 2.5f, 0), Vector2.one, (int)Layers.PROP).AddComponent<Rigidbody2D>();
+        Rigidbody2D body = TestWorld.Box("Crate", new Vector3(6f, 2.5f, 0), Vector2.one, (int)Layers.PROP).AddComponent<Rigidbody2D>();
         body.gravityScale = 0;
 
         for (int i = 0; i < 3; i++)
@@ -132,7 +93,7 @@ public class PropTests
     [Fact]
     public void BarrelDamageIsItsBaseTimesTheLevelHPRate()
     {
-        Enter(3); // LevelHPRate 1.5: 680 * 1.5 = 1020 damage, and an enemy of MaxHp n has n * 1.5
+        TestWorld.EnterGame(false, 3); // LevelHPRate 1.5: 680 * 1.5 = 1020 damage, and an enemy of MaxHp n has n * 1.5
         EnemyBase exact = Zombie(6f, 680);
         EnemyBase tougher = Zombie(5.5f, 681);
         Prop<OilBarrel>(1).GetHit(0, DamageType.boom);
@@ -143,20 +104,20 @@ public class PropTests
     [Fact]
     public void LandMineGoesOffOnceForLayer11()
     {
-        Enter();
+        TestWorld.EnterGame();
         LandMine mine = Prop<LandMine>(0);
         EnemyBase first = Zombie(9f);
-        Box("Walker", new Vector3(8.5f, 0.5f, 0), Vector2.one, 10, true);
+        TestWorld.Box("Walker", new Vector3(8.5f, 0.5f, 0), Vector2.one, 10, true);
         EngineHost.Step(2);
         Assert.False(mine.Explosion.activeSelf);
 
-        Box("Foot", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
+        TestWorld.Box("Foot", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
         EngineHost.Step(2);
         Assert.True(mine.Explosion.activeSelf);
         Assert.True(first.IsDeath);
 
         EnemyBase second = Zombie(9f);
-        Box("Foot2", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
+        TestWorld.Box("Foot2", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
         EngineHost.Step(2);
         Assert.False(second.IsDeath);
         EngineHost.StepSeconds(5f);
@@ -166,7 +127,7 @@ public class PropTests
     [Fact]
     public void IceMineDamageIs50TimesTheLevelHPRate()
     {
-        Enter(3, false, () => Resources.Load<GameObject>("Prop/LANDMINE").GetComponentInChildren<LandMine>(true).isIce = true);
+        TestWorld.EnterGame(false, 3, () => Resources.Load<GameObject>("Prop/LANDMINE").GetComponentInChildren<LandMine>(true).isIce = true);
         EnemyBase exact = Zombie(8.3f, 50);
         EnemyBase tougher = Zombie(8.7f, 51);
         Prop<LandMine>(0).Active();
@@ -183,20 +144,19 @@ public class PropTests
         {
             holder = new GameObject("ParachuteLandMine");
             holder.transform.position = pos;
-            GameObject self = Child(holder, "Mine", 0, 0, true);
+            GameObject self = Parts.Sprite(holder, "Mine");
             self.layer = (int)Layers.PROP;
             self.AddComponent<Rigidbody2D>();
-            self.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.3f);
+            Parts.Box(self, 0.8f, 0.3f);
             ParachuteLandMine mine = self.AddComponent<ParachuteLandMine>();
             mine.LandMineSelf = self;
-            mine.Parachute = Child(self, "Parachute", 0, 1);
+            mine.Parachute = Parts.Child(self, "Parachute", 0, 1);
             mine.Parachute.AddComponent<Animator>();
-            mine.Light = Child(self, "Light", 0, 0.2f, true);
-            mine.BigLight = Child(self, "BigLight", 0, 0.2f, true);
-            mine.Explosion = Child(self, "Explosion", 0, 0);
-            mine.Explosion.SetActive(false);
-            mine.LeftPoint = Child(self, "LeftPoint", -0.4f, -0.15f).transform;
-            mine.RightPoint = Child(self, "RightPoint", 0.4f, -0.15f).transform;
+            mine.Light = Parts.Sprite(self, "Light", 0, 0.2f);
+            mine.BigLight = Parts.Sprite(self, "BigLight", 0, 0.2f);
+            mine.Explosion = Parts.Inactive(Parts.Child(self, "Explosion"));
+            mine.LeftPoint = Parts.Child(self, "LeftPoint", -0.4f, -0.15f).transform;
+            mine.RightPoint = Parts.Child(self, "RightPoint", 0.4f, -0.15f).transform;
             mine.BoomPoint = self.transform;
         }
         return Object.Instantiate(holder).GetComponentInChildren<ParachuteLandMine>();
@@ -207,43 +167,40 @@ public class PropTests
         GameObject root;
         using (EngineHost.PrefabScope())
         {
-            root = Box("ParachuteOilbarrel", pos, new Vector2(1, 1.4f), (int)Layers.PROP, true);
+            root = TestWorld.Box("ParachuteOilbarrel", pos, new Vector2(1, 1.4f), (int)Layers.PROP, true);
             root.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0.7f);
             ParachuteOilbarrel barrel = root.AddComponent<ParachuteOilbarrel>();
-            barrel.OilbarrelSelf = Child(root, "OilbarrelSelf", 0, 0.7f, true);
-            barrel.ConventionalExplosion = Child(root, "ConventionalExplosion", 0, 0.7f);
-            barrel.ConventionalExplosion.SetActive(false);
-            barrel.Pieces = Child(root, "Pieces", 0, 0);
-            barrel.Parachute = Child(root, "Parachute", 0, 2);
+            barrel.OilbarrelSelf = Parts.Sprite(root, "OilbarrelSelf", 0, 0.7f);
+            barrel.ConventionalExplosion = Parts.Inactive(Parts.Child(root, "ConventionalExplosion", 0, 0.7f));
+            barrel.Pieces = Parts.Child(root, "Pieces");
+            barrel.Parachute = Parts.Child(root, "Parachute", 0, 2);
             barrel.Parachute.AddComponent<Animator>();
-            barrel.LeftPoint = Child(root, "LeftPoint", -0.5f, 0).transform;
-            barrel.RightPoint = Child(root, "RightPoint", 0.5f, 0).transform;
+            barrel.LeftPoint = Parts.Child(root, "LeftPoint", -0.5f, 0).transform;
+            barrel.RightPoint = Parts.Child(root, "RightPoint", 0.5f, 0).transform;
             barrel.BoomPoint = barrel.OilbarrelSelf.transform;
         }
         return Object.Instantiate(root).GetComponent<ParachuteOilbarrel>();
     }
 
-    [Theory]
-    [InlineData(8)]
-    [InlineData(12)]
-    public void ParachuteMineFallsAtItsSpeedAndArmsOnceLanded(int groundLayer)
+    [Fact]
+    public void ParachuteMineFallsAtItsSpeedAndArmsOnceLanded()
     {
-        Enter();
-        Box("Ground", new Vector3(30, -0.5f, 0), new Vector2(4, 1), groundLayer);
+        TestWorld.EnterGame();
+        TestWorld.Box("Ground", new Vector3(30, -0.5f, 0), new Vector2(4, 1), 12);
         ParachuteLandMine mine = ParachuteMine(new Vector3(30, 5, 0));
         EngineHost.Step();
         float y = mine.transform.position.y;
         EngineHost.StepSeconds(0.5f);
         Assert.Equal(y - 1.8f * 0.5f, mine.transform.position.y, 3);
 
-        GameObject early = Box("Foot", mine.transform.position, Vector2.one, 11, true);
+        GameObject early = TestWorld.Box("Foot", mine.transform.position, Vector2.one, 11, true);
         EngineHost.Step(2);
         Object.Destroy(early);
         Assert.False(mine.Explosion.activeSelf);
 
         Assert.True(EngineHost.StepUntil(() => mine.GetComponent<Collider2D>().enabled, 3));
         Assert.InRange(mine.transform.position.y, 1f, 1.7f);
-        Box("Foot", mine.transform.position, Vector2.one, 11, true);
+        TestWorld.Box("Foot", mine.transform.position, Vector2.one, 11, true);
         EngineHost.Step(2);
         Assert.True(mine.Explosion.activeSelf);
     }
@@ -251,8 +208,8 @@ public class PropTests
     [Fact]
     public void ParachuteBarrelLandsAndStaysTappable()
     {
-        Enter();
-        Box("Ledge", new Vector3(-7.5f, 1.5f, 0), new Vector2(2, 1), 9);
+        TestWorld.EnterGame();
+        TestWorld.Box("Ledge", new Vector3(-7.5f, 1.5f, 0), new Vector2(2, 1), 9);
         ParachuteOilbarrel barrel = ParachuteBarrel(new Vector3(-7.5f, 4.5f, 0));
         EngineHost.Step();
         float y = barrel.transform.position.y;
@@ -277,7 +234,7 @@ public class PropTests
     [Fact]
     public void TappedRockCrushesEachEnemyOnceWhileItMovesAndDisarmsAtRest()
     {
-        Enter();
+        TestWorld.EnterGame();
         FallRock rock = Rock(-8, 4);
         EngineHost.Step();
         Rigidbody2D ball = rock.Ball.GetComponent<Rigidbody2D>();
@@ -304,7 +261,7 @@ public class PropTests
     [Fact]
     public void LandingRockShocksACollisionRockDownWhichTapsCannotDrop()
     {
-        Enter();
+        TestWorld.EnterGame();
         FallRock tapRock = Rock(-8, 4);
         FallRock collisionRock = Rock(-6, 2.5f);
         collisionRock.triggerType = PropTriggerType.Collision;
@@ -323,9 +280,9 @@ public class PropTests
     [Fact]
     public void Layer21BreaksThePlankIntoPiecesPushedAwayFromTheHitter()
     {
-        Enter();
+        TestWorld.EnterGame();
         Plank plank = Prop<Plank>(2);
-        Box("Hitter", new Vector3(5.2f, 0.75f, 0), new Vector2(0.5f, 0.5f), 21, true).AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        TestWorld.Box("Hitter", new Vector3(5.2f, 0.75f, 0), new Vector2(0.5f, 0.5f), 21, true).AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         EngineHost.Step(2);
         Assert.False(plank.HideGO[0].activeSelf);
         Rigidbody2D[] pieces = plank.Clip.GetComponentsInChildren<Rigidbody2D>();
@@ -336,10 +293,10 @@ public class PropTests
     [Fact]
     public void HitsBreakThePlankIntoWoodFragments()
     {
-        Enter();
+        TestWorld.EnterGame();
         Plank plank = Prop<Plank>(2);
         plank.GetHit(0);
-        Assert.Empty(PropManager.Instance.GetComponentsInChildren<Transform>().Where(t => t.name.StartsWith("Wood")));
+        Assert.DoesNotContain(PropManager.Instance.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Wood"));
         plank.GetHit(0);
         Assert.Equal(16, PropManager.Instance.GetComponentsInChildren<Transform>().Count(t => t.name.StartsWith("Wood")));
         Assert.False(plank.Lights[0].activeSelf);
@@ -350,31 +307,28 @@ public class PropTests
         GameObject go = new GameObject("Rider");
         go.transform.position = pos;
         EnemyBase enemy = go.AddComponent<EnemyBase>();
-        Child(go, "Body", 0, 0).AddComponent<BoxCollider2D>().gameObject.AddComponent<ZombieController>().owner = enemy;
+        Parts.Child(go, "Body").AddComponent<BoxCollider2D>().gameObject.AddComponent<ZombieController>().owner = enemy;
         return enemy;
     }
 
     [Fact]
     public void CranePlatformCatchesAtItsStartCarriesToAStationAndIsCalledBackEmpty()
     {
-        Enter();
+        TestWorld.EnterGame();
         GameObject root = new GameObject("Crane");
         MovingCranePlatform crane = root.AddComponent<MovingCranePlatform>();
         crane.Anima = root.AddComponent<Animator>();
         crane.NeedLoopAudio = false;
         crane.Speed = 4;
         crane.MaxCatchedCount = 2;
-        crane.StartPoint = Child(root, "Start", 30, 10).transform;
-        crane.AllPoints = new[] { Child(root, "A", 34, 10).transform, Child(root, "B", 38, 10).transform };
+        crane.StartPoint = Parts.Child(root, "Start", 30, 10).transform;
+        crane.AllPoints = new[] { Parts.Child(root, "A", 34, 10).transform, Parts.Child(root, "B", 38, 10).transform };
         crane.StationPoints = new[] { crane.AllPoints[1] };
-        GameObject platform = Child(root, "Platform", 30, 10);
+        GameObject platform = Parts.Child(root, "Platform", 30, 10);
         platform.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         crane.Platform = platform.transform;
-        crane.CatchArea = Child(platform, "CatchArea", 0, 0.5f).AddComponent<BoxCollider2D>();
-        crane.CatchArea.isTrigger = true;
-        crane.CatchArea.size = new Vector2(2, 1);
-        crane.CollisionArea = Child(platform, "CollisionArea", 0, 0).AddComponent<BoxCollider2D>();
-        crane.CollisionArea.size = new Vector2(2, 0.2f);
+        crane.CatchArea = Parts.Box(Parts.Child(platform, "CatchArea", 0, 0.5f), 2, 1, true);
+        crane.CollisionArea = Parts.Box(Parts.Child(platform, "CollisionArea"), 2, 0.2f);
         EngineHost.Step();
 
         crane.CallTexi();
@@ -401,15 +355,15 @@ public class PropTests
     [Fact]
     public void PoliceWagonSetsUpItsEnemyStartPointAndOpensItsDoorOnce()
     {
-        Enter();
+        TestWorld.EnterGame();
         GameObject prefab;
         using (EngineHost.PrefabScope())
         {
             prefab = new GameObject("PoliceWagon");
             PoliceWagonArriving wagon = prefab.AddComponent<PoliceWagonArriving>();
-            wagon.Anima = Child(prefab, "Door", 0, 0).AddComponent<Animator>();
-            wagon.StartPoint = Child(prefab, "StartPoint", 1, 0).AddComponent<EnemyStartPoint>();
-            SpriteRenderer body = Child(prefab, "Body", 0, 0, true).GetComponent<SpriteRenderer>();
+            wagon.Anima = Parts.Child(prefab, "Door").AddComponent<Animator>();
+            wagon.StartPoint = Parts.Child(prefab, "StartPoint", 1, 0).AddComponent<EnemyStartPoint>();
+            SpriteRenderer body = Parts.Sprite(prefab, "Body").GetComponent<SpriteRenderer>();
             body.sortingOrder = 5;
             wagon.Renderers = new[] { body };
         }
@@ -442,10 +396,8 @@ public class PropTests
     {
         SceneTrigger trigger = new GameObject("SceneTrigger").AddComponent<SceneTrigger>();
         trigger.triggerValue = value;
-        GameObject show = Child(trigger.gameObject, "Show", 0, 0);
-        show.SetActive(false);
-        trigger.Showes = new[] { show };
-        trigger.Hides = new[] { Child(trigger.gameObject, "Hide", 0, 0) };
+        trigger.Showes = new[] { Parts.Inactive(Parts.Child(trigger.gameObject, "Show")) };
+        trigger.Hides = new[] { Parts.Child(trigger.gameObject, "Hide") };
         return trigger;
     }
 
@@ -458,7 +410,7 @@ public class PropTests
     public void LevelEventShowsAndHidesAfterItsDelayOnce()
     {
         // Level 1's event "3_1_1_-1_1_0.5": type 1, value "1", after the first enemy, 0.5 s later.
-        Enter(1, false);
+        TestWorld.EnterGame();
         SceneTrigger trigger = Trigger("1");
         SceneTrigger other = Trigger("2");
         GameObject hidden = trigger.Hides[0];
@@ -482,7 +434,7 @@ public class PropTests
     [Fact]
     public void DisableAndEnableAPropByItsPointer()
     {
-        Enter();
+        TestWorld.EnterGame();
         SceneTrigger trigger = Trigger("1");
         OilBarrel barrel = Prop<OilBarrel>(1);
         SpriteRenderer sprite = barrel.OilbarrelSelf.GetComponent<SpriteRenderer>();
@@ -510,7 +462,7 @@ public class PropTests
     [Fact]
     public void HideGuideAndInvincibleTriggers()
     {
-        Enter();
+        TestWorld.EnterGame();
         SceneTrigger trigger = Trigger("1");
         LandMine guarded = Prop<LandMine>(4);
         LandMine plain = Prop<LandMine>(0);

@@ -7,11 +7,7 @@ public class SceneTests
     public void GameSceneStartPlacesTheLevelOnceAndPutsTheCameraOnItsStartPoint()
     {
         TestWorld.Boot();
-        // What LevelLoading stores before it switches to the game scene.
-        GameResourcesManager resources = UnityAllScenesSingleton<GameResourcesManager>.Instance;
-        resources.SetLevelGo(Resources.Load("Level/1A"));
-        resources.SetSurvivorGo(Resources.Load("SurvivorSelf/VinnieMcClane"));
-        EngineHost.LoadScene((int)SceneIndex.GameScene);
+        TestWorld.LoadGameScene();
         Transform rig = GameObject.Find("CameraRig").transform;
         rig.position = new Vector3(5, 3, 0);
 

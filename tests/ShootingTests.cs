@@ -29,20 +29,10 @@ public class ShootingTests
         root.AddComponent<EnemyController>();
         TargetZombie zombie = root.AddComponent<TargetZombie>();
         zombie.WeightCenter = root.transform;
-        Box("Head", root.transform, new Vector3(x, y + 1.75f), new Vector2(0.5f, 0.5f), (int)Layers.ENEMY).AddComponent<ZombieController>().owner = zombie;
-        Box(part, root.transform, new Vector3(x, y + 1.1f), new Vector2(0.6f, 0.8f), (int)Layers.ENEMY).AddComponent<ZombieController>().owner = zombie;
+        TestWorld.Box("Head", new Vector3(x, y + 1.75f), new Vector2(0.5f, 0.5f), (int)Layers.ENEMY, false, root.transform).AddComponent<ZombieController>().owner = zombie;
+        TestWorld.Box(part, new Vector3(x, y + 1.1f), new Vector2(0.6f, 0.8f), (int)Layers.ENEMY, false, root.transform).AddComponent<ZombieController>().owner = zombie;
         zombie.Init(new ItemData(), new EnemyData(), false);
         return zombie;
-    }
-
-    private static GameObject Box(string name, Transform parent, Vector3 pos, Vector2 size, int layer)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = pos;
-        go.transform.parent = parent;
-        go.layer = layer;
-        go.AddComponent<BoxCollider2D>().size = size;
-        return go;
     }
 
     // A bullet from x = 0 flying right one unit a frame.
@@ -74,7 +64,7 @@ public class ShootingTests
     {
         ScoreManager score = Range();
         TargetZombie[] row = { Zombie(5.5f), Zombie(8.5f), Zombie(11.5f) };
-        Box("Wall", null, new Vector3(15.3f, 0), new Vector2(1, 10), (int)Layers.WORDLD);
+        TestWorld.Box("Wall", new Vector3(15.3f, 0), new Vector2(1, 10), (int)Layers.WORDLD);
         Fly(Shoot(BulletType.K98, 1.75f));
 
         // damage 2 x headshotRate 3, once per zombie
@@ -97,7 +87,7 @@ public class ShootingTests
 
         // With a budget of 3 a body takes two hits, a prop only one.
         TargetZombie behindProp = Zombie(8.5f, 10);
-        Box("Crate", null, new Vector3(5.5f, 11.1f), new Vector2(0.6f, 0.8f), (int)Layers.PROP);
+        TestWorld.Box("Crate", new Vector3(5.5f, 11.1f), new Vector2(0.6f, 0.8f), (int)Layers.PROP);
         TargetZombie second = Zombie(5.5f, 20);
         Fly(Shoot(BulletType.K98, 11.1f, 3), Shoot(BulletType.K98, 21.1f, 3));
         Assert.Equal(10, score.HitCount);
@@ -235,8 +225,8 @@ public class ShootingTests
         TargetZombie enemy = Zombie(10, 0);
         EnemyPointer arrow = new GameObject("EnemyPointer").AddComponent<EnemyPointer>();
         // The arrow's tip hangs 5 below its pivot; a fifth of that is kept back.
-        arrow.pointer = Box("Pointer", arrow.transform, new Vector3(0, -5), Vector2.one, 0).transform;
-        arrow.pointer2 = Box("Pointer2", arrow.transform, new Vector3(0, -5), Vector2.one, 0).transform;
+        arrow.pointer = TestWorld.Box("Pointer", new Vector3(0, -5), Vector2.one, 0, false, arrow.transform).transform;
+        arrow.pointer2 = TestWorld.Box("Pointer2", new Vector3(0, -5), Vector2.one, 0, false, arrow.transform).transform;
         arrow.Init(enemy, true);
 
         EngineHost.Step();
@@ -261,14 +251,14 @@ public class ShootingTests
     {
         TestWorld.Fresh();
         GameObject source = new GameObject("Player");
-        SpriteRenderer arm = Box("Arm", source.transform, new Vector3(1, 2), Vector2.one, 0).AddComponent<SpriteRenderer>();
+        SpriteRenderer arm = TestWorld.Box("Arm", new Vector3(1, 2), Vector2.one, 0, false, source.transform).AddComponent<SpriteRenderer>();
         arm.sortingOrder = 7;
         arm.color = Color.red;
         arm.transform.eulerAngles = new Vector3(0, 0, 30);
-        Transform hand = Box("Hand", arm.transform, new Vector3(1.5f, 1), Vector2.one, 0).transform;
+        Transform hand = TestWorld.Box("Hand", new Vector3(1.5f, 1), Vector2.one, 0, false, arm.transform).transform;
         GameObject doll = new GameObject("RagDoll");
-        SpriteRenderer dollArm = Box("Arm", doll.transform, Vector3.zero, Vector2.one, 0).AddComponent<SpriteRenderer>();
-        Transform dollHand = Box("Hand", doll.transform, Vector3.zero, Vector2.one, 0).transform;
+        SpriteRenderer dollArm = TestWorld.Box("Arm", Vector3.zero, Vector2.one, 0, false, doll.transform).AddComponent<SpriteRenderer>();
+        Transform dollHand = TestWorld.Box("Hand", Vector3.zero, Vector2.one, 0, false, doll.transform).transform;
 
         doll.AddComponent<PlayerRagDoll>().SetOwner(source);
 

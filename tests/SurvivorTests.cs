@@ -4,17 +4,10 @@ using Xunit;
 
 public class SurvivorTests
 {
-    // Level 1 in the game scene: its survivor walks route 1 from point 3 (x -2) to point 2 (x 2).
-    // Without waves no zombie comes.
+    // Level 1 in the game scene (see TestWorld.EnterGame).
     private static NormalSurvivor Enter(bool waves = false)
     {
-        TestWorld.Boot();
-        GameResourcesManager resources = UnityAllScenesSingleton<GameResourcesManager>.Instance;
-        resources.SetLevelGo(Resources.Load("Level/1A"));
-        resources.SetSurvivorGo(Resources.Load("SurvivorSelf/VinnieMcClane"));
-        EngineHost.LoadScene((int)SceneIndex.GameScene);
-        EnemyManager.Instance.enabled = waves;
-        EngineHost.Step(2);
+        TestWorld.EnterGame(waves);
         return (NormalSurvivor)SurvivorMananger.Instance.Survivors[0];
     }
 

@@ -34,13 +34,78 @@ public static class TestWorld
         return dir;
     }
 
-    /// <summary>Fresh world, the boot object and the menu scene, stepped until the data is loaded.</summary>
-    public static GameObject Boot()
+    /// <summary>
+    /// Fresh world (on this device id, if given), the boot object and the menu scene, stepped until
+    /// the data is loaded.
+    /// </summary>
+    public static GameObject Boot(string deviceId = null)
     {
         Fresh();
+        if (deviceId != null)
+        {
+            EngineHost.DeviceId = deviceId;
+        }
+        return Run();
+    }
+
+    /// <summary>The boot object and the menu scene in the current world and save folder.</summary>
+    public static GameObject Run()
+    {
         GameObject boot = BootBuilder.Build();
         EngineHost.LoadScene((int)SceneIndex.MenuScene);
         EngineHost.Step(2);
         return boot;
+    }
+
+    /// <summary>The game scene with the level and survivor prefabs that LevelLoading stores; not stepped.</summary>
+    public static void LoadGameScene()
+    {
+        GameResourcesManager resources = UnityAllScenesSingleton<GameResourcesManager>.Instance;
+        resources.SetLevelGo(Resources.Load("Level/1A"));
+        resources.SetSurvivorGo(Resources.Load("SurvivorSelf/VinnieMcClane"));
+        EngineHost.LoadScene((int)SceneIndex.GameScene);
+    }
+
+    /// <summary>
+    /// Booted, then the level in the game scene (wave 1: three type-1 zombies 2 ± 0.5 s apart, wave 2:
+    /// two of code 104; the survivor walks route 1 from point 3 (x -2) to point 2 (x 2)); the waves
+    /// run only when asked. beforeScene runs between the boot and the scene.
+    /// </summary>
+    public static void EnterGame(bool waves = false, int level = 1, Action beforeScene = null)
+    {
+        Boot();
+        beforeScene?.Invoke();
+        GameDataManager.Instance.SetCurrChooseLevel(level);
+        LoadGameScene();
+        EnemyManager.Instance.enabled = waves;
+        EngineHost.Step(2);
+    }
+
+    /// <summary>What the action writes to the console.</summary>
+    public static string CaptureLog(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
+    /// <summary>A box collider of that size at a world position, on that layer (under parent, if given).</summary>
+    public static GameObject Box(string name, Vector3 pos, Vector2 size, int layer, bool trigger = false, Transform parent = null)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = pos;
+        go.transform.parent = parent;
+        go.layer = layer;
+        Parts.Box(go, size.x, size.y, trigger);
+        return go;
     }
 }

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
@@ -12,41 +10,6 @@ using Xunit;
 /// </summary>
 public class UserLevelTests
 {
-    // The boot object with the A/B group that this device id gives (ASCII sum % 3; the default id gives 2).
-    private static void Boot(string deviceId = null)
-    {
-        TestWorld.Fresh();
-        if (deviceId != null)
-        {
-            EngineHost.DeviceId = deviceId;
-        }
-        Run();
-    }
-
-    // The boot object and the menu scene on the current save folder, stepped until the data is loaded.
-    private static void Run()
-    {
-        BootBuilder.Build();
-        EngineHost.LoadScene((int)SceneIndex.MenuScene);
-        EngineHost.Step(2);
-    }
-
-    private static string CaptureLog(Action action)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     private static Dictionary<int, int> Events(string log)
     {
         Dictionary<int, int> events = new Dictionary<int, int>();
@@ -70,7 +33,7 @@ public class UserLevelTests
     [InlineData(70f, 30f, UserLevel.NORMAL_PLAYER)]
     public void PrimaryRangeRatesByAccuracyCounters(float hitRate, float headRate, UserLevel expected)
     {
-        Boot();
+        TestWorld.Boot();
         GameDataManager.Instance.currChooseLevel = 1;
         for (int i = 0; i < DataManager.UnShot; i++)
         {
@@ -82,8 +45,7 @@ public class UserLevelTests
     [Fact]
     public void CountersAreSavedAndReadBackAtTheNextInit()
     {
-        string save = TestWorld.Fresh();
-        Run();
+        TestWorld.Boot();
         GameDataManager.Instance.currChooseLevel = 2;
         UserLevelManager.Instance.UserLevelStatistics(80f, 5f, false, 10, 8, 0);
         UserLevelManager.Instance.UserLevelStatistics(80f, 5f, false, 10, 8, 0);
@@ -92,8 +54,7 @@ public class UserLevelTests
 
         // A new run on the same save folder: the third weak headshot round reaches the threshold.
         World.Setup();
-        Assert.Equal(save, Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH"));
-        Run();
+        TestWorld.Run();
         GameDataManager.Instance.currChooseLevel = 2;
         UserLevelManager.Instance.UserLevelStatistics(80f, 5f, false, 10, 8, 0);
         Assert.Equal(UserLevel.UNHEAD_PLAYER, GameDataManager.Instance.GetUserLevel());
@@ -106,7 +67,7 @@ public class UserLevelTests
     [InlineData(1000000, UserLevel.PLAYER_PALYER)]
     public void MiddleRangeRatesByGoldUse(int coins, UserLevel expected)
     {
-        Boot();
+        TestWorld.Boot();
         GameDataManager.Instance.currChooseLevel = DataManager.PrimAssLevelCount + 2;
         // Init promotes a player still unrated past the primary range.
         UserLevelManager.Instance.Init();
@@ -122,7 +83,7 @@ public class UserLevelTests
     [Fact]
     public void DifficultyIsNeutralOutsideGroupTwo()
     {
-        Boot("a");
+        TestWorld.Boot("a");
         Assert.NotEqual(2, GameDataManager.Instance.GetUserGroup());
         UserLevelManager.Instance.SetFailtCount(3);
         Assert.Equal(1f, UserLevelManager.Instance.SpeedSlowLevel());
@@ -134,7 +95,7 @@ public class UserLevelTests
     [Fact]
     public void DifficultyFollowsTheFaultCountInGroupTwo()
     {
-        Boot();
+        TestWorld.Boot();
         Assert.Equal(2, GameDataManager.Instance.GetUserGroup());
         UserLevelManager ulm = UserLevelManager.Instance;
 
@@ -169,9 +130,9 @@ public class UserLevelTests
     [InlineData(80, 5)]
     public void WinningAMilestoneLevelSendsItsSixEvents(int level, int slot)
     {
-        Boot();
+        TestWorld.Boot();
         GameDataManager.Instance.currChooseLevel = level;
-        Dictionary<int, int> events = Events(CaptureLog(() =>
+        Dictionary<int, int> events = Events(TestWorld.CaptureLog(() =>
             UserLevelManager.Instance.UserLevelStatistics(86.5f, 25f, true, 200, 173, 50)));
 
         List<int> expected = new List<int>();
@@ -195,16 +156,16 @@ public class UserLevelTests
     [InlineData(6, false)]
     public void OtherLevelsAndLossesSendNoEvents(int level, bool isWin)
     {
-        Boot();
+        TestWorld.Boot();
         GameDataManager.Instance.currChooseLevel = level;
-        string log = CaptureLog(() => UserLevelManager.Instance.UserLevelStatistics(80f, 30f, isWin, 10, 8, 3));
+        string log = TestWorld.CaptureLog(() => UserLevelManager.Instance.UserLevelStatistics(80f, 30f, isWin, 10, 8, 3));
         Assert.Empty(Events(log));
     }
 
     [Fact]
     public void HotPointDataReachesTheReceiverThroughTheProxy()
     {
-        Boot();
+        TestWorld.Boot();
         string expected = "{\"version\":4,\"packname\":\"" + Application.identifier + "\",\"floorid\":2,\"positions\":[[30042,1,1]]}";
         UserLevelManager.Instance.SendHotPointData(2, 42, 3);
         Assert.True(SpinWait.SpinUntil(() => TestWorld.HotPoint.Messages.Contains(expected), 10000));

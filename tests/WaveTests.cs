@@ -5,23 +5,10 @@ using Xunit;
 
 public class WaveTests
 {
-    // Level 1 in the game scene (wave 1: three type-1 zombies, 2 ± 0.5 s apart; wave 2: two of
-    // code 104). With waves off nothing spawns by itself.
-    internal static void Enter(bool waves)
-    {
-        TestWorld.Boot();
-        GameResourcesManager resources = UnityAllScenesSingleton<GameResourcesManager>.Instance;
-        resources.SetLevelGo(Resources.Load("Level/1A"));
-        resources.SetSurvivorGo(Resources.Load("SurvivorSelf/VinnieMcClane"));
-        EngineHost.LoadScene((int)SceneIndex.GameScene);
-        EnemyManager.Instance.enabled = waves;
-        EngineHost.Step(2);
-    }
-
     [Fact]
     public void WaveItemOfThreeSpawnsOnePerBaseInvokeAndItsProductorGoes()
     {
-        Enter(true);
+        TestWorld.EnterGame(true);
         Assert.Equal(1, EnemyManager.Instance.CurrWave);
         List<float> times = new List<float>();
         for (int n = 1; n <= 3; n++)
@@ -43,7 +30,7 @@ public class WaveTests
     [InlineData(105, "ParachuteZombie", "BalloonZombie")]
     public void SpawnerCodesPickTheirTypes(int code, string typeA, string typeB)
     {
-        Enter(false);
+        TestWorld.EnterGame();
         Random.InitState(7);
         ItemData item = new ItemData { routeIndex = 1, startIndex = 0, type = code, totalCount = 8, baseInvoke = 0.1f };
         new GameObject("P").AddComponent<EnemyProductor>().Init(item, null, true);
@@ -56,7 +43,7 @@ public class WaveTests
     [Fact]
     public void NextWaveWaitsForTheWavesEnemiesToDie()
     {
-        Enter(true);
+        TestWorld.EnterGame(true);
         Assert.True(EngineHost.StepUntil(() => EnemyManager.Instance.ProductCount == 3, 6));
         EngineHost.Step();
         Assert.Equal(1, EnemyManager.Instance.CurrWave);

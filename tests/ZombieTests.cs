@@ -8,7 +8,7 @@ public class ZombieTests
     // The first zombie of level 1's first wave, just spawned at route point 0 (x 10).
     private static EnemyBase FirstZombie()
     {
-        WaveTests.Enter(true);
+        TestWorld.EnterGame(true);
         Assert.True(EngineHost.StepUntil(() => EnemyManager.Instance.ProductCount == 1, 1));
         EngineHost.Step();
         return EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
@@ -28,7 +28,7 @@ public class ZombieTests
     public void WalksTheRouteToTheSurvivorAndScratchesItOnEachAttackEvent()
     {
         // One zombie (type 1: attack 1) at route point 0, no waves.
-        WaveTests.Enter(false);
+        TestWorld.EnterGame();
         EnemyManager.Instance.ProductEnemy(new ItemData { routeIndex = 1, startIndex = 0, type = 1 }, GameDataManager.Instance.GetEnemyData()[0]);
         EngineHost.Step();
         EnemyBase zombie = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
@@ -88,7 +88,7 @@ public class ZombieTests
     [Fact]
     public void AnArmOutOfHPIsKnockedOff()
     {
-        WaveTests.Enter(false);
+        TestWorld.EnterGame();
         EnemyData data = new EnemyData(1) { MaxHp = 30, RightArmHP = 5 };
         EnemyManager.Instance.ProductEnemy(new ItemData { routeIndex = 1, startIndex = 0, type = 1 }, data);
         EnemyBase zombie = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];

@@ -19,18 +19,12 @@ namespace Spine
 
         private readonly Func<string, Animation> findAnimation;
         private readonly List<TrackEntry> tracks = new List<TrackEntry>();
-        private float timeScale = 1f;
+        public float TimeScale = 1f;
 
         // findAnimation gives the placeholder data's animation of that name, or null.
         internal AnimationState(Func<string, Animation> findAnimation)
         {
             this.findAnimation = findAnimation;
-        }
-
-        public float TimeScale
-        {
-            get { return timeScale; }
-            set { timeScale = value; }
         }
 
         // A name without data plays for 1 s with no events.
@@ -63,7 +57,7 @@ namespace Spine
         // Called by SkeletonAnimation each frame with its scaled delta time.
         internal void Update(float delta)
         {
-            delta *= timeScale;
+            delta *= TimeScale;
             if (delta <= 0f)
             {
                 return;

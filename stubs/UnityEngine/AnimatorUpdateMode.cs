@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public enum AnimatorUpdateMode
     {
-        Normal = 0,
-        AnimatePhysics = 1,
         UnscaledTime = 2
     }
 }

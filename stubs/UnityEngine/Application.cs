@@ -14,7 +14,7 @@ namespace UnityEngine
                 string path = Environment.GetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH");
                 if (string.IsNullOrEmpty(path))
                 {
-                    path = Path.Combine(BaseDirectory, "PersistentData");
+                    path = Path.Combine(AppContext.BaseDirectory, "PersistentData");
                 }
                 Directory.CreateDirectory(path);
                 return path;
@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public static string dataPath
         {
-            get { return Path.Combine(BaseDirectory, "Assets"); }
+            get { return Path.Combine(AppContext.BaseDirectory, "Assets"); }
         }
 
         public static string streamingAssetsPath
@@ -34,16 +34,6 @@ namespace UnityEngine
         public static string identifier
         {
             get { return "com.example.zombiegame"; }
-        }
-
-        public static void Quit()
-        {
-            Debug.Log("Application.Quit");
-        }
-
-        private static string BaseDirectory
-        {
-            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
         }
     }
 }

@@ -3,17 +3,14 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        private float m_Length;
+        private readonly float m_Length;
+
+        // Made by the Resources loader for the blank clips in Assets/Resources.
+        internal AudioClip(float length)
+        {
+            m_Length = length;
+        }
 
         public float length { get { return m_Length; } }
-
-        // Used by the Resources loader for the blank clips in Assets/Resources.
-        internal static AudioClip CreatePlaceholder(string name, float length)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip.m_Length = length;
-            return clip;
-        }
     }
 }

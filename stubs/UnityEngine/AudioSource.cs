@@ -6,11 +6,13 @@ namespace UnityEngine
     {
         private AudioClip m_Clip;
         private float m_Volume = 1f;
-        private float m_Pitch = 1f;
         private bool m_Loop;
-        private float m_SpatialBlend;
-        private float m_PanStereo;
-        private float m_ReverbZoneMix = 1f;
+
+        // Kept as set; nothing reads them back.
+        public float pitch = 1f;
+        public float spatialBlend;
+        public float panStereo;
+        public float reverbZoneMix = 1f;
 
         private bool m_Started;
         private bool m_Paused;
@@ -30,34 +32,10 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp(value, 0f, 1f); }
         }
 
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set { m_Pitch = value; }
-        }
-
         public bool loop
         {
             get { return m_Loop; }
             set { m_Loop = value; }
-        }
-
-        public float spatialBlend
-        {
-            get { return m_SpatialBlend; }
-            set { m_SpatialBlend = Mathf.Clamp(value, 0f, 1f); }
-        }
-
-        public float panStereo
-        {
-            get { return m_PanStereo; }
-            set { m_PanStereo = Mathf.Clamp(value, -1f, 1f); }
-        }
-
-        public float reverbZoneMix
-        {
-            get { return m_ReverbZoneMix; }
-            set { m_ReverbZoneMix = value; }
         }
 
         public bool isPlaying

@@ -11,9 +11,5 @@ namespace UnityEngine
             get { return m_Size; }
             set { m_Size = value; }
         }
-
-        internal override bool HasShape { get { return true; } }
-
-        internal override Vector2 ShapeSize { get { return m_Size; } }
     }
 }

@@ -3,8 +3,8 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        private float m_OrthographicSize = 5f;
-        private bool m_Orthographic = true;
+        // Half the view's height in world units.
+        private const float OrthographicSize = 5f;
 
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
@@ -22,18 +22,6 @@ namespace UnityEngine
             }
         }
 
-        public float orthographicSize
-        {
-            get { return m_OrthographicSize; }
-            set { m_OrthographicSize = value; }
-        }
-
-        public bool orthographic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
-        }
-
         public float aspect
         {
             get { return (float)Screen.width / Screen.height; }
@@ -43,7 +31,7 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             Vector3 c = transform.position;
-            float h = m_OrthographicSize;
+            float h = OrthographicSize;
             float w = h * aspect;
             return new Vector3(
                 c.x + (position.x / Screen.width * 2f - 1f) * w,
@@ -54,7 +42,7 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 c = transform.position;
-            float h = m_OrthographicSize;
+            float h = OrthographicSize;
             float w = h * aspect;
             return new Vector3(
                 ((position.x - c.x) / w + 1f) * 0.5f * Screen.width,

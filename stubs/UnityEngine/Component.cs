@@ -12,45 +12,17 @@ namespace UnityEngine
 
         public Transform transform
         {
-            get { return m_GameObject == null ? null : m_GameObject.m_Transform; }
-        }
-
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
+            get { return m_GameObject.m_Transform; }
         }
 
         internal override string GetName()
         {
-            return m_GameObject == null ? m_Name : m_GameObject.name;
-        }
-
-        internal override void SetName(string value)
-        {
-            if (m_GameObject == null)
-            {
-                m_Name = value;
-            }
-            else
-            {
-                m_GameObject.name = value;
-            }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_GameObject.CompareTag(tag);
+            return m_GameObject.name;
         }
 
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(System.Type type)
-        {
-            return m_GameObject.GetComponent(type);
         }
 
         public T[] GetComponents<T>()
@@ -70,12 +42,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            return m_GameObject.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
+            return m_GameObject.GetComponentsInChildren<T>();
         }
 
         public T GetComponentInParent<T>()

@@ -1,13 +1,12 @@
-// Part of the Unity engine stand-in: UnityEngine.Coroutine, a running coroutine (also a yield instruction).
+// Part of the Unity engine stand-in: UnityEngine.Coroutine, a running coroutine.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
         // Nested IEnumerators yielded by the routine run on top of it.
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
@@ -15,9 +14,5 @@ namespace UnityEngine
         internal bool m_WaitBeforeEndOfFrame;
         internal double m_WaitUntil;
         internal bool m_Done;
-
-        internal Coroutine()
-        {
-        }
     }
 }

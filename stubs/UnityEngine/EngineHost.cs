@@ -25,7 +25,6 @@ namespace UnityEngine
             DeviceId = DefaultDeviceId;
             EngineWorld.Reset();
             Input.ResetState();
-            Screen.SetSize(1280, 720);
             EventSystems.EventSystem.s_Selected = null;
         }
 
@@ -98,11 +97,6 @@ namespace UnityEngine
             Input.SetPointer(down, screenPos);
         }
 
-        public static void SetScreen(int width, int height)
-        {
-            Screen.SetSize(width, height);
-        }
-
         public static void SetSelected(GameObject go)
         {
             EventSystems.EventSystem.s_Selected = go;
@@ -110,15 +104,9 @@ namespace UnityEngine
 
         private sealed class Scope : IDisposable
         {
-            private bool m_Disposed;
-
             public void Dispose()
             {
-                if (!m_Disposed)
-                {
-                    m_Disposed = true;
-                    EngineWorld.PrefabDepth--;
-                }
+                EngineWorld.PrefabDepth--;
             }
         }
     }

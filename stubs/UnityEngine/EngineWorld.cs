@@ -1,7 +1,7 @@
 // Part of the Unity engine stand-in: the world that runs the scene (not a Unity type): object lists, messages,
 // lifecycle, coroutines, destroys, scenes and the frame loop that EngineHost drives.
 // For engine-phys (same assembly):
-//   EngineWorld.LiveComponents<T>()   components on live, active-in-hierarchy scene objects (check enabled yourself);
+//   EngineWorld.LiveComponents<T>()   components on active-in-hierarchy scene objects (check enabled yourself);
 //   EngineWorld.SendMessage(target, method, arg)   sends a message to every enabled MonoBehaviour of target's object.
 // The frame loop calls Physics2D.Simulate(fixedDeltaTime) after each fixed step's FixedUpdate, and
 // EngineHost.Reset calls Physics2D.ResetWorld().
@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly List<AsyncOperation> Operations = new List<AsyncOperation>();
-        private static readonly List<KeyValuePair<Object, double>> s_PendingDestroys = new List<KeyValuePair<Object, double>>();
+        private static readonly List<KeyValuePair<GameObject, double>> s_PendingDestroys = new List<KeyValuePair<GameObject, double>>();
         internal static readonly Dictionary<int, Action> Scenes = new Dictionary<int, Action>();
         internal static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
         internal static int PrefabDepth;
@@ -37,7 +37,7 @@ namespace UnityEngine
         internal static double Realtime;
         internal static float DeltaTime = 1f / 60f;
         internal static float UnscaledDeltaTime = 1f / 60f;
-        internal static float FixedDeltaTime = 0.02f;
+        internal const float FixedDeltaTime = 0.02f;
         internal static float TimeScale = 1f;
 
         // ---------------------------------------------------------------- for engine-phys
@@ -48,7 +48,7 @@ namespace UnityEngine
             for (int i = 0; i < list.Count; i++)
             {
                 T t = list[i];
-                if (!t.m_Destroyed && t.m_GameObject.activeInHierarchy)
+                if (t.m_GameObject.activeInHierarchy)
                 {
                     yield return t;
                 }
@@ -94,8 +94,8 @@ namespace UnityEngine
 
         internal static void SendMessage(Component target, string method, object arg)
         {
-            GameObject go = target == null ? null : target.m_GameObject;
-            if (go == null || go.m_Destroyed || go.m_IsPrefab || !go.activeInHierarchy)
+            GameObject go = target.m_GameObject;
+            if (go.m_Destroyed || !go.activeInHierarchy)
             {
                 return;
             }
@@ -128,14 +128,14 @@ namespace UnityEngine
             {
                 return found;
             }
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 bool declared = false;
                 MethodInfo none = null;
                 MethodInfo one = null;
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (m.Name != name || m.IsGenericMethodDefinition)
+                    if (m.Name != name)
                     {
                         continue;
                     }
@@ -204,20 +204,11 @@ namespace UnityEngine
         {
             try
             {
-                object result = m.Invoke(mb, args);
-                IEnumerator routine = result as IEnumerator;
-                if (routine != null)
-                {
-                    StartCoroutine(mb, routine);
-                }
+                m.Invoke(mb, args);
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogException(e.InnerException ?? e);
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
+                Debug.LogException(e.InnerException);
             }
         }
 
@@ -225,7 +216,7 @@ namespace UnityEngine
 
         private static bool IsLive(GameObject go)
         {
-            return go != null && !go.m_IsPrefab && !go.m_Destroyed;
+            return !go.m_IsPrefab && !go.m_Destroyed;
         }
 
         internal static void ComponentAdded(Component c)
@@ -409,10 +400,10 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- destruction
 
-        internal static void ScheduleDestroy(Object obj, float t)
+        internal static void ScheduleDestroy(GameObject go, float t)
         {
             double due = t > 0f ? GameTime + t : double.NegativeInfinity;
-            s_PendingDestroys.Add(new KeyValuePair<Object, double>(obj, due));
+            s_PendingDestroys.Add(new KeyValuePair<GameObject, double>(go, due));
         }
 
         // onlyUndelayed: the plain Destroy(obj) calls made between frames, done before the next frame's Start.
@@ -420,7 +411,7 @@ namespace UnityEngine
         {
             for (int round = 0; round < 10; round++)
             {
-                List<Object> due = new List<Object>();
+                List<GameObject> due = new List<GameObject>();
                 for (int i = 0; i < s_PendingDestroys.Count; i++)
                 {
                     double when = s_PendingDestroys[i].Value;
@@ -435,37 +426,19 @@ namespace UnityEngine
                 {
                     return;
                 }
-                foreach (Object o in due)
+                foreach (GameObject go in due)
                 {
-                    DestroyNow(o);
+                    DestroyNow(go);
                 }
             }
         }
 
-        internal static void DestroyNow(Object obj)
+        internal static void DestroyNow(GameObject go)
         {
-            if (ReferenceEquals(obj, null) || obj.m_Destroyed)
-            {
-                return;
-            }
-            GameObject go = obj as GameObject;
-            if (go != null)
+            if (!go.m_Destroyed)
             {
                 DestroyGameObject(go);
-                return;
             }
-            Component c = obj as Component;
-            if (c != null)
-            {
-                if (c is Transform)
-                {
-                    Debug.LogError("Destroying the transform component is not allowed; destroy the game object instead.");
-                    return;
-                }
-                DestroyComponent(c);
-                return;
-            }
-            obj.m_Destroyed = true;
         }
 
         private static void DestroyGameObject(GameObject go)
@@ -474,7 +447,7 @@ namespace UnityEngine
             {
                 return;
             }
-            SendDestroyMessages(go, IsLive(go));
+            SendDestroyMessages(go);
             Finish(go);
             Transform t = go.m_Transform;
             if (t.m_Parent != null)
@@ -484,29 +457,26 @@ namespace UnityEngine
             }
         }
 
-        private static void SendDestroyMessages(GameObject go, bool live)
+        // Prefab components were never awoken or enabled, so they get no messages here.
+        private static void SendDestroyMessages(GameObject go)
         {
             go.m_Destroying = true;
             foreach (Component c in go.m_Components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null && live)
+                if (mb != null)
                 {
                     SendDestroyMessages(mb);
                 }
             }
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
             {
-                SendDestroyMessages(child.m_GameObject, live);
+                SendDestroyMessages(child.m_GameObject);
             }
         }
 
         private static void SendDestroyMessages(MonoBehaviour mb)
         {
-            if (mb.m_Destroyed)
-            {
-                return;
-            }
             StopAllCoroutines(mb);
             if (mb.m_EnableSent)
             {
@@ -540,33 +510,10 @@ namespace UnityEngine
             }
         }
 
-        private static void DestroyComponent(Component c)
-        {
-            MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null && IsLive(c.m_GameObject))
-            {
-                SendDestroyMessages(mb);
-            }
-            c.m_Destroyed = true;
-            ComponentVersion++;
-            if (mb != null)
-            {
-                Behaviours.Remove(mb);
-            }
-            if (c.m_GameObject != null)
-            {
-                c.m_GameObject.m_Components.Remove(c);
-            }
-        }
-
         // ---------------------------------------------------------------- coroutines
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null)
-            {
-                throw new NullReferenceException("routine is null");
-            }
             GameObject go = owner.m_GameObject;
             if (!IsLive(go) || owner.m_Destroyed || !go.activeInHierarchy)
             {
@@ -575,7 +522,6 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.m_Owner = owner;
-            co.m_Root = routine;
             co.m_Stack.Push(routine);
             owner.m_Coroutines.Add(co);
             Coroutines.Add(co);
@@ -669,11 +615,6 @@ namespace UnityEngine
             {
                 return op.isDone;
             }
-            Coroutine other = wait as Coroutine;
-            if (other != null)
-            {
-                return other.m_Done;
-            }
             return true;
         }
 
@@ -693,11 +634,7 @@ namespace UnityEngine
 
         internal static void SwitchScene(int buildIndex)
         {
-            Action builder;
-            if (!Scenes.TryGetValue(buildIndex, out builder))
-            {
-                throw new ArgumentException("Scene with build index " + buildIndex + " is not registered.");
-            }
+            Action builder = Scenes[buildIndex];
             foreach (GameObject go in Objects.ToArray())
             {
                 if (!go.m_Destroyed && go.m_Transform.m_Parent == null && !go.m_DontDestroyOnLoad)
@@ -714,13 +651,8 @@ namespace UnityEngine
             List<Object> found = new List<Object>();
             foreach (GameObject go in Objects)
             {
-                if (go.m_Destroyed || !go.activeInHierarchy)
+                if (!go.activeInHierarchy)
                 {
-                    continue;
-                }
-                if (type.IsInstanceOfType(go))
-                {
-                    found.Add(go);
                     continue;
                 }
                 foreach (Component c in go.m_Components)
@@ -744,43 +676,31 @@ namespace UnityEngine
             DeltaTime = step * TimeScale;
             GameTime += DeltaTime;
             Realtime += step;
-            try
+            Input.BeginFrame();
+            ProcessDestroys(true);
+            foreach (AsyncOperation op in Operations.ToArray())
             {
-                Input.BeginFrame();
-                ProcessDestroys(true);
-                foreach (AsyncOperation op in Operations.ToArray())
-                {
-                    op.Tick();
-                }
-                Operations.RemoveAll(o => o.isDone);
-                RunStarts();
-                while (FixedTime + FixedDeltaTime <= GameTime + TimeEpsilon)
-                {
-                    FixedTime += FixedDeltaTime;
-                    InFixedStep = true;
-                    try
-                    {
-                        RunStarts();
-                        RunMessage(true);
-                        Physics2D.Simulate(FixedDeltaTime);
-                    }
-                    finally
-                    {
-                        InFixedStep = false;
-                    }
-                }
-                RunStarts();
-                RunMessage(false);
-                RunCoroutines(false);
-                InEndOfFrame = true;
-                RunCoroutines(true);
-                ProcessDestroys(false);
+                op.Tick();
             }
-            finally
+            Operations.RemoveAll(o => o.isDone);
+            RunStarts();
+            while (FixedTime + FixedDeltaTime <= GameTime + TimeEpsilon)
             {
-                InEndOfFrame = false;
-                InFrame = false;
+                FixedTime += FixedDeltaTime;
+                InFixedStep = true;
+                RunStarts();
+                RunMessage(true);
+                Physics2D.Simulate(FixedDeltaTime);
+                InFixedStep = false;
             }
+            RunStarts();
+            RunMessage(false);
+            RunCoroutines(false);
+            InEndOfFrame = true;
+            RunCoroutines(true);
+            ProcessDestroys(false);
+            InEndOfFrame = false;
+            InFrame = false;
         }
 
         internal static void Reset()
@@ -795,11 +715,6 @@ namespace UnityEngine
                         DestroyGameObject(go);
                     }
                 }
-            }
-            foreach (GameObject go in Objects.ToArray())
-            {
-                go.m_Destroying = true;
-                Finish(go);
             }
             Objects.Clear();
             ComponentVersion++;
@@ -821,7 +736,6 @@ namespace UnityEngine
             FixedTime = 0;
             Realtime = 0;
             TimeScale = 1f;
-            FixedDeltaTime = 0.02f;
             DeltaTime = EngineHost.FrameStep;
             UnscaledDeltaTime = EngineHost.FrameStep;
             Random.InitState(0);

@@ -14,10 +14,6 @@ namespace UnityEngine
         internal bool m_DontDestroyOnLoad;
         internal bool m_Destroying;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             m_Name = name;
@@ -26,14 +22,6 @@ namespace UnityEngine
             if (!m_IsPrefab)
             {
                 EngineWorld.AddObject(this);
-            }
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
             }
         }
 
@@ -108,18 +96,13 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public static GameObject Find(string name)
         {
             List<GameObject> objects = EngineWorld.Objects;
             for (int i = 0; i < objects.Count; i++)
             {
                 GameObject go = objects[i];
-                if (!go.m_Destroyed && go.m_Name == name && go.activeInHierarchy)
+                if (go.m_Name == name && go.activeInHierarchy)
                 {
                     return go;
                 }
@@ -134,22 +117,13 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component AddComponent(Type componentType)
+        private Component AddComponent(Type componentType)
         {
-            if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
+            foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                Debug.LogError("AddComponent asking for invalid type " + componentType);
-                return null;
-            }
-            foreach (object a in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                RequireComponent rc = (RequireComponent)a;
-                foreach (Type required in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                if (GetComponent(rc.m_Type0) == null)
                 {
-                    if (required != null && GetComponent(required) == null)
-                    {
-                        AddComponent(required);
-                    }
+                    AddComponent(rc.m_Type0);
                 }
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
@@ -171,7 +145,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
+        private Component GetComponent(Type type)
         {
             for (int i = 0; i < m_Components.Count; i++)
             {
@@ -233,24 +207,20 @@ namespace UnityEngine
             return default(T);
         }
 
+        // This object and its active descendants; nothing when this object is inactive.
         public T[] GetComponentsInChildren<T>()
         {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
             List<T> list = new List<T>();
-            if (includeInactive || activeInHierarchy)
+            if (activeInHierarchy)
             {
-                CollectInChildren(this, includeInactive, list);
+                CollectInChildren(this, list);
             }
             return list.ToArray();
         }
 
-        private static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list)
+        private static void CollectInChildren<T>(GameObject go, List<T> list)
         {
-            if (!includeInactive && !go.m_ActiveSelf)
+            if (!go.m_ActiveSelf)
             {
                 return;
             }
@@ -263,7 +233,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.m_Transform.m_Children)
             {
-                CollectInChildren(child.m_GameObject, includeInactive, list);
+                CollectInChildren(child.m_GameObject, list);
             }
         }
 

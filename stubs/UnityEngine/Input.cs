@@ -1,5 +1,5 @@
 // Part of the Unity engine stand-in: UnityEngine.Input, keys and one pointer set by the host (EngineHost.PressKey,
-// EngineHost.SetTouch); GetKeyDown and the button edges hold for one frame.
+// EngineHost.SetTouch); GetKeyDown holds for one frame, and the pointer state shows from the next frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
         private static bool s_PointerWanted;
         private static bool s_Pointer;
-        private static bool s_PointerBefore;
         private static Vector3 s_MousePosition;
 
         public static bool GetKeyDown(KeyCode key)
@@ -23,19 +22,10 @@ namespace UnityEngine
             get { return s_MousePosition; }
         }
 
+        // The game asks for button 0 only.
         public static bool GetMouseButton(int button)
         {
-            return button == 0 && s_Pointer;
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && s_Pointer && !s_PointerBefore;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && !s_Pointer && s_PointerBefore;
+            return s_Pointer;
         }
 
         public static int touchCount
@@ -59,7 +49,6 @@ namespace UnityEngine
             s_Down.Clear();
             s_Down.UnionWith(s_Pending);
             s_Pending.Clear();
-            s_PointerBefore = s_Pointer;
             s_Pointer = s_PointerWanted;
         }
 
@@ -69,7 +58,6 @@ namespace UnityEngine
             s_Down.Clear();
             s_PointerWanted = false;
             s_Pointer = false;
-            s_PointerBefore = false;
             s_MousePosition = Vector3.zero;
         }
     }

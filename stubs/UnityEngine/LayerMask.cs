@@ -5,12 +5,6 @@ namespace UnityEngine
     {
         private int mask;
 
-        public int value
-        {
-            get { return mask; }
-            set { mask = value; }
-        }
-
         public static implicit operator LayerMask(int intVal)
         {
             LayerMask m;

@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine.Mesh: an empty mesh (vertex count and triangle indices only).
+// Stand-in for UnityEngine.Mesh: compile-only (no mesh is ever made; MeshFilter.sharedMesh is null).
 namespace UnityEngine
 {
     public class Mesh : Object
     {
-        private int[] m_Triangles = new int[0];
-
         public int vertexCount { get { return 0; } }
 
-        public int[] triangles { get { return m_Triangles; } }
+        public int[] triangles { get { return new int[0]; } }
     }
 }

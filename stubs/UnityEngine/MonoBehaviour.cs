@@ -19,30 +19,6 @@ namespace UnityEngine
             return EngineWorld.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == this)
-            {
-                EngineWorld.StopCoroutine(routine);
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray())
-            {
-                if (c.m_Stack.Count > 0 && ReferenceEquals(c.m_Root, routine))
-                {
-                    EngineWorld.StopCoroutine(c);
-                }
-            }
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineWorld.StopAllCoroutines(this);
-        }
-
         public static void print(object message)
         {
             Debug.Log(message);

@@ -6,36 +6,17 @@ namespace UnityEngine
 {
     public class Object
     {
-        private static int s_NextInstanceID;
-
         internal string m_Name = "";
         internal bool m_Destroyed;
-        private readonly int m_InstanceID;
-
-        public Object()
-        {
-            m_InstanceID = ++s_NextInstanceID;
-        }
 
         public string name
         {
             get { return GetName(); }
-            set { SetName(value); }
         }
 
         internal virtual string GetName()
         {
             return m_Name;
-        }
-
-        internal virtual void SetName(string value)
-        {
-            m_Name = value;
-        }
-
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
         }
 
         public override string ToString()
@@ -54,7 +35,7 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return m_InstanceID;
+            return base.GetHashCode();
         }
 
         private static bool CompareBaseObjects(Object x, Object y)
@@ -86,51 +67,17 @@ namespace UnityEngine
             return !CompareBaseObjects(x, y);
         }
 
-        public static implicit operator bool(Object exists)
-        {
-            return !CompareBaseObjects(exists, null);
-        }
-
         // ---------------------------------------------------------------- creation and destruction
 
+        // The game only instantiates GameObjects.
         public static Object Instantiate(Object original)
         {
-            return ObjectCloner.Instantiate(original, null, false, false, default(Vector3), default(Quaternion));
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return ObjectCloner.Instantiate(original, parent, true, false, default(Vector3), default(Quaternion));
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return ObjectCloner.Instantiate(original, null, false, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return ObjectCloner.Instantiate(original, parent, true, true, position, rotation);
+            return ObjectCloner.Instantiate((GameObject)original);
         }
 
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
         }
 
         public static void Destroy(Object obj)
@@ -144,36 +91,18 @@ namespace UnityEngine
             {
                 return;
             }
-            EngineWorld.ScheduleDestroy(obj, t);
+            EngineWorld.ScheduleDestroy((GameObject)obj, t);
         }
 
         public static void DestroyImmediate(Object obj)
         {
-            EngineWorld.DestroyNow(obj);
+            EngineWorld.DestroyNow((GameObject)obj);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            EngineWorld.DestroyNow(obj);
-        }
-
+        // The game marks root GameObjects only.
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (go == null && target is Component)
-            {
-                go = ((Component)target).gameObject;
-            }
-            if (go == null)
-            {
-                return;
-            }
-            if (go.transform.m_Parent != null)
-            {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-                return;
-            }
-            go.m_DontDestroyOnLoad = true;
+            ((GameObject)target).m_DontDestroyOnLoad = true;
         }
 
         // ---------------------------------------------------------------- finding
@@ -189,20 +118,10 @@ namespace UnityEngine
             return (Object[])result;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return (T[])FindObjectsOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            List<Object> found = EngineWorld.FindObjects(type);
-            return found.Count > 0 ? found[0] : null;
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
+            List<Object> found = EngineWorld.FindObjects(typeof(T));
+            return found.Count > 0 ? (T)found[0] : null;
         }
     }
 }

@@ -1,9 +1,8 @@
 // Part of the Unity engine stand-in: Instantiate's copying (not a Unity type). Clones a hierarchy with all its
 // components. Engine (UnityEngine and Spine assembly) components get all their instance fields copied; game
-// scripts get their public and [SerializeField] fields of serializable types. Lists and arrays are copied
-// element by element, [Serializable] objects by value, and references to objects inside the original point
-// into the clone. Never copied: readonly, [NonSerialized] and delegate fields, and collections other than
-// List<T> and arrays in engine components (these keep what the new component's constructor made).
+// scripts get their public fields. Lists and arrays are copied element by element, and references to objects
+// inside the original point into the clone. Never copied: readonly and [NonSerialized] fields, and collections
+// other than List<T> and arrays in engine components (these keep what the new component's constructor made).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,35 +12,17 @@ namespace UnityEngine
 {
     internal static class ObjectCloner
     {
-        private const int MaxDepth = 10;
-
-        internal static Object Instantiate(Object original, Transform parent, bool hasParent, bool hasPose, Vector3 position, Quaternion rotation)
+        // The clone keeps the original's local pose at the scene root; inside EngineHost.PrefabScope it is a prefab.
+        internal static GameObject Instantiate(GameObject original)
         {
-            if (original == null)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            GameObject go = original as GameObject;
-            Component component = original as Component;
-            if (go == null && component == null)
-            {
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, original.GetType(), map, 0);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-            if (go == null)
-            {
-                go = component.m_GameObject;
-            }
-            bool prefab = EngineWorld.PrefabDepth > 0 || (hasParent && parent != null && parent.m_GameObject.m_IsPrefab);
-            GameObject root = CreateShell(go, map, prefab);
+            bool prefab = EngineWorld.PrefabDepth > 0;
+            GameObject root = CreateShell(original, map, prefab);
             foreach (KeyValuePair<Object, Object> pair in map)
             {
                 if (pair.Key is Component && !(pair.Key is Transform))
                 {
-                    CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map, 0);
+                    CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
                     Behaviour b = pair.Key as Behaviour;
                     if (b != null)
                     {
@@ -49,24 +30,7 @@ namespace UnityEngine
                     }
                 }
             }
-            root.m_Name = go.m_Name + "(Clone)";
-            Transform rt = root.m_Transform;
-            Transform ot = go.m_Transform;
-            if (hasParent && parent != null)
-            {
-                rt.m_Parent = parent;
-                parent.m_Children.Add(rt);
-            }
-            if (hasPose)
-            {
-                rt.position = position;
-                rt.rotation = rotation;
-            }
-            else if (!hasParent && ot.m_Parent != null)
-            {
-                rt.position = ot.position;
-                rt.rotation = ot.rotation;
-            }
+            root.m_Name = original.m_Name + "(Clone)";
             if (!prefab)
             {
                 Register(root);
@@ -75,7 +39,7 @@ namespace UnityEngine
                     EngineWorld.Activate(root);
                 }
             }
-            return component == null ? root : map[component];
+            return root;
         }
 
         private static GameObject CreateShell(GameObject source, Dictionary<Object, Object> map, bool prefab)
@@ -92,7 +56,7 @@ namespace UnityEngine
             g.m_Transform.m_LocalScale = st.m_LocalScale;
             foreach (Component c in source.m_Components)
             {
-                if (c is Transform || c.m_Destroyed)
+                if (c is Transform)
                 {
                     continue;
                 }
@@ -103,10 +67,6 @@ namespace UnityEngine
             }
             foreach (Transform child in st.m_Children)
             {
-                if (child.m_GameObject.m_Destroyed)
-                {
-                    continue;
-                }
                 GameObject cg = CreateShell(child.m_GameObject, map, prefab);
                 cg.m_Transform.m_Parent = g.m_Transform;
                 g.m_Transform.m_Children.Add(cg.m_Transform);
@@ -137,40 +97,28 @@ namespace UnityEngine
             return a == typeof(Object).Assembly || a.GetName().Name == "Spine";
         }
 
-        private static bool IsStopType(Type t)
-        {
-            return t == null || t == typeof(object) || t == typeof(Object) || t == typeof(Component)
-                || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(ScriptableObject) || t == typeof(ValueType);
-        }
-
         private static bool IsListType(Type t)
         {
             return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
         }
 
-        private static void CopyFields(object src, object dst, Type type, Dictionary<Object, Object> map, int depth)
+        // The fields declared below Component, Behaviour and MonoBehaviour.
+        private static void CopyFields(object src, object dst, Type type, Dictionary<Object, Object> map)
         {
-            for (Type t = type; !IsStopType(t); t = t.BaseType)
+            for (Type t = type; t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 bool engine = IsEngineType(t);
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if (f.IsInitOnly || f.IsNotSerialized)
                     {
                         continue;
                     }
-                    if (engine)
-                    {
-                        if (IsOtherCollection(f.FieldType))
-                        {
-                            continue;
-                        }
-                    }
-                    else if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || !IsSerializable(f.FieldType))
+                    if (engine ? IsOtherCollection(f.FieldType) : !f.IsPublic)
                     {
                         continue;
                     }
-                    f.SetValue(dst, CloneValue(f.GetValue(src), engine, map, depth));
+                    f.SetValue(dst, CloneValue(f.GetValue(src), map));
                 }
             }
         }
@@ -180,94 +128,36 @@ namespace UnityEngine
             return t != typeof(string) && !t.IsArray && !IsListType(t) && typeof(IEnumerable).IsAssignableFrom(t);
         }
 
-        // The engine's serialization rules for a field of a game script.
-        internal static bool IsSerializable(Type t)
+        // The game scripts' public fields hold values, engine objects, or arrays and lists of these.
+        private static object CloneValue(object value, Dictionary<Object, Object> map)
         {
-            if (t.IsArray)
-            {
-                return t.GetArrayRank() == 1 && IsSerializableElement(t.GetElementType());
-            }
-            if (IsListType(t))
-            {
-                return IsSerializableElement(t.GetGenericArguments()[0]);
-            }
-            return IsSerializableElement(t);
-        }
-
-        private static bool IsSerializableElement(Type t)
-        {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string))
-            {
-                return true;
-            }
-            if (typeof(Object).IsAssignableFrom(t))
-            {
-                return true;
-            }
-            if (t.IsArray || IsListType(t) || t.IsInterface || t.IsAbstract || t.IsPointer || typeof(Delegate).IsAssignableFrom(t))
-            {
-                return false;
-            }
-            if (t.Assembly == typeof(Object).Assembly && t.IsValueType)
-            {
-                return true;
-            }
-            if (t.Namespace != null && t.Namespace.StartsWith("System", StringComparison.Ordinal))
-            {
-                return false;
-            }
-            return t.IsDefined(typeof(SerializableAttribute), false);
-        }
-
-        private static object CloneValue(object value, bool engine, Dictionary<Object, Object> map, int depth)
-        {
-            if (value == null)
-            {
-                return null;
-            }
             Object o = value as Object;
             if (!ReferenceEquals(o, null))
             {
                 Object mapped;
                 return map.TryGetValue(o, out mapped) ? mapped : o;
             }
-            Type vt = value.GetType();
-            if (vt.IsPrimitive || vt.IsEnum || value is string || value is decimal)
+            Array a = value as Array;
+            if (a != null)
             {
-                return value;
-            }
-            if (vt.IsArray)
-            {
-                Array a = (Array)value;
-                if (a.Rank != 1)
-                {
-                    return value;
-                }
-                Array na = Array.CreateInstance(vt.GetElementType(), a.Length);
+                Array na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    na.SetValue(CloneValue(a.GetValue(i), engine, map, depth + 1), i);
+                    na.SetValue(CloneValue(a.GetValue(i), map), i);
                 }
                 return na;
             }
-            if (IsListType(vt))
+            if (value != null && IsListType(value.GetType()))
             {
-                IList l = (IList)value;
-                IList nl = (IList)Activator.CreateInstance(vt);
-                foreach (object item in l)
+                IList nl = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in (IList)value)
                 {
-                    nl.Add(CloneValue(item, engine, map, depth + 1));
+                    nl.Add(CloneValue(item, map));
                 }
                 return nl;
             }
-            if (IsEngineType(vt) || engine || depth > MaxDepth)
-            {
-                // engine values and plain objects held by engine components are shared as they are
-                return value;
-            }
-            object copy = Activator.CreateInstance(vt, true);
-            CopyFields(value, copy, vt, map, depth + 1);
-            return copy;
+            // Other values, and plain objects held by engine components, are shared as they are.
+            return value;
         }
     }
 }

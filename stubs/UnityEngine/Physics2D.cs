@@ -9,11 +9,8 @@ namespace UnityEngine
 {
     public static class Physics2D
     {
-        // Every layer but Ignore Raycast (2), the default of the unfiltered queries.
-        private const int DefaultRaycastLayers = ~(1 << 2);
         private const int AllLayers = ~0;
 
-        internal const float FixedStep = 0.02f;
         private const float GravityY = -9.81f;
         private const int GroundLayers = (1 << 8) | (1 << 9);
         // Colliders closer than this count as touching (contact messages).
@@ -27,15 +24,14 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- queries
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity,
-                                           int layerMask = DefaultRaycastLayers)
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             List<RaycastHit2D> hits = RayHits(origin, direction, distance, layerMask, true);
             return hits.Count > 0 ? hits[0] : new RaycastHit2D();
         }
 
         public static int Raycast(Vector2 origin, Vector2 direction, ContactFilter2D contactFilter,
-                                  RaycastHit2D[] results, float distance = float.PositiveInfinity)
+                                  RaycastHit2D[] results, float distance)
         {
             int mask = contactFilter.useLayerMask ? (int)contactFilter.layerMask : AllLayers;
             List<RaycastHit2D> hits = RayHits(origin, direction, distance, mask, contactFilter.useTriggers);
@@ -47,7 +43,7 @@ namespace UnityEngine
             return count;
         }
 
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
         {
             List<Collider2D> found = new List<Collider2D>();
             foreach (Collider2D c in QueryColliders(layerMask, true))
@@ -64,10 +60,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers)
+        // Every layer but Ignore Raycast (2).
+        public static Collider2D[] OverlapPointAll(Vector2 point)
         {
             List<Collider2D> found = new List<Collider2D>();
-            foreach (Collider2D c in QueryColliders(layerMask, true))
+            foreach (Collider2D c in QueryColliders(~(1 << 2), true))
             {
                 Box b = Box.Of(c);
                 Vector2 local = b.ToLocal(point);
@@ -79,16 +76,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
+        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2)
         {
-            int index = IgnoredIndex(collider1, collider2);
-            if (ignore && index < 0)
+            if (IgnoredIndex(collider1, collider2) < 0)
             {
                 ignoredPairs.Add(new Collider2D[] { collider1, collider2 });
-            }
-            else if (!ignore && index >= 0)
-            {
-                ignoredPairs.RemoveAt(index);
             }
         }
 
@@ -97,15 +89,11 @@ namespace UnityEngine
         // Called by the engine after each fixed step's FixedUpdate.
         internal static void Simulate(float dt)
         {
-            ignoredPairs.RemoveAll(p => p[0] == null || p[1] == null);
             List<Collider2D> colliders = QueryColliders(AllLayers, true);
             Dictionary<GameObject, Rigidbody2D> bodies = new Dictionary<GameObject, Rigidbody2D>(ReferenceEqualityComparer.Instance);
             foreach (Rigidbody2D body in EngineWorld.LiveComponents<Rigidbody2D>())
             {
-                if (body != null && body.gameObject.activeInHierarchy && !bodies.ContainsKey(body.gameObject))
-                {
-                    bodies.Add(body.gameObject, body);
-                }
+                bodies.Add(body.gameObject, body);
             }
 
             foreach (Rigidbody2D body in bodies.Values)
@@ -127,10 +115,6 @@ namespace UnityEngine
 
         private static void MoveBody(Rigidbody2D body, List<Collider2D> colliders, float dt)
         {
-            if (body.bodyType == RigidbodyType2D.Static)
-            {
-                return;
-            }
             HingeJoint2D joint = body.GetComponent<HingeJoint2D>();
             if (joint != null && joint.enabled)
             {
@@ -239,8 +223,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Send(a, bodies, "OnCollisionEnter2D", new Collision2D(b));
-                    Send(b, bodies, "OnCollisionEnter2D", new Collision2D(a));
+                    Send(a, bodies, "OnCollisionEnter2D", new Collision2D());
+                    Send(b, bodies, "OnCollisionEnter2D", new Collision2D());
                 }
             }
         }
@@ -282,7 +266,7 @@ namespace UnityEngine
             List<Collider2D> list = new List<Collider2D>();
             foreach (Collider2D c in EngineWorld.LiveComponents<Collider2D>())
             {
-                if (c == null || !c.HasShape || !c.enabled || !c.gameObject.activeInHierarchy)
+                if (!c.enabled)
                 {
                     continue;
                 }
@@ -304,10 +288,6 @@ namespace UnityEngine
                 return hits;
             }
             Vector2 dir = new Vector2(direction.x / len, direction.y / len);
-            if (distance < 0f)
-            {
-                distance = 0f;
-            }
             foreach (Collider2D c in QueryColliders(layerMask, triggers))
             {
                 float t;
@@ -353,7 +333,7 @@ namespace UnityEngine
                 Box b;
                 b.ux = (float)Math.Cos(rad);
                 b.uy = (float)Math.Sin(rad);
-                Vector2 size = c.ShapeSize;
+                Vector2 size = ((BoxCollider2D)c).size;
                 Vector2 off = c.offset;
                 float ox = off.x * sx, oy = off.y * sy;
                 Vector3 p = c.transform.position;
@@ -378,9 +358,7 @@ namespace UnityEngine
                 return new Vector2(rx * ux + ry * uy, -rx * uy + ry * ux);
             }
 
-            // Extents of the box along the world axes.
-            private float ExtentX { get { return hx * Math.Abs(ux) + hy * Math.Abs(uy); } }
-
+            // Extent of the box along the world y axis.
             private float ExtentY { get { return hx * Math.Abs(uy) + hy * Math.Abs(ux); } }
 
             public float MinY { get { return cy - ExtentY; } }

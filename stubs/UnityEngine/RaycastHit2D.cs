@@ -23,7 +23,5 @@ namespace UnityEngine
         public float distance { get { return m_Distance; } }
 
         public Collider2D collider { get { return m_Collider; } }
-
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
     }
 }

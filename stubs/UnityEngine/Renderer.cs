@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public string sortingLayerName
         {
-            get { return m_SortingLayerID >= 0 && m_SortingLayerID < layerNames.Count ? layerNames[m_SortingLayerID] : string.Empty; }
             set
             {
                 int id = layerNames.IndexOf(value);

@@ -1,25 +1,16 @@
-// Part of the Unity engine stand-in: UnityEngine.Screen, a size the host sets (default 1280 x 720).
+// Part of the Unity engine stand-in: UnityEngine.Screen, a fixed 1280 x 720.
 namespace UnityEngine
 {
     public sealed class Screen
     {
-        private static int s_Width = 1280;
-        private static int s_Height = 720;
-
         public static int width
         {
-            get { return s_Width; }
+            get { return 1280; }
         }
 
         public static int height
         {
-            get { return s_Height; }
-        }
-
-        internal static void SetSize(int width, int height)
-        {
-            s_Width = width;
-            s_Height = height;
+            get { return 720; }
         }
     }
 }

@@ -1,21 +1,10 @@
-// Stand-in for UnityEngine.SpriteMask: masks nothing; keeps its front and back sorting orders.
+// Stand-in for UnityEngine.SpriteMask: masks nothing; keeps its front and back sorting orders as set
+// (nothing reads them back).
 namespace UnityEngine
 {
     public class SpriteMask : Renderer
     {
-        private int m_FrontSortingOrder;
-        private int m_BackSortingOrder;
-
-        public int frontSortingOrder
-        {
-            get { return m_FrontSortingOrder; }
-            set { m_FrontSortingOrder = value; }
-        }
-
-        public int backSortingOrder
-        {
-            get { return m_BackSortingOrder; }
-            set { m_BackSortingOrder = value; }
-        }
+        public int frontSortingOrder;
+        public int backSortingOrder;
     }
 }

@@ -9,10 +9,10 @@ namespace UnityEngine
             get { return (float)(EngineWorld.InFixedStep ? EngineWorld.FixedTime : EngineWorld.GameTime); }
         }
 
-        // Scaled frame time; inside FixedUpdate, fixedDeltaTime.
+        // Scaled frame time; inside FixedUpdate, the fixed step.
         public static float deltaTime
         {
-            get { return EngineWorld.InFixedStep ? fixedDeltaTime : EngineWorld.DeltaTime; }
+            get { return EngineWorld.InFixedStep ? EngineWorld.FixedDeltaTime : EngineWorld.DeltaTime; }
         }
 
         public static float unscaledDeltaTime
@@ -20,36 +20,15 @@ namespace UnityEngine
             get { return EngineWorld.UnscaledDeltaTime; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)EngineWorld.Realtime; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)EngineWorld.Realtime; }
-        }
-
-        public static float fixedTime
-        {
-            get { return (float)EngineWorld.FixedTime; }
-        }
-
-        public static float fixedDeltaTime
-        {
-            get { return EngineWorld.FixedDeltaTime; }
-            set { EngineWorld.FixedDeltaTime = value; }
         }
 
         public static float timeScale
         {
             get { return EngineWorld.TimeScale; }
             set { EngineWorld.TimeScale = value; }
-        }
-
-        public static int frameCount
-        {
-            get { return (int)EngineWorld.Frame; }
         }
     }
 }

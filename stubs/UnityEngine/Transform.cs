@@ -19,20 +19,7 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_Parent != null)
-                {
-                    t = t.m_Parent;
-                }
-                return t;
-            }
+            set { SetParent(value); }
         }
 
         public int childCount
@@ -69,36 +56,12 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
+        // Keeps the world pose.
         public void SetParent(Transform p)
-        {
-            SetParent(p, true);
-        }
-
-        public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, m_Parent))
             {
                 return;
-            }
-            for (Transform t = p; t != null; t = t.m_Parent)
-            {
-                if (ReferenceEquals(t, this))
-                {
-                    Debug.LogError("Cannot make a transform a child of itself or of one of its children.");
-                    return;
-                }
             }
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
@@ -113,23 +76,15 @@ namespace UnityEngine
             {
                 p.m_Children.Add(this);
             }
-            if (worldPositionStays)
-            {
-                rotation = worldRotation;
-                position = worldPosition;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-                m_LocalScale = new Vector3(Divide(worldScale.x, ps.x), Divide(worldScale.y, ps.y), Divide(worldScale.z, ps.z));
-            }
+            rotation = worldRotation;
+            position = worldPosition;
+            Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+            m_LocalScale = new Vector3(worldScale.x / ps.x, worldScale.y / ps.y, worldScale.z / ps.z);
             bool after = m_GameObject.activeInHierarchy;
             if (before != after)
             {
                 EngineWorld.ActiveChanged(m_GameObject, after);
             }
-        }
-
-        private static float Divide(float a, float b)
-        {
-            return b == 0f ? 0f : a / b;
         }
 
         // ---------------------------------------------------------------- position
@@ -162,16 +117,10 @@ namespace UnityEngine
                 p = m_Parent.InverseTransformPoint(p);
             }
             Vector3 q = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
-            return new Vector3(Divide(q.x, m_LocalScale.x), Divide(q.y, m_LocalScale.y), Divide(q.z, m_LocalScale.z));
+            return new Vector3(q.x / m_LocalScale.x, q.y / m_LocalScale.y, q.z / m_LocalScale.z);
         }
 
         // ---------------------------------------------------------------- rotation
-
-        public Quaternion localRotation
-        {
-            get { return m_LocalRotation; }
-            set { m_LocalRotation = value; }
-        }
 
         public Quaternion rotation
         {
@@ -202,16 +151,6 @@ namespace UnityEngine
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
         }
 
         // The obsolete two-argument form: turns the object about its own pivot by angle radians

@@ -1,7 +1,7 @@
 // Part of the Unity engine stand-in: UnityEngine.WaitForEndOfFrame, resumes at the end of the frame.
 namespace UnityEngine
 {
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 }

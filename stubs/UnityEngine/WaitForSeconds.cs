@@ -1,7 +1,7 @@
 // Part of the Unity engine stand-in: UnityEngine.WaitForSeconds, waits scaled game time.
 namespace UnityEngine
 {
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float m_Seconds;
 

@@ -14,7 +14,7 @@ namespace fastJSON
 
         public static string ToJSON(object obj)
         {
-            return JsonSerializer.Serialize(obj, obj == null ? typeof(object) : obj.GetType(), options);
+            return JsonSerializer.Serialize(obj, obj.GetType(), options);
         }
     }
 }
