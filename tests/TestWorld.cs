@@ -25,13 +25,19 @@ public static class TestWorld
         Task.Run(() => HotPoint.Serve(int.MaxValue, TimeSpan.FromHours(1)));
     }
 
-    public static string Fresh()
+    private static string saveFolder;
+
+    /// <summary>A fresh world on a new, empty save folder (the last test's folder is removed).</summary>
+    public static void Fresh()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", dir);
         World.Setup();
-        return dir;
+        if (saveFolder != null)
+        {
+            Directory.Delete(saveFolder, true);
+        }
+        saveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(saveFolder);
+        Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", saveFolder);
     }
 
     /// <summary>
