@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using static Parts;
 
@@ -10,7 +11,8 @@ public static class HudBuilder
 {
     /// <summary>
     /// Bullet prefabs at "Bullet/&lt;BulletType&gt;" (Spas, the shotgun, uses K98Bullet's
-    /// penetration and fall-off) and the casing at "Bullet/Shell"; impacts are blank placeholders.
+    /// penetration and fall-off), the casing at "Bullet/Shell", and an impact per WorldTag tag
+    /// besides the default one; impacts are blank placeholders.
     /// </summary>
     public static void Register()
     {
@@ -18,6 +20,13 @@ public static class HudBuilder
         {
             GameObject hitEffect = new GameObject("HitEffect");
             hitEffect.AddComponent<SpriteRenderer>();
+            foreach (FieldInfo field in typeof(WorldTag).GetFields())
+            {
+                string tag = (string)field.GetValue(null);
+                GameObject tagEffect = new GameObject("HitEffect" + tag);
+                tagEffect.AddComponent<SpriteRenderer>();
+                EngineHost.RegisterPrefab(BulletBase.HitEffectPathStart + tag, tagEffect);
+            }
 
             foreach (BulletType type in Enum.GetValues(typeof(BulletType)))
             {

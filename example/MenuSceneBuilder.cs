@@ -27,11 +27,6 @@ public static class MenuSceneBuilder
         shop.BackButton = Child(shop.gameObject, "BackButton");
         GameObject buyButton = Child(shop.gameObject, "BuyButton");
         shop.BuyButtonClickLook = Inactive(Child(buyButton, "Clicked"));
-        for (int i = 0; i < 4; i++)
-        {
-            Child(shop.gameObject, "LevelUpButton" + i);
-        }
-        Child(shop.gameObject, "ChangeLeftButton");
 
         Menu<TestToolMenu>(root, "TestToolMenu", false);
         Menu<UserInfoMenu>(root, "UserInfoMenu", false);

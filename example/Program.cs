@@ -91,6 +91,21 @@ public static class Program
         EngineHost.StepSeconds(1f);
         Say(ended ? "back in the menu scene" : "the level did not end in time");
         Say("player " + GameDataManager.Instance.SelfData);
+
+        Say("the back key: shop -> " + StepBack() + " -> " + StepBack());
+    }
+
+    /// <summary>Presses the back key and names the screen shown then.</summary>
+    static string StepBack()
+    {
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step(2);
+        UIManager ui = UIManager.Instance;
+        if (ui.QuitConfirmMenu.gameObject.active)
+        {
+            return "quit confirm";
+        }
+        return ui.ShopMenu.gameObject.active ? "shop" : "main menu";
     }
 
     /// <summary>Presses and releases the pointer at a world point, as a finger would.</summary>

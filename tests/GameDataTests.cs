@@ -100,6 +100,7 @@ public class GameDataTests
         Assert.Equal(1, Data.GetItemData(1, 2));
         Assert.Equal(2, Data.GetTotalWaveCount(1));
         Assert.Equal(3, Data.GetSurvivorData(1)[0].startIndex);
+        Data.GetLevelData().Waves[1].Items.Add(new ItemData { type = 1 });
         Assert.Equal(new List<int> { 1, 104 }, Data.GetLevelEnemyList());
         Assert.True(Data.PropActiveSet(7));
         Assert.False(Data.PropActiveSet(8));

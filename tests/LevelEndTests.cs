@@ -55,10 +55,11 @@ public class LevelEndTests
     public void LevelEventsRunAtTheirEnemyCount()
     {
         // Level 1: a scene trigger (type 1, value "1", 0.5 s) after the first enemy, and the
-        // survivor sent to point 3 (x -2) after the second.
+        // survivor sent to point 3 (x -2) after the second. The trigger cannot act the first
+        // time, so it is raised again at the next enemy.
         TestWorld.EnterGame();
         List<SceneTriggerEvent> triggers = new List<SceneTriggerEvent>();
-        GameManager.Instance.SceneTriggerEventHandler += (e, ste) => triggers.Add(ste);
+        GameManager.Instance.SceneTriggerEventHandler += (e, ste) => { triggers.Add(ste); e.IsOK = triggers.Count > 1; };
         SurvivorBase survivor = SurvivorMananger.Instance.Survivors[0];
         EnemyManager.Instance.enabled = true;
 
@@ -70,9 +71,10 @@ public class LevelEndTests
         Assert.Equal(0.5f, triggers[0].delayedTime);
 
         Assert.True(EngineHost.StepUntil(() => EnemyManager.Instance.ProductCount == 2, 3));
+        Assert.Equal(2, triggers.Count);
         Assert.True(survivor.transform.position.x > 0);
         EngineHost.StepSeconds(3);
         Assert.True(survivor.transform.position.x < 0);
-        Assert.Single(triggers);
+        Assert.Equal(2, triggers.Count);
     }
 }

@@ -165,6 +165,8 @@ public class MenuTests
         UIManager ui = Boot();
         Data.SetPlayerMaxLevelCount(1, 2);
         ui.ChangeUI(UIIndex.LevelSelect);
+        ui.ChangeUI(UIIndex.ShopMenu);
+        ui.ChangeUI(UIIndex.LevelSelect);
         LevelItem[] items = ui.LevelSelect.GetComponentsInChildren<LevelItem>();
         Assert.Equal(3, items.Length);
         Assert.True(items[0].Complete.activeSelf && items[0].MidStar.activeSelf);

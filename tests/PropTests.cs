@@ -102,6 +102,19 @@ public class PropTests
     }
 
     [Fact]
+    public void IncendiaryBarrelBurnsTheEnemiesInRange()
+    {
+        TestWorld.EnterGame(false, 1, () => Resources.Load<GameObject>("Prop/OILBARREL").GetComponent<OilBarrel>().type = OilBarrelType.Incendiary);
+        EnemyBase zombie = Zombie(8f);
+        OilBarrel barrel = Prop<OilBarrel>(1);
+        barrel.GetHit(0, DamageType.boom);
+        Assert.True(barrel.IncendiaryExplosion.activeSelf);
+        zombie.enabled = true;
+        EngineHost.Step();
+        Assert.Equal("Burning", zombie.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationState.GetCurrent(0).animation.name);
+    }
+
+    [Fact]
     public void LandMineGoesOffOnceForLayer11()
     {
         TestWorld.EnterGame();

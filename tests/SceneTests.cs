@@ -22,9 +22,11 @@ public class SceneTests
         // CameraStartPoint 1 stands at the origin.
         Assert.Equal(Vector3.zero, rig.position);
 
-        // A follower keeps its offset from the camera as the camera moves.
+        // A follower keeps its starting offset from the camera (the background at the level's
+        // origin, the camera 10 in front of it) as the camera moves.
         Transform background = level.FollowPart[0].transform;
         Vector3 offset = background.position - Camera.main.transform.position;
+        Assert.Equal(new Vector3(0, 0, 10), offset);
         rig.position = new Vector3(4, 1, 0);
         EngineHost.Step();
         Assert.Equal(offset, background.position - Camera.main.transform.position);
@@ -32,5 +34,11 @@ public class SceneTests
         GameSceneManager.Instance.Init();
         Assert.Single(manager.GetComponentsInChildren<LevelVIew>());
         Assert.Equal(new Vector3(4, 1, 0), rig.position);
+
+        // A prop pointer switched off takes its enemy attack point (ID 7) out of the route points.
+        EnemyAttackPoint attack = level.GetComponentInChildren<EnemyAttackPoint>();
+        Assert.Same(attack.transform, RoutePointManager.Instance.GetPoint(RoutePointType.EnemyAttackPoint, 7));
+        attack.GetComponent<PropPointer>().Init(false);
+        Assert.Null(RoutePointManager.Instance.GetPoint(RoutePointType.EnemyAttackPoint, 7));
     }
 }

@@ -64,14 +64,15 @@ public class ShootingTests
     {
         ScoreManager score = Range();
         TargetZombie[] row = { Zombie(5.5f), Zombie(8.5f), Zombie(11.5f) };
-        TestWorld.Box("Wall", new Vector3(15.3f, 0), new Vector2(1, 10), (int)Layers.WORDLD);
+        TestWorld.Box("Wall", new Vector3(15.3f, 0), new Vector2(1, 10), (int)Layers.WORDLD).tag = WorldTag.Tag_Metal;
         Fly(Shoot(BulletType.K98, 1.75f));
 
         // damage 2 x headshotRate 3, once per zombie
         Assert.All(row, z => Assert.Equal(24f, z.Hp));
         Assert.Equal(new[] { 4, 3, 3 }, new[] { score.ShotCount, score.HitCount, score.HeadShotCount });
         Assert.Equal(75f, score.HitRate);
-        Assert.Equal(14.8f, GameObject.Find("HitEffect(Clone)").transform.position.x, 3);
+        // The wall's own impact (by its tag), where the bullet hit it.
+        Assert.Equal(14.8f, GameObject.Find("HitEffectMetal(Clone)").transform.position.x, 3);
     }
 
     [Fact]
@@ -92,6 +93,7 @@ public class ShootingTests
         Fly(Shoot(BulletType.K98, 11.1f, 3), Shoot(BulletType.K98, 21.1f, 3));
         Assert.Equal(10, score.HitCount);
         Assert.Equal(30f, behindProp.Hp);
+        Assert.NotNull(GameObject.Find("HitEffect(Clone)"));
         Assert.Equal(30 - 2 * body, second.Hp, 3);
     }
 
@@ -212,6 +214,10 @@ public class ShootingTests
         Touch(true, -4, 2);
         Touch(true, 0, 0);
         Assert.Equal(-4f, player.position.x, 3);
+        // Nor does a tap on the button fire.
+        Touch(false, 0, 0);
+        Touch(true, 3, 3);
+        Assert.Null(Object.FindObjectOfType<BulletBase>());
     }
 
     [Fact]
