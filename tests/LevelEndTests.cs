@@ -17,18 +17,25 @@ public class LevelEndTests
         return EngineHost.ActiveSceneIndex == (int)SceneIndex.MenuScene && UIManager.Instance.ShopMenu.gameObject.active;
     }
 
-    [Fact]
-    public void WonLevelRaisesMaxLevelCountStoresStarsAndReturnsToTheShop()
+    [Theory]
+    [InlineData(0, 3)]
+    [InlineData(10, 2)]
+    [InlineData(15, 1)]
+    public void WonLevelRaisesMaxLevelCountStoresStarsAndReturnsToTheShop(float hpLost, int stars)
     {
         TestWorld.EnterGame(true);
         GameDataManager data = GameDataManager.Instance;
         Assert.Equal(0, data.GetMaxLevelCount());
+        if (hpLost > 0)
+        {
+            SurvivorMananger.Instance.Survivors[0].GetHit(hpLost);
+        }
         Assert.True(EngineHost.StepUntil(() => { KillAll(); return GameUIManager.Instance.GetComponentInChildren<SettlementItem>() != null; }, 20));
         Assert.Equal(5, EnemyManager.Instance.ProductCount);
         Assert.Equal(1, data.GetMaxLevelCount());
-        // The survivor kept all its HP: three stars, each shown.
-        Assert.Equal(3, data.SelfData.LevelGradeList[0]);
-        Assert.All(GameUIManager.Instance.GetComponentsInChildren<SettlementItem>(), s => Assert.True(s.Stars.active));
+        // Stars by the survivor's HP left (of 20): all 3, half 2, a quarter 1; each star shown.
+        Assert.Equal(stars, data.SelfData.LevelGradeList[0]);
+        Assert.Equal(stars, System.Array.FindAll(GameUIManager.Instance.GetComponentsInChildren<SettlementItem>(), s => s.Stars.active).Length);
 
         Assert.True(EngineHost.StepUntil(InShop, 5));
         Assert.True(GameManager.Instance.HasReturnFormGameScene);
