@@ -118,4 +118,54 @@ public class ZombieTests
         // The burn lasts 3 to 3.6 s.
         Assert.True(EngineHost.StepUntil(() => Anim(zombie) == "Death_Normal", 3));
     }
+
+    [Fact]
+    public void LevelHPRateAndGroupTwoFaultsScaleHPDamageAndSpeed()
+    {
+        // Level 3 (LevelHPRate 1.5), group 2 with 3 faults: SpeedSlowLevel 1.16, AttackLowLevel 1.06.
+        TestWorld.EnterGame(false, 3, () => UserLevelManager.Instance.SetFailtCount(3));
+        EnemyData data = new EnemyData(1) { MaxHp = 30, Attack = 2.12f, MinSpeed = 2.32f, MaxSpeed = 2.32f };
+        EnemyManager.Instance.ProductEnemy(new ItemData { routeIndex = 1, startIndex = 0, type = 1 }, data);
+        EngineHost.Step();
+        EnemyBase zombie = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
+        // Speed 2.32 / 1.16 = 2 units a second along the straight first segment (x 10 to 6).
+        float x = zombie.transform.position.x;
+        EngineHost.StepSeconds(1);
+        Assert.Equal(2f, x - zombie.transform.position.x, 2);
+
+        // Damage 2.12 / 1.06 = 2 on the first Event_Att.
+        Assert.True(EngineHost.StepUntil(() => Anim(zombie) == "Attack2", 6));
+        EngineHost.StepSeconds(0.75f);
+        Assert.Equal(18f, Survivor().HP, 3);
+
+        // HP 30 x 1.5 = 45: a body hit of 44 leaves it standing, one more kills it.
+        Assert.Equal(1, zombie.GetHit(EnemyPart.BODY, 44, zombie.transform.position, Vector3.zero, 0, DamageType.buttle));
+        Assert.False(zombie.IsDeath);
+        Assert.Equal(2, zombie.GetHit(EnemyPart.BODY, 1, zombie.transform.position, Vector3.zero, 0, DamageType.buttle));
+        Assert.True(zombie.IsDeath);
+    }
+
+    [Fact]
+    public void ABlastPushesAnEnemyAwayThroughItsControllerOnly()
+    {
+        TestWorld.EnterGame();
+        ItemData item = new ItemData { routeIndex = 1, startIndex = 0, type = 1 };
+        EnemyData data = GameDataManager.Instance.GetEnemyData()[0];
+        EnemyManager.Instance.ProductEnemy(item, data);
+        EnemyManager.Instance.ProductEnemy(item, data);
+        EnemyBase withController = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
+        EnemyBase without = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[1];
+        Rigidbody2D pushed = withController.gameObject.AddComponent<Rigidbody2D>();
+        withController.gameObject.AddComponent<EnemyController>();
+        // Init again, as ProductEnemy does for a prefab that carries the controller.
+        withController.Init(item, data, true);
+        Rigidbody2D still = without.gameObject.AddComponent<Rigidbody2D>();
+
+        // A blast of power 3 one unit to the left of each.
+        Vector3 point = withController.transform.position - new Vector3(1, 0, 0);
+        Assert.Equal(1, withController.GetHit(EnemyPart.BODY, 1, point, Vector3.zero, 3, DamageType.boom));
+        Assert.Equal(1, without.GetHit(EnemyPart.BODY, 1, point, Vector3.zero, 3, DamageType.boom));
+        Assert.Equal(new Vector2(3, 0), pushed.velocity);
+        Assert.Equal(Vector2.zero, still.velocity);
+    }
 }
