@@ -18,7 +18,8 @@ namespace UnityEngine
         // A body that was at most this far inside a ground collider still lands on top of it.
         private const float LandingTolerance = 0.05f;
 
-        private static readonly List<Collider2D[]> ignoredPairs = new List<Collider2D[]>();
+        private static readonly HashSet<(Collider2D, Collider2D)> ignoredPairs =
+            new HashSet<(Collider2D, Collider2D)>(new PairComparer());
         private static HashSet<(Collider2D, Collider2D)> touching =
             new HashSet<(Collider2D, Collider2D)>(new PairComparer());
 
@@ -78,10 +79,7 @@ namespace UnityEngine
 
         public static void IgnoreCollision(Collider2D collider1, Collider2D collider2)
         {
-            if (IgnoredIndex(collider1, collider2) < 0)
-            {
-                ignoredPairs.Add(new Collider2D[] { collider1, collider2 });
-            }
+            ignoredPairs.Add((collider1, collider2));
         }
 
         // ---------------------------------------------------------------- engine hooks
@@ -143,7 +141,7 @@ namespace UnityEngine
                     foreach (Collider2D ground in colliders)
                     {
                         if (ground.isTrigger || ground.gameObject == body.gameObject ||
-                            (GroundLayers & (1 << ground.gameObject.layer)) == 0 || IgnoredIndex(own, ground) >= 0)
+                            (GroundLayers & (1 << ground.gameObject.layer)) == 0 || ignoredPairs.Contains((own, ground)))
                         {
                             continue;
                         }
@@ -197,7 +195,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (IgnoredIndex(a, b) >= 0 || !boxA.Overlaps(Box.Of(b), ContactOffset))
+                    if (ignoredPairs.Contains((a, b)) || !boxA.Overlaps(Box.Of(b), ContactOffset))
                     {
                         continue;
                     }
@@ -299,20 +297,6 @@ namespace UnityEngine
             }
             hits.Sort((h1, h2) => h1.distance.CompareTo(h2.distance));
             return hits;
-        }
-
-        private static int IgnoredIndex(Collider2D a, Collider2D b)
-        {
-            for (int i = 0; i < ignoredPairs.Count; i++)
-            {
-                Collider2D[] p = ignoredPairs[i];
-                if ((ReferenceEquals(p[0], a) && ReferenceEquals(p[1], b)) ||
-                    (ReferenceEquals(p[0], b) && ReferenceEquals(p[1], a)))
-                {
-                    return i;
-                }
-            }
-            return -1;
         }
 
         // A collider's box in world space: centre, half extents and the box's x axis (ux, uy).
