@@ -33,4 +33,15 @@ public static class InputHelper
             return new Vector2(pos.x / Screen.width, pos.y / Screen.height);
         }
     }
+
+    /// <summary>
+    /// The world point under the pointer, seen by the main camera.
+    /// </summary>
+    public static Vector2 WorldPos
+    {
+        get
+        {
+            return Camera.main.ScreenToWorldPoint(new Vector3(MousePos01.x * Screen.width, MousePos01.y * Screen.height, 10));
+        }
+    }
 }

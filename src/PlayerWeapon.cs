@@ -26,9 +26,7 @@ public class PlayerWeapon : MonoBehaviour, IWeapon
         int index;
         WeaponData data = GameDataManager.Instance.GetWeaponDatazByID(GameDataManager.Instance.SelfData.ChooseWeapon, out index);
 
-        Vector2 screenPoint = new Vector2(InputHelper.MousePos01.x * Screen.width, InputHelper.MousePos01.y * Screen.height);
-        Vector2 tapPos = Camera.main.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, 10));
-        Vector2 dir = tapPos - new Vector2(Muzzle.position.x, Muzzle.position.y);
+        Vector2 dir = InputHelper.WorldPos - new Vector2(Muzzle.position.x, Muzzle.position.y);
 
         GameObject go = Instantiate(Resources.Load<GameObject>(BulletPathStart + data.Bullet));
         go.transform.position = Muzzle.position;
