@@ -76,14 +76,14 @@ public static class Program
                 if (barrel != null)
                 {
                     Say("tap the oil barrel");
-                    Tap(barrel.transform.position);
+                    World.Tap(barrel.transform.position);
                     propTapped = true;
                     return false;
                 }
             }
             if (enemy != null)
             {
-                Tap(enemy.HeadPoint.position);
+                World.Tap(enemy.HeadPoint.position);
             }
             return false;
         }, 300f);
@@ -106,16 +106,6 @@ public static class Program
             return "quit confirm";
         }
         return ui.ShopMenu.gameObject.active ? "shop" : "main menu";
-    }
-
-    /// <summary>Presses and releases the pointer at a world point, as a finger would.</summary>
-    static void Tap(Vector3 worldPos)
-    {
-        Vector3 screen = Camera.main.WorldToScreenPoint(worldPos);
-        EngineHost.SetTouch(true, screen);
-        EngineHost.Step();
-        EngineHost.SetTouch(false, screen);
-        EngineHost.Step();
     }
 
     static void Say(string text)

@@ -19,6 +19,16 @@ public static class World
         PropBuilder.Register();
     }
 
+    /// <summary>Presses the pointer at a world point for one frame and releases it, as a finger would.</summary>
+    public static void Tap(Vector3 worldPos)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(worldPos);
+        EngineHost.SetTouch(true, screen);
+        EngineHost.Step();
+        EngineHost.SetTouch(false, screen);
+        EngineHost.Step();
+    }
+
     /// <summary>Fresh world, the boot object, then the menu scene.</summary>
     public static GameObject Start()
     {

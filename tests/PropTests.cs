@@ -25,16 +25,6 @@ public class PropTests
         return zombie;
     }
 
-    // One frame pressed and one released at a world point.
-    private static void Tap(Vector3 world)
-    {
-        Vector3 screen = Camera.main.WorldToScreenPoint(world);
-        EngineHost.SetTouch(true, screen);
-        EngineHost.Step();
-        EngineHost.SetTouch(false, screen);
-        EngineHost.Step();
-    }
-
     private static bool Exploded(OilBarrel barrel)
     {
         return !barrel.OilbarrelSelf.activeSelf;
@@ -49,11 +39,11 @@ public class PropTests
         second.transform.position = first.transform.position;
         EngineHost.Step();
 
-        Tap(first.transform.position + new Vector3(0, 0.7f, 0));
+        World.Tap(first.transform.position + new Vector3(0, 0.7f, 0));
         Assert.Equal(1, new[] { first, second }.Count(Exploded));
         Assert.Equal(1, GameUIManager.Instance.TapPropCount);
 
-        Tap(first.transform.position + new Vector3(0, 0.7f, 0));
+        World.Tap(first.transform.position + new Vector3(0, 0.7f, 0));
         Assert.True(Exploded(first) && Exploded(second));
         Assert.Equal(2, GameUIManager.Instance.TapPropCount);
     }
@@ -232,7 +222,7 @@ public class PropTests
         EngineHost.StepSeconds(6f);
         Assert.InRange(barrel.transform.position.y, 2f, 2.2f);
         Assert.True(barrel.Parachute == null);
-        Tap(barrel.transform.position + new Vector3(0, 0.7f, 0));
+        World.Tap(barrel.transform.position + new Vector3(0, 0.7f, 0));
         Assert.False(barrel.OilbarrelSelf.activeSelf);
         Assert.True(barrel.ConventionalExplosion.activeSelf);
     }
@@ -254,7 +244,7 @@ public class PropTests
         EnemyBase weak = Zombie(-7.7f, 999);
         EnemyBase tough = Zombie(-7.7f, 1500);
 
-        Tap(rock.transform.position);
+        World.Tap(rock.transform.position);
         Assert.Equal(2f, ball.gravityScale);
         Assert.True(EngineHost.StepUntil(() => ball.velocity.y == 0, 2));
         Assert.True(weak.IsDeath);
@@ -281,11 +271,11 @@ public class PropTests
         EngineHost.Step();
         Rigidbody2D ball = collisionRock.Ball.GetComponent<Rigidbody2D>();
 
-        Tap(collisionRock.transform.position);
+        World.Tap(collisionRock.transform.position);
         collisionRock.GetHit(0, DamageType.boom);
         Assert.Equal(0f, ball.gravityScale);
 
-        Tap(tapRock.transform.position);
+        World.Tap(tapRock.transform.position);
         Assert.True(EngineHost.StepUntil(() => ball.gravityScale == 2f, 2));
         Assert.False(collisionRock.CatchPoint.activeSelf);
     }
@@ -462,13 +452,13 @@ public class PropTests
         Assert.True(e.IsOK);
         EngineHost.StepSeconds(0.6f);
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), sprite.color);
-        Tap(tapAt);
+        World.Tap(tapAt);
         Assert.False(Exploded(barrel));
 
         trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(5, "1"));
         EngineHost.Step(2);
         Assert.Equal(Color.white, sprite.color);
-        Tap(tapAt);
+        World.Tap(tapAt);
         Assert.True(Exploded(barrel));
     }
 
