@@ -329,9 +329,8 @@ public class EnemyController : MonoBehaviour
         {
             orgPos[0] = new Vector2(transform.position.x - _collider.size.x / 4, transform.position.y + _collider.offset.y + _collider.size.y);
             orgPos[1] = new Vector2(transform.position.x - _collider.size.x / 4 + 1.8f, transform.position.y + _collider.offset.y + _collider.size.y);
-            // The direction is -right in both branches; only the ray origins mirror with facing.
-            dir[0] = -Vector2.right;
-            dir[1] = -Vector2.right;
+            dir[0] = Vector2.right;
+            dir[1] = Vector2.right;
         }
 
         for (int i = 0; i < 2; i++)
@@ -414,7 +413,7 @@ public class EnemyController : MonoBehaviour
                                      _collider.offset.y + _collider.size.y * 5);
             orgPos[2] = new Vector2(transform.position.x - _collider.size.x / 4, transform.position.y +
                                      _collider.offset.y + _collider.size.y * 7);
-            dir = -Vector2.right;
+            dir = Vector2.right;
         }
 
 

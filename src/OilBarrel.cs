@@ -193,9 +193,7 @@ public class OilBarrel : PropBase
             _currHp -= 1;
         }
 
-        // Can fire Active again if hit after HP is already at or below zero, as nothing here
-        // checks hasActive.
-        if (_currHp <= 0)
+        if (_currHp <= 0 && !hasActive)
         {
             Active();
         }

@@ -76,10 +76,9 @@ public class ParachuteLandMine : PropBase
     }
     void Update()
     {
-        // Keeps moving down after landing as well; gravity is restored at that point too.
-        LandMineSelf.transform.position = LandMineSelf.transform.position - new Vector3(0, Speed * Time.deltaTime, 0);
         if (!hasLand)
         {
+            LandMineSelf.transform.position = LandMineSelf.transform.position - new Vector3(0, Speed * Time.deltaTime, 0);
             if (CheckLand())
             {
                 hasLand = true;

@@ -109,7 +109,7 @@ public class ParachuteOilbarrel : PropBase
             _currHp -= 1;
         }
 
-        if (_currHp <= 0)
+        if (_currHp <= 0 && !hasActive)
         {
             Active();
         }

@@ -24,9 +24,7 @@ public class PoliceWagonArriving : PropBase
         foreach (var item in Renderers)
         {
             item.sortingLayerName = SortingLayers.Unit;
-            // Uses the StartLayer field before it is overwritten below. With StartLayer 2, each
-            // order shifts by -30000 + 20000 - 100 = -10100.
-            item.sortingOrder += -30000 + (StartLayer * 10000) - 100;
+            item.sortingOrder += -30000 + (startLayer * 10000) - 100;
         }
         this.RouteID = routeID;
         this.StartLayer = startLayer;

@@ -82,6 +82,13 @@ public class EnemyControllerTests
         Assert.False(ramp.ObsCheck);
         Assert.True(ramp.NormalCheck);
         Assert.Equal(30f, Vector2.Angle(Vector2.up, ramp.Normal), 1);
+
+        // Facing right, the wall on its left is behind it, and one on its right is ahead.
+        enemy.Turn();
+        enemy.SetPostion(new Vector3(0, 0, 0));
+        Assert.False(enemy.CheckObstruct(Vector2.up).ObsCheck);
+        TestWorld.Box("WallRight", new Vector2(0.75f, 5), new Vector2(0.5f, 10), World);
+        Assert.True(enemy.CheckObstruct(Vector2.up).ObsCheck);
     }
 
     [Fact]

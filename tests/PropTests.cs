@@ -81,6 +81,22 @@ public class PropTests
     }
 
     [Fact]
+    public void ABarrelThatWentOffIgnoresFurtherHits()
+    {
+        TestWorld.EnterGame();
+        PropBase[] barrels = { Prop<OilBarrel>(1), ParachuteBarrel(new Vector3(-7.5f, 4.5f, 0)) };
+        foreach (PropBase barrel in barrels)
+        {
+            for (int i = 0; i < 7; i++)
+            {
+                barrel.GetHit(0);
+            }
+            Assert.Single(barrel.GetComponentsInChildren<AudioSource>(), a => a.clip.name.Contains(AudioName.BigBoom));
+        }
+        Assert.Equal(1, GameUIManager.Instance.TapPropCount);
+    }
+
+    [Fact]
     public void BarrelDamageIsItsBaseTimesTheLevelHPRate()
     {
         TestWorld.EnterGame(false, 3); // LevelHPRate 1.5: 680 * 1.5 = 1020 damage, and an enemy of MaxHp n has n * 1.5
@@ -189,7 +205,7 @@ public class PropTests
     public void ParachuteMineFallsAtItsSpeedAndArmsOnceLanded()
     {
         TestWorld.EnterGame();
-        TestWorld.Box("Ground", new Vector3(30, -0.5f, 0), new Vector2(4, 1), 12);
+        TestWorld.Box("Ground", new Vector3(30, -0.5f, 0), new Vector2(4, 1), (int)Layers.WORDLD);
         ParachuteLandMine mine = ParachuteMine(new Vector3(30, 5, 0));
         EngineHost.Step();
         float y = mine.transform.position.y;
@@ -203,6 +219,9 @@ public class PropTests
 
         Assert.True(EngineHost.StepUntil(() => mine.GetComponent<Collider2D>().enabled, 3));
         Assert.InRange(mine.transform.position.y, 1f, 1.7f);
+        // Landed, it stops its own fall and drops onto the ground, where it rests.
+        EngineHost.StepSeconds(1f);
+        Assert.Equal(0.15f, mine.transform.position.y, 2);
         TestWorld.Box("Foot", mine.transform.position, Vector2.one, 11, true);
         EngineHost.Step(2);
         Assert.True(mine.Explosion.activeSelf);
@@ -377,8 +396,8 @@ public class PropTests
         Assert.True(arriving.Anima.gameObject.activeSelf);
         Assert.Same(arriving.StartPoint.transform, RoutePointManager.Instance.GetPoint(RoutePointType.EnemyStartPoint, 5));
         Assert.Equal(1, arriving.StartPoint.StartLayer);
-        // The offset uses the inspector's StartLayer 2 (GAPS M6): 5 - 30000 + 20000 - 100.
-        Assert.Equal(-10095, arriving.Renderers[0].sortingOrder);
+        // Sorted by the startLayer argument: 5 - 30000 + 10000 - 100.
+        Assert.Equal(-20095, arriving.Renderers[0].sortingOrder);
 
         // The door's animation event, twice, called by name as Unity calls it.
         for (int i = 0; i < 2; i++)
