@@ -27,6 +27,11 @@ public static class MenuSceneBuilder
         shop.BackButton = Child(shop.gameObject, "BackButton");
         GameObject buyButton = Child(shop.gameObject, "BuyButton");
         shop.BuyButtonClickLook = Inactive(Child(buyButton, "Clicked"));
+        Child(shop.gameObject, "LevelSelectButton");
+        shop.WeaponContent = Child(shop.gameObject, "WeaponList").transform;
+        shop.WeaponItemPrefab = BuildWeaponItem();
+        shop.ShowThumbnail = Child(shop.gameObject, "Thumbnail").AddComponent<Image>();
+        shop.ShowBullet = Child(shop.gameObject, "Bullet").AddComponent<Image>();
 
         Menu<TestToolMenu>(root, "TestToolMenu", false);
         Menu<UserInfoMenu>(root, "UserInfoMenu", false);
@@ -41,7 +46,9 @@ public static class MenuSceneBuilder
         guidance.Hand = Child(guidance.gameObject, "Hand").transform;
 
         Menu<ResourceLoading>(root, "ResourceLoading", false);
-        Menu<QuitConfirmMenu>(root, "QuitConfirmMenu", false);
+        QuitConfirmMenu quit = Menu<QuitConfirmMenu>(root, "QuitConfirmMenu", false);
+        Child(quit.gameObject, "ConfirmButton");
+        Child(quit.gameObject, "CancelButton");
 
         root.AddComponent<UIManager>();
     }
@@ -63,6 +70,17 @@ public static class MenuSceneBuilder
             item.LeftStar = Child(item.Stars, "LeftStar");
             item.MidStar = Child(item.Stars, "MidStar");
             item.RightStar = Child(item.Stars, "RightStar");
+            return go;
+        }
+    }
+
+    /// <summary>The shop's weapon list item prefab: WeaponItem with its thumbnail.</summary>
+    private static GameObject BuildWeaponItem()
+    {
+        using (EngineHost.PrefabScope())
+        {
+            GameObject go = new GameObject("WeaponItem");
+            go.AddComponent<WeaponItem>().Thumbnail = Child(go, "Thumbnail").AddComponent<Image>();
             return go;
         }
     }

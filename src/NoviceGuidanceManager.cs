@@ -303,8 +303,10 @@ public class NoviceGuidanceManager : UnityAllScenesSingleton<NoviceGuidanceManag
     public void LevelUpEnd()
     {
         // The state check means a stray call cannot cancel a different step.
+        // A level-up bought while the step runs counts as one useful guidance.
         if (currNoviceGuidanceState == NoviceGuidanceState.LEVEL_UP)
         {
+            UserLevelManager.Instance.SetBGUsefultCount();
             Reset();
         }
     }

@@ -1,8 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// The quit dialog over the main menu; UIManager only shows and hides it.
+/// The quit dialog over the main menu: its confirm button quits the application, its cancel
+/// button closes the dialog.
 /// </summary>
 public class QuitConfirmMenu : MenuBase
 {
+    public void OnConfirmButtonClick()
+    {
+        Application.Quit();
+    }
+
+    public void OnCancelButtonClick()
+    {
+        UIManager.Instance.BackFromQuitConfirmMenu();
+    }
 }

@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: UnityEngine.Application (paths beside the built program).
+// Part of the Unity engine stand-in: UnityEngine.Application (paths beside the built program; Quit).
 using System;
 using System.IO;
 
@@ -29,6 +29,14 @@ namespace UnityEngine
         public static string streamingAssetsPath
         {
             get { return dataPath + "/StreamingAssets"; }
+        }
+
+        internal static bool s_QuitRequested;
+
+        // Ends the host's run: EngineHost.QuitRequested turns true and EngineHost.Step runs no more frames.
+        public static void Quit()
+        {
+            s_QuitRequested = true;
         }
 
         public static string identifier
