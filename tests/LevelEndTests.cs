@@ -84,4 +84,19 @@ public class LevelEndTests
         Assert.True(survivor.transform.position.x < 0);
         Assert.Equal(2, triggers.Count);
     }
+
+    [Fact]
+    public void SurvivorMoveForAMissingSurvivorOrWithMissingFieldsIsLoggedAndSkipped()
+    {
+        // Level 2 (one survivor) gets a move of survivor 5 after the first enemy and one whose
+        // enemy count and point are missing (-1, due at once).
+        string log = TestWorld.CaptureLog(() =>
+        {
+            TestWorld.EnterGame(true, 2, () => GameDataManager.Instance.GetLevelData(2).LevelEvents.AddRange(new[] { "1_5_1_3", "1_0" }));
+            EngineHost.StepSeconds(1);
+        });
+        Assert.Equal(1, EnemyManager.Instance.ProductCount);
+        Assert.Contains("survivor 5, point 3", log);
+        Assert.Contains("survivor 0, point -1", log);
+    }
 }
