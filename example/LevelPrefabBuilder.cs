@@ -18,9 +18,10 @@ public static class LevelPrefabBuilder
     }
 
     /// <summary>
-    /// Ground from x -20 to 20 with its top at y 0; route 1 of points 0..3 at x 10, 6, 2, -2,
-    /// neighbours linked both ways 4 apart; the camera start point (ID 1) at the origin; a
-    /// background that follows the camera; the spawn area; the prop pointers.
+    /// Ground (tagged Floor) from x -20 to 20 with its top at y 0, and the bounding lines (layer 12)
+    /// at its ends and 30 above it, where a bullet that hits nothing ends; route 1 of points 0..3 at
+    /// x 10, 6, 2, -2, neighbours linked both ways 4 apart; the camera start point (ID 1) at the
+    /// origin; a background that follows the camera; the spawn area; the prop pointers.
     /// </summary>
     private static GameObject BuildLevel()
     {
@@ -32,7 +33,11 @@ public static class LevelPrefabBuilder
 
         GameObject ground = Child(root, "Ground", 0, -0.5f);
         ground.layer = (int)Layers.WORDLD;
+        ground.tag = WorldTag.Tag_Floor;
         Box(ground, 40, 1);
+        Line(root, "LineLeft", -20.5f, 14.5f, 1, 31);
+        Line(root, "LineRight", 20.5f, 14.5f, 1, 31);
+        Line(root, "LineTop", 0, 30.5f, 42, 1);
 
         GameObject route = Child(root, "Route1");
         RouteGroup group = route.AddComponent<RouteGroup>();
@@ -62,6 +67,13 @@ public static class LevelPrefabBuilder
 
         PropBuilder.AddPropPointers(root.transform);
         return root;
+    }
+
+    private static void Line(GameObject root, string name, float x, float y, float width, float height)
+    {
+        GameObject line = Child(root, name, x, y);
+        line.layer = (int)Layers.LINES;
+        Box(line, width, height);
     }
 
     /// <summary>

@@ -80,6 +80,7 @@ public static class PropBuilder
     {
         GameObject root = new GameObject("OILBARREL");
         root.layer = PropLayer;
+        root.tag = WorldTag.Tag_Metal;
         Box(root, 1f, 1.4f, true, 0, 0.7f);
         OilBarrel barrel = root.AddComponent<OilBarrel>();
         barrel.triggerType = PropTriggerType.TAP;
@@ -159,6 +160,7 @@ public static class PropBuilder
     {
         GameObject root = new GameObject("PLANK");
         root.layer = PropLayer;
+        root.tag = WorldTag.Tag_Wood;
         Box(root, 0.3f, 1.5f, true, 0, 0.75f);
         Plank plank = root.AddComponent<Plank>();
         plank._attRange = 1f;

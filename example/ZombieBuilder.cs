@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Spine.Unity;
 using static Parts;
@@ -53,6 +54,12 @@ public static class ZombieBuilder
         SkeletonAnimation skeleton = root.AddComponent<SkeletonAnimation>();
         skeleton.skeletonDataAsset = skeletonData;
         RunnerZombie zombie = root.AddComponent<RunnerZombie>();
+        // The body EnemyController pushes: its box on layer 11, the layer that sets land mines off;
+        // shots, blasts and the rock reach the parts below (layer 10).
+        root.layer = 11;
+        root.AddComponent<Rigidbody2D>();
+        Box(root, 0.6f, 2f, false, 0f, 1f);
+        root.AddComponent<EnemyController>().IgnoreCollider = new List<Collider2D>();
 
         zombie.WeightCenter = Child(root, "WeightCenter", 0f, 1f).transform;
         zombie.FootPoint = Child(root, "FootPoint").transform;
@@ -69,10 +76,10 @@ public static class ZombieBuilder
         GameObject visual = Child(root, "Visual");
         zombie.WeightPart = Sprite(visual, "Torso", 0f, 1.1f);
         Sprite(visual, "Head", 0f, 1.75f);
-        Sprite(Sprite(visual, "ArmFront", 0.4f, 1.3f), "ElFront", 0.4f, 0.9f);
-        Sprite(Sprite(visual, "ArmBack", -0.4f, 1.3f), "ElBack", -0.4f, 0.9f);
-        Sprite(Sprite(visual, "LegFront", 0.15f, 0.55f), "ShinFront", 0.15f, 0.2f);
-        Sprite(Sprite(visual, "LegBack", -0.15f, 0.55f), "ShinBack", -0.15f, 0.2f);
+        Sprite(Sprite(visual, "ArmFront", 0.4f, 1.3f), "ElFront", 0f, -0.4f);
+        Sprite(Sprite(visual, "ArmBack", -0.4f, 1.3f), "ElBack", 0f, -0.4f);
+        Sprite(Sprite(visual, "LegFront", 0.15f, 0.55f), "ShinFront", 0f, -0.35f);
+        Sprite(Sprite(visual, "LegBack", -0.15f, 0.55f), "ShinBack", 0f, -0.35f);
 
         // The ragdoll stays inactive: its pieces only leave it when an arm is knocked off.
         GameObject ragdollGo = Inactive(Child(root, "Ragdoll"));

@@ -53,7 +53,7 @@ public class PropTests
     {
         TestWorld.EnterGame();
         OilBarrel barrel = Prop<OilBarrel>(1);
-        EnemyBase near = Zombie(8f);
+        EnemyBase near = Zombie(7.5f);
         EnemyBase far = Zombie(-1f);
         LandMine mine = Prop<LandMine>(0);
         Rigidbody2D body = TestWorld.Box("Crate", new Vector3(6f, 2.5f, 0), Vector2.one, (int)Layers.PROP).AddComponent<Rigidbody2D>();
@@ -105,34 +105,33 @@ public class PropTests
     }
 
     [Fact]
-    public void LandMineGoesOffOnceForLayer11()
+    public void AZombieWalkingOntoALandMineSetsItOffOnce()
     {
         TestWorld.EnterGame();
         LandMine mine = Prop<LandMine>(0);
-        EnemyBase first = Zombie(9f);
-        TestWorld.Box("Walker", new Vector3(8.5f, 0.5f, 0), Vector2.one, 10, true);
-        EngineHost.Step(2);
-        Assert.False(mine.Explosion.activeSelf);
-
-        TestWorld.Box("Foot", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
-        EngineHost.Step(2);
-        Assert.True(mine.Explosion.activeSelf);
+        ItemData item = new ItemData { routeIndex = 1, startIndex = 0, type = 1 };
+        EnemyData data = GameDataManager.Instance.GetEnemyData()[0];
+        EnemyManager.Instance.ProductEnemy(item, data);
+        EnemyBase first = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
+        // From x 10 its body's box (layer 11, 0.6 wide) reaches the mine's (x 8.1 to 8.9).
+        Assert.True(EngineHost.StepUntil(() => mine.Explosion.activeSelf, 3));
+        Assert.InRange(first.transform.position.x, 9.15f, 9.25f);
         Assert.True(first.IsDeath);
 
-        EnemyBase second = Zombie(9f);
-        TestWorld.Box("Foot2", new Vector3(8.5f, 0.5f, 0), Vector2.one, 11, true);
-        EngineHost.Step(2);
+        // The next one walks over the spent mine.
+        EnemyManager.Instance.ProductEnemy(item, data);
+        EnemyBase second = EnemyManager.Instance.FindEnemys(Vector3.zero, 100)[0];
+        Assert.True(EngineHost.StepUntil(() => second.transform.position.x < 8, 3));
         Assert.False(second.IsDeath);
-        EngineHost.StepSeconds(5f);
-        Assert.True(mine == null);
+        Assert.True(EngineHost.StepUntil(() => mine == null, 5));
     }
 
     [Fact]
     public void IceMineDamageIs50TimesTheLevelHPRate()
     {
         TestWorld.EnterGame(false, 3, () => Resources.Load<GameObject>("Prop/LANDMINE").GetComponentInChildren<LandMine>(true).isIce = true);
-        EnemyBase exact = Zombie(8.3f, 50);
-        EnemyBase tougher = Zombie(8.7f, 51);
+        EnemyBase exact = Zombie(7.5f, 50);
+        EnemyBase tougher = Zombie(9.5f, 51);
         Prop<LandMine>(0).Active();
         Assert.True(exact.IsDeath);
         Assert.False(tougher.IsDeath);

@@ -181,6 +181,23 @@ public class ShootingTests
     }
 
     [Fact]
+    public void AShotIntoTheSkyEndsAtTheLevelsBoundsAsAMissAndOneIntoTheGroundShowsTheFloorsImpact()
+    {
+        GameScene();
+        Touch(true, -2, 4.6f);
+        Touch(false, -2, 4.6f);
+        K98Bullet bullet = Object.FindObjectOfType<K98Bullet>();
+        Assert.True(EngineHost.StepUntil(() => bullet == null, 1));
+        // 45 degrees up from the muzzle, it ends on the right bounding line (x 20): untagged, the default impact.
+        Assert.Equal(20f, GameObject.Find("HitEffect(Clone)").transform.position.x, 3);
+        Assert.Equal(new[] { 1, 0 }, new[] { ScoreManager.Instance.ShotCount, ScoreManager.Instance.HitCount });
+
+        Touch(true, 0, -0.5f);
+        Touch(false, 0, -0.5f);
+        Assert.True(EngineHost.StepUntil(() => GameObject.Find("HitEffectFloor(Clone)") != null, 1));
+    }
+
+    [Fact]
     public void GuidanceStepsEndWithTheShotAndTheProp()
     {
         GameScene();

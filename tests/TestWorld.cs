@@ -87,6 +87,15 @@ public static class TestWorld
         EngineHost.Step(2);
     }
 
+    /// <summary>
+    /// Keeps the level's first land mine (x 8.5, a step from the zombies' spawn point at x 10) from
+    /// going off under a zombie walking by.
+    /// </summary>
+    public static void DisarmFirstMine()
+    {
+        PropManager.Instance.GetPropPoint(0).GetProp.GetComponent<Collider2D>().enabled = false;
+    }
+
     /// <summary>What the action writes to the console.</summary>
     public static string CaptureLog(Action action)
     {

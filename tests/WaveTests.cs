@@ -31,6 +31,7 @@ public class WaveTests
     public void SpawnerCodesPickTheirTypes(int code, string typeA, string typeB)
     {
         TestWorld.EnterGame();
+        TestWorld.DisarmFirstMine();
         Random.InitState(7);
         ItemData item = new ItemData { routeIndex = 1, startIndex = 0, type = code, totalCount = 8, baseInvoke = 0.1f };
         new GameObject("P").AddComponent<EnemyProductor>().Init(item, null, true);

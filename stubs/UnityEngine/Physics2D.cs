@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Physics2D: ray, point and circle queries over the enabled colliders of active
 // scene objects (boxes from transform position, offset, size, scale and z rotation), IgnoreCollision, and
 // the engine's fixed-step simulation: dynamic bodies fall and move, land on ground colliders (layers 8 and
-// 9), and OnTriggerEnter2D / OnCollisionEnter2D are sent when two colliders begin to touch.
+// 9) and slow there by the default material's friction, and OnTriggerEnter2D / OnCollisionEnter2D are sent
+// when two colliders begin to touch.
 using System;
 using System.Collections.Generic;
 
@@ -17,6 +18,8 @@ namespace UnityEngine
         private const float ContactOffset = 0.01f;
         // A body that was at most this far inside a ground collider still lands on top of it.
         private const float LandingTolerance = 0.05f;
+        // Unity's default 2D material (no material set): friction 0.4, no bounce.
+        private const float Friction = 0.4f;
 
         private static readonly HashSet<(Collider2D, Collider2D)> ignoredPairs =
             new HashSet<(Collider2D, Collider2D)>(new PairComparer());
@@ -160,7 +163,10 @@ namespace UnityEngine
                 if (!float.IsNegativeInfinity(lift))
                 {
                     dy += lift;
-                    v = new Vector2(v.x, 0f);
+                    // The ground stops the fall; its friction takes up to 0.4 times the speed stopped
+                    // (the contact's push) from the sliding speed, so a body resting there comes to rest.
+                    float slow = Friction * -v.y;
+                    v = new Vector2(Math.Abs(v.x) <= slow ? 0f : v.x - Math.Sign(v.x) * slow, 0f);
                 }
             }
 

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Rigidbody2D: velocity, gravity scale and body type (mass 1). Physics2D moves dynamic
-// bodies under gravity and velocity each fixed step and stops them on ground colliders (layers 8 and 9).
+// bodies under gravity and velocity each fixed step and stops them on ground colliders (layers 8 and 9), whose
+// friction slows them there.
 namespace UnityEngine
 {
     public class Rigidbody2D : Component
