@@ -69,6 +69,7 @@ public static class HudBuilder
         gameUI.FastShootGuidance = Inactive(Child(ui, "FastShootGuidance"));
         gameUI.TapPropGuidance = Inactive(Child(ui, "TapPropGuidance"));
         gameUI.TapProp2Guidance = Inactive(Child(ui, "TapProp2Guidance"));
+        gameUI.PausePanel = Inactive(Child(ui, "PausePanel"));
 
         GameObject player = new GameObject("Player");
         player.transform.position = new Vector3(-6, 1, 0);

@@ -41,6 +41,7 @@ public static class Program
         Say("loading scene");
         EngineHost.StepUntil(() => EngineHost.ActiveSceneIndex == (int)SceneIndex.GameScene, 30f);
         Say("game scene");
+        Say("the back key: " + StepPause() + ", again: " + StepPause());
 
         bool propTapped = false;
         bool flareSeen = false;
@@ -106,6 +107,15 @@ public static class Program
             return "quit confirm";
         }
         return ui.ShopMenu.gameObject.active ? "shop" : "main menu";
+    }
+
+    /// <summary>Presses the back key in the game scene, steps half a second and tells the pause state.</summary>
+    static string StepPause()
+    {
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.StepSeconds(0.5f);
+        GameUIManager hud = GameUIManager.Instance;
+        return (hud.isPause ? "paused" : "playing") + " (time scale " + Time.timeScale + ", pause panel " + (hud.PausePanel.activeSelf ? "shown" : "hidden") + ")";
     }
 
     static void Say(string text)

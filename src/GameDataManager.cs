@@ -798,6 +798,8 @@ public class GameDataManager : UnityAllScenesSingleton<GameDataManager>
         {
             SetPlayerChooseWeapon(11);
         }
+        // The rating's level check (UserLevelManager.Init) runs again for the level chosen.
+        UserLevelManager.Instance.Init();
     }
 
     public int currChooseLevel = 1;

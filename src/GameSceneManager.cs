@@ -53,6 +53,12 @@ public class GameSceneManager : MonoBehaviour
             _view.RoutePointManager.Init();
             // The camera's parent is moved, so the main camera must have a parent.
             Camera.main.transform.parent.position = RoutePointManager.Instance.GetPoint(RoutePointType.CameraStartPoint,1).position;
+            // The level's music and ambience, on the keys MyAudioManager.LoadBGM preloaded; the
+            // ambience players a level does not use are paused.
+            string bgaName = AudioName.BGAStartName + GameDataManager.Instance.GetLevelData(-1).Ambient;
+            MyAudioManager.Instance.ChangeBGM(AudioName.GameSceneBaseName + GameDataManager.Instance.GetLevelData(-1).SceneID + AudioName.GameSceneEndName);
+            MyAudioManager.Instance.ChangeBGA(bgaName != "A_" ? bgaName : "");
+            MyAudioManager.Instance.ChangeBGA2(bgaName.Contains("Rain") ? bgaName + "_2" : "");
         }
     }
  

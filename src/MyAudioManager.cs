@@ -317,7 +317,6 @@ public class MyAudioManager : MonoBehaviour {
         return false;
     }
 
-    //暂时没用
     public void RemoveGlobalAudioSource(AudioSource audioSource)
     {
         // 包含这个AudioSource，则移除

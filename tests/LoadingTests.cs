@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -17,6 +18,24 @@ public class LoadingTests
         UIManager.Instance.ResourceLoadingMenu.Level = level;
         UIManager.Instance.ChangeUI(UIIndex.ResourceLoadingMenu);
         Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveSceneIndex == (int)SceneIndex.LoadingScene, 2));
+        EngineHost.Step();
+    }
+
+    /// <summary>Steps until LevelLoading has opened the game scene and the scene has started.</summary>
+    static void ToGameScene()
+    {
+        Assert.True(EngineHost.StepUntil(() => EngineHost.ActiveSceneIndex == (int)SceneIndex.GameScene, 20));
+        EngineHost.Step(2);
+    }
+
+    static AudioSource[] Players()
+    {
+        return new[] { AudioField<AudioSource>("bgmPlayer"), AudioField<AudioSource>("bgaPlayer"), AudioField<AudioSource>("bgaPlayer2") };
+    }
+
+    static void Back()
+    {
+        EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Step();
     }
 
@@ -79,5 +98,56 @@ public class LoadingTests
         AudioSource sound = audio.Play(AudioName.BigBoom, GameManager.Instance.transform, 1f, false, true);
         audio.SetVolume(0.5f);
         Assert.Equal(0.5f, sound.volume);
+    }
+
+    [Fact]
+    public void TheGameScenePlaysTheLevelsMusicAndAmbience()
+    {
+        StartLevel(2);
+        ToGameScene();
+        Assert.Equal(new[] { "GameScene1_BGM", "A_Rain", "A_Rain_2" }, Players().Select(p => p.clip.name));
+        Assert.All(Players(), p => Assert.True(p.isPlaying));
+
+        // Level 3 has no ambience: the rain still playing is paused.
+        StartLevel(3);
+        MyAudioManager.Instance.ChangeBGA("A_Rain");
+        MyAudioManager.Instance.ChangeBGA2("A_Rain_2");
+        ToGameScene();
+        Assert.True(Players()[0].isPlaying);
+        Assert.All(Players().Skip(1), p => Assert.False(p.isPlaying));
+    }
+
+    [Fact]
+    public void TheBackKeyPausesTheGameSceneAndResumesIt()
+    {
+        StartLevel(2);
+        ToGameScene();
+        GameUIManager hud = GameUIManager.Instance;
+        Time.timeScale = 0.5f;
+        Back();
+        Assert.True(hud.isPause && hud.PausePanel.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.All(Players(), p => Assert.False(p.isPlaying));
+        World.Tap(new Vector3(0, 4, 0));
+        Assert.Null(Object.FindObjectOfType<BulletBase>());
+
+        Back();
+        Assert.False(hud.isPause || hud.PausePanel.activeSelf);
+        Assert.Equal(0.5f, Time.timeScale);
+        Assert.All(Players(), p => Assert.True(p.isPlaying));
+        World.Tap(new Vector3(0, 4, 0));
+        Assert.NotNull(Object.FindObjectOfType<BulletBase>());
+    }
+
+    [Fact]
+    public void OneShotSourcesLeaveTheListWhenTheyEnd()
+    {
+        StartLevel(1);
+        ToGameScene();
+        List<AudioSource> sources = AudioField<List<AudioSource>>("audioSources");
+        World.Tap(new Vector3(0, 4, 0));
+        Assert.True(EngineHost.StepUntil(() => sources.Exists(s => s.name == "Audio: BulletCasing"), 3));
+        EngineHost.StepSeconds(1);
+        Assert.DoesNotContain(sources, s => s == null);
     }
 }

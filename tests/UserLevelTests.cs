@@ -81,6 +81,16 @@ public class UserLevelTests
     }
 
     [Fact]
+    public void ChoosingALevelPastThePrimaryRangePromotesAnUnratedPlayer()
+    {
+        TestWorld.Boot();
+        Assert.Equal(UserLevel.NOT_A_PLAYER, GameDataManager.Instance.GetUserLevel());
+        UIManager.Instance.ResourceLoadingMenu.Level = 7;
+        UIManager.Instance.ChangeUI(UIIndex.ResourceLoadingMenu);
+        Assert.Equal(UserLevel.NORMAL_PLAYER, GameDataManager.Instance.GetUserLevel());
+    }
+
+    [Fact]
     public void DifficultyIsNeutralOutsideGroupTwo()
     {
         TestWorld.Boot("a");
