@@ -137,6 +137,12 @@ public class LoadingTests
         Assert.All(Players(), p => Assert.True(p.isPlaying));
         World.Tap(new Vector3(0, 4, 0));
         Assert.NotNull(Object.FindObjectOfType<BulletBase>());
+
+        // Paused as the scene goes (the settlement's return to the shop), the time scale comes back.
+        Back();
+        Object.Destroy(hud.gameObject);
+        EngineHost.Step();
+        Assert.Equal(0.5f, Time.timeScale);
     }
 
     [Fact]
