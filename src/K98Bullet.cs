@@ -38,9 +38,9 @@ public class K98Bullet : BulletBase
         // bullet stops.
         Vector3 target = transform.position + transform.right * speed * Time.deltaTime;
 
-        // Three casts per frame let the bullet register up to three hits along one step. A head
-        // hit adds the enemy to penetrateEnemys, so the next cast skips that enemy instead of
-        // counting it again.
+        // Three casts per frame let the bullet register up to three hits along one step. Every
+        // enemy hit adds the enemy to penetrateEnemys, so the next cast skips that enemy instead
+        // of counting it again.
         CheckTrigger(ref target);
         CheckTrigger(ref target);
         CheckTrigger(ref target);
@@ -291,9 +291,6 @@ public class K98Bullet : BulletBase
         {
             force = enemyBase.GetHit(EnemyPart.HEAD, damage * headshotRate, hitpoint, normal, hitPower, damageType);
             ScoreManager.Instance.GetShoot(EnemyPart.HEAD, force);
-            // Only a head hit marks the enemy, so later casts pass through it. Hits on other parts
-            // can count again.
-            penetrateEnemys.Add(enemyBase);
             currPenetrate += 1;
         }
         else if (partCount == (int)EnemyPart.LEFT_FOOT)
@@ -326,5 +323,7 @@ public class K98Bullet : BulletBase
             ScoreManager.Instance.GetShoot(EnemyPart.UNDEFINED, -1);
             currPenetrate += 2;
         }
+        // Any hit marks the enemy, so later casts pass through it instead of hitting it again.
+        penetrateEnemys.Add(enemyBase);
     }
 }

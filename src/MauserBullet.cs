@@ -244,12 +244,14 @@ public class MauserBullet : BulletBase
             powerLeave = enemyHit.GetHit(EnemyPart.BALLOON, damage*UserLevelManager.Instance.BodyDamageHighlyLevel(), hitPos, hitNormal, MaxPower, damageType);
 
             ScoreManager.Instance.GetShoot(EnemyPart.BALLOON, powerLeave);
+            currPenetrate += 10000;
         }
         else if (partCount == 7)
         {
             powerLeave = enemyHit.GetHit(EnemyPart.ROPE, damage * UserLevelManager.Instance.BodyDamageHighlyLevel(), hitPos, hitNormal, MaxPower, damageType);
 
             ScoreManager.Instance.GetShoot(EnemyPart.ROPE, powerLeave);
+            currPenetrate += 10000;
         }
         else if (partCount == 6)
         {

@@ -110,6 +110,8 @@ public class MovingCranePlatform : PropBase
                 // small overshoot still counts as arriving.
                 if (Vector2.Distance(Platform.position, prevPoint) >= dist - 0.01F)
                 {
+                    // Snapped onto the point reached, so over- and undershoots do not add up.
+                    Platform.position = nextPoint;
                     // A negative index means the platform was going back to StartPoint after
                     // CallTexi; only then can it catch enemies again before starting over at point
                     // 0.

@@ -40,15 +40,15 @@ public class MyAudioManager : MonoBehaviour {
     //设置当前音量
     public void SetVolume(float volume)
     {
-        // Example: 1.4 is clamped to 1. The raw value is applied to every registered source, so
-        // the ambience players lose their 0.7 factor until ChangeBGA or ChangeBGA2 runs again.
+        // Example: 1.4 is clamped to 1. The value is applied to every registered source, the
+        // ambience players keeping their 0.7 factor as in ChangeBGA and ChangeBGA2.
         // This throws if the list has never been created.
         currVolume = Mathf.Clamp(volume, 0f, 1f);
         foreach (AudioSource source in audioSources)
         {
             if (source != null)
             {
-                source.volume = currVolume;
+                source.volume = (source == bgaPlayer || source == bgaPlayer2 ? 0.7f : 1f) * currVolume;
             }
             
         }
@@ -396,8 +396,11 @@ public class MyAudioManager : MonoBehaviour {
     /// </summary>
     public AudioSource Play(AudioClip clip, Transform emitter, float volume, float pitch, bool is2D, bool isLoop)
     {
-        // A null clip throws here on clip.name, after the string overloads have logged their
-        // error, and before any object is created.
+        // A missing clip (the string overloads have logged it) plays nothing and returns null.
+        if (clip == null)
+        {
+            return null;
+        }
         GameObject go = new GameObject("Audio: " + clip.name);
         go.transform.position = emitter.position;
         // Parenting makes the sound follow the emitter and be destroyed along with it.
@@ -433,9 +436,9 @@ public class MyAudioManager : MonoBehaviour {
 
         if (!isLoop)
         {
-            // Non-looping sounds remove themselves after clip.length seconds. Looping ones are
-            // never removed here, so the caller owns the returned source.
-            Destroy(go, clip.length);
+            // Non-looping sounds remove themselves once played through (clip.length over the
+            // pitch). Looping ones are never removed here, so the caller owns the returned source.
+            Destroy(go, clip.length / Mathf.Abs(pitch));
         }
 
         return source;
@@ -500,6 +503,10 @@ public class MyAudioManager : MonoBehaviour {
     /// </summary>
     public AudioSource Play(AudioClip clip, Vector3 point, float volume, float pitch, bool is2D, bool isLoop)
     {
+        if (clip == null)
+        {
+            return null;
+        }
         GameObject go = new GameObject("Audio: " + clip.name);
         go.transform.position = point;
         //and,权宜之计
@@ -558,7 +565,7 @@ public class MyAudioManager : MonoBehaviour {
 
         if (!isLoop)
         {
-            Destroy(go, clip.length);
+            Destroy(go, clip.length / Mathf.Abs(pitch));
         }
 
         return source;
@@ -638,6 +645,10 @@ public class MyAudioManager : MonoBehaviour {
     /// </summary>
     public AudioSource PlayStatic(AudioClip clip, Vector3 point, float volume, float pitch, bool is2D, bool isLoop)
     {
+        if (clip == null)
+        {
+            return null;
+        }
         //播放当前已经存在的音效
         if (GameObject.Find("Audio: "+clip.name) != null)
         {
@@ -699,7 +710,7 @@ public class MyAudioManager : MonoBehaviour {
 
         if (!isLoop)
         {
-            Destroy(go, clip.length);
+            Destroy(go, clip.length / Mathf.Abs(pitch));
         }
 
         return source;

@@ -422,6 +422,8 @@ public class NormalSurvivor: SurvivorBase
                 firstSet = false;
             }
             target._animation.AnimationState.TimeScale = 1;
+            // Back to full speed after the hit reaction's 0.8.
+            target._animation.timeScale = 1;
             target._animation.AnimationState.SetAnimation(0, target.IdleName, true);
         }
         public override void DoUpdate()

@@ -52,7 +52,7 @@ public class SceneTrigger : MonoBehaviour
                 }
             }
         }
-        else if(ste.type == 2)
+        else if(ste.type == 2 && ste.value == triggerValue)
         {
             StartCoroutine(StartHideTrigger());
         }
@@ -113,7 +113,11 @@ public class SceneTrigger : MonoBehaviour
         OBTETIA.Util.OBTETIA_Debug.Log(this.name);
         foreach (var item in Hides)
         {
-            item.SetActive(false);
+            // A type-1 trigger destroys its hidden objects 4 s after hiding them.
+            if (item != null)
+            {
+                item.SetActive(false);
+            }
         }
     }
 

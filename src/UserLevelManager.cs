@@ -495,13 +495,11 @@ public class UserLevelManager : MonoBehaviour {
             {
                 //2.1、当前关卡和之前失败的关卡
                 _faultCountInThisLevel++;
-                _currFaultCountSub++;
             }
             else
             {
                 //2.2、当前关卡和之前的关卡不同
                 _continuedFaultLevelCont++;
-                _currFaultCountSub++;
             }
         }
         // Only group 2 is clamped to -15..25. The difficulty methods return 1 for every other
@@ -646,7 +644,7 @@ public class UserLevelManager : MonoBehaviour {
         RedRecorder.UserDataEvent(5 + throughLevelCount * RedRecorder.UserBehaviorLoopCount, (int)_userLevel);
         Debug.Log("_NGUsefulCount:" + _NGUsefulCount + ",_NGStartCount" + _NGStartCount);
         // Share of guidance starts that counted as useful, as a whole percent.
-        RedRecorder.UserDataEvent(6 + throughLevelCount * RedRecorder.UserBehaviorLoopCount, (int)((float)_NGUsefulCount / (float)_NGStartCount * 100));
+        RedRecorder.UserDataEvent(6 + throughLevelCount * RedRecorder.UserBehaviorLoopCount, _NGStartCount == 0 ? 0 : (int)((float)_NGUsefulCount / (float)_NGStartCount * 100));
     }
     /// <summary>
     /// 发送热点图数据

@@ -77,5 +77,10 @@ public class AudioTests
         Assert.Null(clip);
         Assert.Contains("init aduioclip fault!", log);
         Assert.Contains("cant find clip by string : NoSuchSound", log);
+
+        // Nor does playing it give a sound.
+        Assert.Null(MyAudioManager.Instance.Play("NoSuchSound", new GameObject("Emitter").transform));
+        Assert.Null(MyAudioManager.Instance.Play("NoSuchSound", Vector3.zero, 0.5f, 1f, false, false));
+        Assert.Null(MyAudioManager.Instance.PlayStatic("NoSuchSound", Vector3.zero));
     }
 }

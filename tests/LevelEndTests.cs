@@ -52,7 +52,7 @@ public class LevelEndTests
         Assert.True(EngineHost.StepUntil(InShop, 5));
         // The hot point of the level's end: level 1, ended in wave 1 at second 0.
         Assert.True(System.Threading.SpinWait.SpinUntil(() => TestWorld.HotPoint.Messages.Exists(m => m.Contains("\"floorid\":1,\"positions\":[[10000,1,1]]")), 10000));
-        Assert.True(UserLevelManager.Instance.GetFaultCount() > 0);
+        Assert.Equal(1, UserLevelManager.Instance.GetFaultCount());
         Assert.True(GameManager.Instance.userFaultBefore);
         Assert.Equal(0, GameDataManager.Instance.GetMaxLevelCount());
         Assert.True(GameManager.Instance.HasReturnFormGameScene);

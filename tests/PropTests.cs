@@ -362,9 +362,10 @@ public class PropTests
         crane.CallTexi(); // not empty: goes on
         Assert.True(EngineHost.StepUntil(() => crane.Platform.position.x >= 33.99f, 5));
         EngineHost.StepSeconds(1f);
-        Assert.InRange(crane.Platform.position.x, 34f, 34.1f);
+        // Set onto each point it reaches, not past it.
+        Assert.Equal(34f, crane.Platform.position.x);
         Assert.True(EngineHost.StepUntil(() => crane.Arrived, 5));
-        Assert.InRange(crane.Platform.position.x, 38f, 38.1f);
+        Assert.Equal(38f, crane.Platform.position.x);
         Assert.All(riders, r => Assert.Null(r.transform.parent));
         Assert.All(riders.Where(r => r != left), r => Assert.InRange(r.transform.position.x, 37.4f, 38.6f));
 
@@ -495,11 +496,15 @@ public class PropTests
         Assert.False(guarded.Explosion.activeSelf);
         Assert.True(plain.Explosion.activeSelf);
 
-        trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(2, "9"));
+        // A hide event reaches only the trigger of its value.
+        SceneTrigger other = Trigger("2");
+        trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(2, "1"));
+        other.ParticleTrigger(new SceneTriggerEventArgs(), Event(2, "1"));
         EngineHost.StepSeconds(0.9f);
         Assert.True(trigger.Hides[0].activeSelf);
         EngineHost.StepSeconds(0.2f);
         Assert.False(trigger.Hides[0].activeSelf);
+        Assert.True(other.Hides[0].activeSelf);
 
         trigger.ParticleTrigger(new SceneTriggerEventArgs(), Event(3, ((int)NoviceGuidanceState.TAP_PROP).ToString(), 0.5f, "0"));
         EngineHost.StepSeconds(0.6f);

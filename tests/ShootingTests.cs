@@ -81,20 +81,20 @@ public class ShootingTests
         ScoreManager score = Range();
         float body = 2 * UserLevelManager.Instance.BodyDamageHighlyLevel();
         TargetZombie[] row = { Zombie(5.5f), Zombie(8.5f), Zombie(11.5f), Zombie(14.5f) };
-        // Three casts a frame hit the same body three times: 6 + 6 + 2 reaches the budget of 14.
-        Fly(Shoot(BulletType.K98, 1.1f));
-        Assert.Equal(7, score.HitCount);
-        Assert.Equal(new[] { 30 - 3 * body, 30 - 3 * body, 30 - body, 30 }.Select(Round), row.Select(z => Round(z.Hp)));
+        // Each body is hit once, however many casts a frame makes: 2 + 2 + 2 reaches a budget of 6.
+        Fly(Shoot(BulletType.K98, 1.1f, 6));
+        Assert.Equal(3, score.HitCount);
+        Assert.Equal(new[] { 30 - body, 30 - body, 30 - body, 30 }.Select(Round), row.Select(z => Round(z.Hp)));
 
-        // With a budget of 3 a body takes two hits, a prop only one.
+        // With a budget of 3 a body lets the bullet on, a prop does not.
         TargetZombie behindProp = Zombie(8.5f, 10);
         TestWorld.Box("Crate", new Vector3(5.5f, 11.1f), new Vector2(0.6f, 0.8f), (int)Layers.PROP);
-        TargetZombie second = Zombie(5.5f, 20);
+        TargetZombie[] pair = { Zombie(5.5f, 20), Zombie(8.5f, 20) };
         Fly(Shoot(BulletType.K98, 11.1f, 3), Shoot(BulletType.K98, 21.1f, 3));
-        Assert.Equal(10, score.HitCount);
+        Assert.Equal(6, score.HitCount);
         Assert.Equal(30f, behindProp.Hp);
         Assert.NotNull(GameObject.Find("HitEffect(Clone)"));
-        Assert.Equal(30 - 2 * body, second.Hp, 3);
+        Assert.All(pair, z => Assert.Equal(30 - body, z.Hp, 3));
     }
 
     [Fact]
@@ -104,12 +104,15 @@ public class ShootingTests
         TargetZombie[] heads = Enumerable.Range(0, 6).Select(i => Zombie(5.5f + 3 * i)).ToArray();
         TargetZombie[] bodies = { Zombie(5.5f, 10), Zombie(8.5f, 10) };
         TargetZombie[] mg = { Zombie(5.5f, 20), Zombie(8.5f, 20) };
-        Fly(Shoot(BulletType.Mauser, 1.75f), Shoot(BulletType.Mauser, 11.1f), Shoot(BulletType.MG42, 21.75f));
+        TargetZombie[] balloon = { Zombie(5.5f, 30, "Balloon"), Zombie(8.5f, 30) };
+        Fly(Shoot(BulletType.Mauser, 1.75f), Shoot(BulletType.Mauser, 11.1f), Shoot(BulletType.MG42, 21.75f), Shoot(BulletType.Mauser, 31.1f));
 
         Assert.Equal(new[] { 24f, 24, 24, 24, 24, 30 }, heads.Select(z => z.Hp));
         Assert.Equal(30f, bodies[1].Hp);
         Assert.True(bodies[0].Hp < 30);
         Assert.Equal(new[] { 24f, 30 }, mg.Select(z => z.Hp));
+        // A balloon ends it too.
+        Assert.Equal(30f, balloon[1].Hp);
     }
 
     [Fact]
