@@ -242,6 +242,8 @@ public class MyAudioManager : MonoBehaviour {
         {
             //暂停
             bgaPlayer.Pause();
+            // The clip goes too, so ResumeBGA does not bring back an ambience no longer chosen.
+            bgaPlayer.clip = null;
 
 
         }
@@ -274,6 +276,8 @@ public class MyAudioManager : MonoBehaviour {
         {
             //暂停
             bgaPlayer2.Pause();
+            // The clip goes too, so ResumeBGA does not bring back an ambience no longer chosen.
+            bgaPlayer2.clip = null;
 
 
         }

@@ -115,6 +115,11 @@ public class LoadingTests
         ToGameScene();
         Assert.True(Players()[0].isPlaying);
         Assert.All(Players().Skip(1), p => Assert.False(p.isPlaying));
+        // Nor does a pause and resume bring it back.
+        Back();
+        Back();
+        Assert.True(Players()[0].isPlaying);
+        Assert.All(Players().Skip(1), p => Assert.False(p.isPlaying));
     }
 
     [Fact]
