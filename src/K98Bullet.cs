@@ -38,9 +38,9 @@ public class K98Bullet : BulletBase
         // bullet stops.
         Vector3 target = transform.position + transform.right * speed * Time.deltaTime;
 
-        // Three casts per frame let the bullet register up to three hits along one step. Every
-        // enemy hit adds the enemy to penetrateEnemys, so the next cast skips that enemy instead
-        // of counting it again.
+        // Three casts per frame. Every enemy hit adds the enemy to penetrateEnemys, so a later
+        // cast that meets it again skips it instead of counting it again; the cast does not look
+        // past it, so one step registers at most one enemy hit.
         CheckTrigger(ref target);
         CheckTrigger(ref target);
         CheckTrigger(ref target);
